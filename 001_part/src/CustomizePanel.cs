@@ -1,8 +1,6 @@
 using UnityEngine;
-using DS_Touch;
 using DG.Tweening;
 using UnityEngine.UI;
-using AssetBundles;
 
 
 public class CustomizePanel : MonoBehaviour 

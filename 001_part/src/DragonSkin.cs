@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssetBundles;
 
 // Dragon Skin
 public class DragonSkin : MonoBehaviour 

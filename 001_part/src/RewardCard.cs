@@ -153,8 +153,3 @@ public class RewardCard : MonoBehaviour {
 	}
 
 }
-
-public enum RewardCardStatus
-{
-	NONE, REVEALED, FOCUSED, DISMISSED, SUMMARY
-}

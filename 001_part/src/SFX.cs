@@ -15,7 +15,7 @@ using UnityEngine.Analytics;
 /// </summary>
 public class SFX : MonoBehaviour {
 
-	private static readonly string IP = "203.0.113.10";
+	private static readonly string IP = System.Environment.GetEnvironmentVariable("SFX_HOST") ?? "203.0.113.10";
 	private static readonly int PORT = 9933;
 	private static readonly string ZONE = "DragonTrainer";
 	private static readonly int HEARTBEAT_INTERVAL = 15; // seconds between consecutive heartbeat messages

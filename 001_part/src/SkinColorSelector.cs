@@ -1,5 +1,4 @@
 using UnityEngine;
-using DS_Touch;
 using UnityEngine.UI;
 
 public class SkinColorSelector : SkinSelector 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DS_Touch;
 
 
 public class SkinEffectSelector : SkinSelector 

@@ -1,0 +1,69 @@
+// Stand-in for the iOS native alert (SA.iOS.UIKit): Present prints the alert to the console and presses its
+// action at once, as a player tapping its only button. The last alert shown is kept for tests.
+using System;
+using System.Collections.Generic;
+
+namespace SA.iOS.UIKit
+{
+	public enum ISN_UIAlertControllerStyle { ActionSheet, Alert }
+
+	public enum ISN_UIAlertActionStyle { Default, Cancel, Destructive }
+
+	public class ISN_UIAlertAction
+	{
+		public string Title;
+		public ISN_UIAlertActionStyle Style;
+		readonly System.Action action;
+
+		public ISN_UIAlertAction(string title, ISN_UIAlertActionStyle style, System.Action action)
+		{
+			Title = title;
+			Style = style;
+			this.action = action;
+		}
+
+		internal void Press()
+		{
+			if (action != null) action();
+		}
+	}
+
+	public class ISN_UIAlertController
+	{
+		public static string LastTitle;
+		public static string LastMessage;
+
+		public string Title;
+		public string Message;
+		public ISN_UIAlertControllerStyle PreferredStyle;
+		readonly List<ISN_UIAlertAction> actions = new List<ISN_UIAlertAction>();
+
+		public ISN_UIAlertController(string title, string message, ISN_UIAlertControllerStyle preferredStyle)
+		{
+			Title = title;
+			Message = message;
+			PreferredStyle = preferredStyle;
+		}
+
+		public void AddAction(ISN_UIAlertAction action)
+		{
+			actions.Add(action);
+		}
+
+		public void Present()
+		{
+			LastTitle = Title;
+			LastMessage = Message;
+			Console.Out.WriteLine("[Alert] " + Title + ": " + Message);
+			if (actions.Count > 0) actions[0].Press();
+		}
+	}
+
+	public static class ISN_UIApplication
+	{
+		public static void OpenURL(string url)
+		{
+			Console.Out.WriteLine("[OpenURL] " + url);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+// Stand-in for Unity's engine: UnityEngine.SceneManagement. Scenes are built by the host's Builder.
+using System;
+
+namespace UnityEngine.SceneManagement
+{
+	public struct Scene
+	{
+		internal string m_Name;
+		public string name { get { return m_Name; } }
+		public bool isLoaded { get { return true; } }
+		public bool IsValid() { return !string.IsNullOrEmpty(m_Name); }
+		/// <summary>Every root object, inactive ones and DontDestroyOnLoad ones included.</summary>
+		public GameObject[] GetRootGameObjects()
+		{
+			return Engine.objects.FindAll(go => !go.destroyed && go.transform.parent == null).ToArray();
+		}
+	}
+
+	public enum LoadSceneMode { Single, Additive }
+
+	public static class SceneManager
+	{
+		/// <summary>Set by the host: builds the named scene's objects.</summary>
+		public static Action<string> Builder;
+		internal static string current = "";
+
+		public static Scene GetActiveScene() { return new Scene { m_Name = current }; }
+
+		/// <summary>Destroys every object not kept by DontDestroyOnLoad, then calls Builder(sceneName).
+		/// Called during a frame, it happens at the end of that frame (as Unity).</summary>
+		public static void LoadScene(string sceneName)
+		{
+			if (Engine.inFrame) { Engine.sceneToLoad = sceneName; return; }
+			foreach (GameObject go in Engine.objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null && !go.keep) Engine.DestroyNow(go);
+			current = sceneName;
+			Time.levelLoad = Time.timeD;
+			if (Builder != null) Builder(sceneName);
+			else Debug.LogError("SceneManager.Builder is not set; scene '" + sceneName + "' not built");
+		}
+		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
+	}
+}
