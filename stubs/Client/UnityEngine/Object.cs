@@ -33,8 +33,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Transform parent) { return Clone.Make(original, parent, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
 		{
-			Object o = Clone.Make(original, parent, false, Vector3.zero, Quaternion.identity, instantiateInWorldSpace);
-			return o;
+			return Clone.Make(original, parent, false, Vector3.zero, Quaternion.identity, instantiateInWorldSpace);
 		}
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Make(original, null, true, position, rotation); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone.Make(original, parent, true, position, rotation); }

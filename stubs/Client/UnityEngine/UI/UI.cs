@@ -67,13 +67,7 @@ namespace UnityEngine.UI
 		public float value
 		{
 			get { return m_Value; }
-			set
-			{
-				float v = Mathf.Clamp(value, minValue, maxValue);
-				if (wholeNumbers) v = Mathf.Round(v);
-				if (v == m_Value) return;
-				m_Value = v;
-			}
+			set { m_Value = wholeNumbers ? Mathf.Round(Mathf.Clamp(value, minValue, maxValue)) : Mathf.Clamp(value, minValue, maxValue); }
 		}
 	}
 

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds the start's scenes in the test process against the server stand-in on 127.0.0.1 and steps the frame
+/// loop, as the start does in real time.
+/// </summary>
+public static class Harness
+{
+	private static bool serverStarted;
+	private static int players;
+
+	/// <summary>A new world: no objects, no prefs, the game's static singletons cleared, then the scene.</summary>
+	public static void Load(string scene, bool server = true)
+	{
+		Environment.SetEnvironmentVariable("SFX_HOST", "127.0.0.1");
+		// The previous test's connection ends as it does when the app quits.
+		Engine.Quit();
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		ResetStatics();
+		if (server && !serverStarted)
+		{
+			GameServer.Server.Start();
+			serverStarted = true;
+		}
+		// Each test logs in as a new player.
+		PlayerPrefs.SetString("LOGIN_NAME", "tester" + (++players) + "_" + Environment.ProcessId);
+		SceneManager.Builder = Scenes.Build;
+		SceneManager.LoadScene(scene);
+	}
+
+	private static Dictionary<FieldInfo, object> initial;
+
+	/// <summary>The game's statics as a new process has them: singletons cleared, other values as first read.</summary>
+	private static void ResetStatics()
+	{
+		if (initial == null)
+		{
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(SFX).Assembly.GetTypes())
+			{
+				if (type.ContainsGenericParameters) continue;
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> field in initial)
+		{
+			object value = field.Value;
+			field.Key.SetValue(null, value is UnityEngine.Object || value is Delegate ? null : value);
+		}
+	}
+
+	/// <summary>Steps frames of 20 ms of game time for the given seconds, letting the network thread deliver.</summary>
+	public static void Run(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 0.02f)
+		{
+			Engine.Step(0.02f);
+			Thread.Sleep(1);
+		}
+	}
+
+	/// <summary>Steps frames until the condition holds; fails after the timeout (game seconds).</summary>
+	public static void RunUntil(Func<bool> condition, float timeout = 10, string what = "condition")
+	{
+		for (float t = 0; t < timeout; t += 0.02f)
+		{
+			if (condition()) return;
+			Engine.Step(0.02f);
+			Thread.Sleep(2);
+		}
+		Assert.Fail("Timed out waiting for " + what + "\n" + Host.Screen());
+	}
+
+	/// <summary>Logs in through the start's own connection and waits until the overlay has hidden.</summary>
+	public static void LoggedIn()
+	{
+		RunUntil(() => PlayerProfile.getInstance().GetLevel() > 0 && !AppCanvas.getInstance().imageConnecting.gameObject.activeSelf, 20, "login");
+		Run(0.1f);
+	}
+
+	public static bool Active(string name)
+	{
+		return Host.Find(name) != null;
+	}
+
+	public static string Text(string name)
+	{
+		return Host.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+	}
+}
