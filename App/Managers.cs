@@ -16,6 +16,7 @@ public static partial class Scenes
 		Add<SFX>("SFX", r);
 		Add<PlayerProfile>("PlayerProfile", r);
 		Add<NotifyManager>("NotifyManager", r);
+		Add<GameManager>("GameManager", r);
 
 		SoundManager sound = Add<SoundManager>("SoundManager", r);
 		GameObject s = sound.gameObject;
