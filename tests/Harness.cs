@@ -14,7 +14,6 @@ using Xunit;
 /// </summary>
 public static class Harness
 {
-	private static bool serverStarted;
 	private static int players;
 
 	/// <summary>A new world: no objects, no prefs, the game's static singletons cleared, then the scene.</summary>
@@ -26,11 +25,9 @@ public static class Harness
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		ResetStatics();
-		if (server && !serverStarted)
-		{
-			GameServer.Server.Start();
-			serverStarted = true;
-		}
+		// Start keeps a running server; a test without one stops it, and the next test starts it again.
+		if (server) GameServer.Server.Start();
+		else GameServer.Server.Stop();
 		// Each test logs in as a new player.
 		PlayerPrefs.SetString("LOGIN_NAME", "tester" + (++players) + "_" + Environment.ProcessId);
 		SceneManager.Builder = Scenes.Build;
