@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using GameServer;
+using Sfs2X;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 13: battles from the menu through the start's scenes against the server stand-in.</summary>
+public class BattleTests
+{
+	/// <summary>The server's chances always fall on the last choice: the bot always charges, so it never hits.</summary>
+	class Last : System.Random
+	{
+		public override int Next(int max) { return max - 1; }
+		public override int Next(int min, int max) { return max - 1; }
+	}
+
+	static GameManager Game { get { return GameManager.getInstance(); } }
+
+	/// <summary>The battle on the server, and my side of it (a quick join's A).</summary>
+	static Battle battle;
+	static Fighter Me { get { return battle.A; } }
+
+	static List<ButtonAction> Enabled()
+	{
+		return new List<ButtonAction>(UnityEngine.Object.FindObjectsOfType<ButtonAction>()).FindAll(b => b.IsEnabled());
+	}
+
+	static void Menu()
+	{
+		Harness.Load("MainMenu");
+		Harness.LoggedIn();
+	}
+
+	/// <summary>Into the battle the tap asked for, until my buttons are up.</summary>
+	static void Join(string obj, string method)
+	{
+		Host.Tap(obj, method);
+		MyTurn();
+		lock (Server.Lock) battle = Battles.Of(Server.Sessions.Find(x => x.UserId == PlayerProfile.getInstance().GetUserId()));
+	}
+
+	static void MyTurn()
+	{
+		Harness.RunUntil(() => Game.IsOver() || Enabled().Count > 0, 20, "my turn");
+	}
+
+	static void Play(string button)
+	{
+		int turn = Game.GetTurn();
+		Host.Tap(button, "Clicked");
+		Harness.RunUntil(() => Game.GetTurn() > turn || Game.IsOver(), 20, "the round");
+	}
+
+	static void BackInMenu()
+	{
+		Harness.RunUntil(() => Harness.Active("SceneMainMenu"), 10, "the menu");
+		Harness.Run(0.5f);
+	}
+
+	[Fact]
+	public void Job13_QuickJoinPlaysAWholeBattleToTheMenu()
+	{
+		System.Random random = Rules.Random;
+		Rules.Random = new Last();
+		try
+		{
+			Menu();
+			Join("SceneMainMenu", "ClickedQuickJoin");
+			Host.Tap("PlayerBarLeft/Dialog", "Speak", "2");
+			Assert.Equal("Well played!", Harness.Text("PlayerBarLeft/Dialog/Bubble/Message"));
+			Harness.RunUntil(() => Harness.Active("PlayerBarRight/Dialog/Bubble"), 5, "the bot's answer");
+			Host.Tap("OffensePanelLeft/SkillBox1", "ClickedInfo");
+			Assert.Equal("Level 1", Harness.Text("SkillInfo/Level/Text"));
+			int turns = 0;
+			while (!Game.IsOver())
+			{
+				// A player taps a skill that can hurt when there is one, else charges.
+				List<ButtonAction> enabled = Enabled();
+				Play((enabled.Find(b => b.GetSkillType() != SkillType.CHARGE) ?? enabled[0]).name);
+				turns++;
+				lock (Server.Lock) Assert.Equal(Me.Hp + "/" + Me.Energy + " " + battle.B.Hp + "/" + battle.B.Energy, Harness.Text("PlayerBarLeft/HealthBar/Value") + "/"
+					+ Harness.Text("PlayerBarLeft/EnergyBar/Value") + " " + Harness.Text("PlayerBarRight/HealthBar/Value") + "/" + Harness.Text("PlayerBarRight/EnergyBar/Value"));
+				MyTurn();
+			}
+			Assert.Equal("You win!\n+30 trophies", Harness.Text("GameDialog/Message"));
+			Assert.Equal(turns, GameObject.FindObjectsOfType<MoveSet>().Length);
+			BackInMenu();
+			Assert.Equal("LEGENDARY CHEST", Harness.Text("Slot1/ChestLegendary(Clone)/Name"));
+			Host.Tap("SceneMainMenu", "ClickedProfile");
+			Assert.Equal("30", Harness.Text("PlayerProfilePanel/Trophies"));
+		}
+		finally
+		{
+			Rules.Random = random;
+		}
+	}
+
+	[Fact]
+	public void Job13_PairingClassFollowsTheCategoryOrder()
+	{
+		bool swap;
+		Assert.Equal("Melee_vs_RangeAttack", GameManager.GetPairing(SkillType.FIRE, SkillType.ATTACK, out swap));
+		Assert.True(swap);
+		Assert.Equal("Melee_vs_RangeAttack", GameManager.GetPairing(SkillType.ATTACK, SkillType.FIRE, out swap));
+		Assert.False(swap);
+		// No class plays fire against flying, nor a turn without a choice: the bars only move.
+		Assert.Null(GameManager.GetPairing(SkillType.FIRE, SkillType.FLY, out swap));
+		Assert.Null(GameManager.GetPairing(SkillType.ATTACK, SkillType.NONE, out swap));
+	}
+
+	[Fact]
+	public void Job13_ButtonsFollowMyRoleAndValidSkills()
+	{
+		Menu();
+		Join("SceneMainMenu", "ClickedQuickJoin");
+		for (int turn = 1; turn <= 2; turn++)
+		{
+			bool offense = Game.GetOffensePlayer() == Game.GetMe();
+			Assert.Equal(offense, Harness.Active("ButtonATTACK"));
+			Assert.Equal(!offense, Harness.Active("ButtonCOUNTER"));
+			List<string> valid;
+			lock (Server.Lock) valid = battle.Valid(Me);
+			foreach (ButtonAction b in GameObject.FindObjectsOfType<ButtonAction>())
+			{
+				Assert.Equal(valid.Contains(b.GetSkillType().ToString()), b.IsEnabled());
+			}
+			if (turn == 1) Play(offense ? "ButtonATTACK" : "ButtonCOUNTER");
+			MyTurn();
+		}
+		// Energy 5 of the 10 that HEAL costs: its button explains and sends nothing.
+		Assert.False(Host.Find("ButtonHEAL").GetComponent<ButtonAction>().IsEnabled());
+		Host.Tap("ButtonHEAL", "Clicked");
+		Assert.Equal(NotifyMessage.MESSAGE_MORE_ENERGY, Harness.Text("NotifyMessage/Text"));
+		Harness.Run(0.5f);
+		lock (Server.Lock) Assert.Null(Me.Choice);
+	}
+
+	[Fact]
+	public void Job13_LastFiveSecondsWarnAndTimeUpPlaysNone()
+	{
+		Battles.TimePerTurn = 6;
+		Battles.StartAllowance = 0;
+		try
+		{
+			Menu();
+			Join("SceneMainMenu", "ClickedQuickJoin");
+			Harness.RunUntil(() => Harness.Text("GameBar/Timer") == "5", 5, "5 s left");
+			Assert.True(Harness.Active("GameBar/TimerRed"));
+			Assert.False(SoundManager.getInstance().audioStomp.isPlaying);
+			Harness.RunUntil(() => Harness.Text("GameBar/Timer") == "4", 5, "4 s left");
+			Assert.True(SoundManager.getInstance().audioStomp.isPlaying);
+			Harness.RunUntil(() => Game.GetTurn() == 2, 200, "the time-up");
+			Assert.Equal(SkillType.NONE, Game.GetMe().skill);
+		}
+		finally
+		{
+			Battles.TimePerTurn = 15;
+			Battles.StartAllowance = 2;
+		}
+	}
+
+	[Fact]
+	public void Job13_OpponentLeavingEndsTheBattle()
+	{
+		Menu();
+		// The friend is a bare client on the wire: the engine's one world holds one SFX.
+		SmartFox friend = new SmartFox();
+		friend.Connect("127.0.0.1", Server.Port);
+		Assert.True(SpinWait.SpinUntil(() => friend.IsConnected, 5000));
+		SFSObject login = new SFSObject();
+		login.PutUtfString("version", "9");
+		friend.Send(new LoginRequest("friend" + Environment.ProcessId, "", "DragonTrainer", login));
+		SFSObject code = new SFSObject();
+		code.PutUtfString("privateCode", "leave");
+		friend.Send(new ExtensionRequest("friendMatch", code));
+		Host.Type("PrivateCode", "leave");
+		Join("SceneMainMenu", "ClickedFriendMatch");
+		friend.Disconnect();
+		Harness.RunUntil(() => Game.IsOver(), 10, "the leave");
+		Assert.Equal("Your opponent left the battle.", Harness.Text("GameDialog/Message"));
+		BackInMenu();
+	}
+
+	[Fact]
+	public void Job13_TutorialEnablesOnlyItsTargetSkill()
+	{
+		Menu();
+		Host.Tap("SceneMainMenu", "ClickedSettings");
+		Join("SettingPanel", "ClickedTutorial");
+		SkillType target = Game.GetTargetSkill();
+		Assert.Equal(new List<ButtonAction> { Host.Find("Button" + target).GetComponent<ButtonAction>() }, Enabled());
+		TutorialFinger finger = Assert.Single(GameObject.FindObjectsOfType<TutorialFinger>());
+		Assert.Equal(target, finger.transform.parent.GetComponent<GameSkillBox>().GetSkillInfo().type);
+		Assert.Contains("use " + Harness.Text("Button" + target + "/Text"), Harness.Text("NotifyMessage/Text"));
+		Host.Tap(Array.Find(GameObject.FindObjectsOfType<ButtonAction>(), b => !b.IsEnabled()).name, "Clicked");
+		Assert.Equal(NotifyMessage.MESSAGE_USE_SKILL_LATER, Harness.Text("NotifyMessage/Text"));
+		Play("Button" + target);
+		Assert.Equal(target, Game.GetMe().skill);
+	}
+}
