@@ -287,16 +287,7 @@ public static partial class Scenes
 	/// </summary>
 	static DragonSkin MenuDragon(Transform root, Transform prefabs)
 	{
-		DragonSkin dragon = Add<DragonSkin>("Dragon", root);
-		dragon.neckCarapace = Part(dragon, "DragonCarapace");
-		dragon.head1 = Part(dragon, "DragonHeadA");
-		dragon.head2 = Part(dragon, "DragonHeadB");
-		dragon.head3 = Part(dragon, "DragonHeadC");
-		dragon.tail1 = Part(dragon, "DragonTailA");
-		dragon.tail2 = Part(dragon, "DragonTailB");
-		dragon.fins = Part(dragon, "DragonFins");
-		dragon.spikes = Part(dragon, "DragonSpikes");
-		dragon.body = Part(dragon, "DragonBody");
+		DragonSkin dragon = Dragon("Dragon", root, true);
 		dragon.effectPrefabs = new GameObject[4];
 		for (int i = 0; i < 4; i++) dragon.effectPrefabs[i] = Add<PSMeshRendererUpdater>("DragonEffect" + i, prefabs).gameObject;
 		return dragon;

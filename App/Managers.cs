@@ -53,17 +53,8 @@ public static partial class Scenes
 
 		// The normal dragon: a DragonSkin whose parts hold the default materials.
 		AssetBundleLoader loader = Add<AssetBundleLoader>("AssetBundleLoader", r);
-		DragonSkin dragon = Add<DragonSkin>("DragonNormal", loader.transform, false);
+		DragonSkin dragon = Dragon("DragonNormal", loader.transform, false);
 		loader.dragonNormal = dragon.gameObject;
-		dragon.neckCarapace = Part(dragon, "DragonCarapace");
-		dragon.head1 = Part(dragon, "DragonHeadA");
-		dragon.head2 = Part(dragon, "DragonHeadB");
-		dragon.head3 = Part(dragon, "DragonHeadC");
-		dragon.tail1 = Part(dragon, "DragonTailA");
-		dragon.tail2 = Part(dragon, "DragonTailB");
-		dragon.fins = Part(dragon, "DragonFins");
-		dragon.spikes = Part(dragon, "DragonSpikes");
-		dragon.body = Part(dragon, "DragonBody");
 		dragon.effectPrefabs = new GameObject[0];
 
 		QualityAutomater quality = Add<QualityAutomater>("QualityAutomater", r);
@@ -88,8 +79,23 @@ public static partial class Scenes
 	{
 		AudioSource source = obj.AddComponent<AudioSource>();
 		source.clip = new AudioClip(clip);
-		source.playOnAwake = false;
 		return source;
+	}
+
+	/// <summary>A DragonSkin with its nine parts, each holding its own material.</summary>
+	static DragonSkin Dragon(string name, Transform parent, bool active)
+	{
+		DragonSkin dragon = Add<DragonSkin>(name, parent, active);
+		dragon.neckCarapace = Part(dragon, "DragonCarapace");
+		dragon.head1 = Part(dragon, "DragonHeadA");
+		dragon.head2 = Part(dragon, "DragonHeadB");
+		dragon.head3 = Part(dragon, "DragonHeadC");
+		dragon.tail1 = Part(dragon, "DragonTailA");
+		dragon.tail2 = Part(dragon, "DragonTailB");
+		dragon.fins = Part(dragon, "DragonFins");
+		dragon.spikes = Part(dragon, "DragonSpikes");
+		dragon.body = Part(dragon, "DragonBody");
+		return dragon;
 	}
 
 	static GameObject Part(DragonSkin dragon, string material)

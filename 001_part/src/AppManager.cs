@@ -67,7 +67,6 @@ public class AppManager : MonoBehaviour
 	public void SetDailyReward(string dailyReward) { this.dailyReward = dailyReward; }
 	public string GetQuestArray() { return questArray; }
 	public void SetQuestArray(string questArray) { this.questArray = questArray; }
-	public int GetQuestWaitTime() { return questWaitTime; }
 	public void SetQuestWaitTime(int questWaitTime) { this.questWaitTime = questWaitTime; }
 
 	public LevelUpInfo GetLevelUpInfo() { return levelUpInfo; }

@@ -29,7 +29,6 @@ public class PlayerProfile : MonoBehaviour {
 
 	private int userId;
 	private int wins;
-	private int losses;
 	private int winStreak;
 	private int trophies;
 	private int highestTrophies;
@@ -40,7 +39,6 @@ public class PlayerProfile : MonoBehaviour {
 	private int level; // 0 until the login has set the profile
 	private int hp;
 	private string chestKeys = "NONE;NONE;NONE;NONE";
-	private int maxSkillLevel;
 	private string skinTypeUnlock = string.Empty;
 	private string skinEffectUnlock = string.Empty;
 	private ArenaType arenaType;
@@ -62,7 +60,6 @@ public class PlayerProfile : MonoBehaviour {
 		string chestKeys, int maxSkillLevel, string skinTypeUnlock, string skinEffectUnlock, ArenaType arenaType, string lastDailyClaim) {
 		this.userId = userId;
 		this.wins = wins;
-		this.losses = losses;
 		this.trophies = trophies;
 		this.highestTrophies = highestTrophies;
 		this.coins = coins;
@@ -72,7 +69,6 @@ public class PlayerProfile : MonoBehaviour {
 		this.level = level;
 		this.hp = hp;
 		this.chestKeys = chestKeys;
-		this.maxSkillLevel = maxSkillLevel;
 		this.skinTypeUnlock = skinTypeUnlock;
 		this.skinEffectUnlock = skinEffectUnlock;
 		this.arenaType = arenaType;
@@ -90,7 +86,6 @@ public class PlayerProfile : MonoBehaviour {
 
 	public int GetUserId() { return userId; }
 	public int GetWins() { return wins; }
-	public int GetLosses() { return losses; }
 	public int GetWinStreak() { return winStreak; }
 	public int GetTrophies() { return trophies; }
 	public int GetHighestBattlePoint() { return highestTrophies; }
@@ -100,7 +95,6 @@ public class PlayerProfile : MonoBehaviour {
 	public int GetXPNext() { return xpNext; }
 	public int GetLevel() { return level; }
 	public int GetHP() { return hp; }
-	public int GetMaxSkillLevel() { return maxSkillLevel; }
 	public ArenaType GetArena() { return arenaType; }
 	public string GetLastDailyClaim() { return lastDailyClaim; }
 	public string GetSkinTypeUnlock() { return skinTypeUnlock; }
@@ -134,13 +128,12 @@ public class PlayerProfile : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A finished battle: the server's new trophy total, and the wins, losses and win streak it
+	/// A finished battle: the server's new trophy total, and the wins and win streak it
 	/// changes.
 	/// </summary>
 	public void AddGameResult(GameResult result, int trophies) {
 		if (result == GameResult.WIN) { wins++; winStreak++; }
 		else winStreak = 0;
-		if (result == GameResult.LOSE) losses++;
 		this.trophies = trophies;
 		if (trophies > highestTrophies) highestTrophies = trophies;
 	}

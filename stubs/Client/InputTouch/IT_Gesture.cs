@@ -2,11 +2,7 @@
 // multi-tap or a swipe through IT_Gesture.MultiTap / IT_Gesture.Swiping, which raise the package's events.
 using UnityEngine;
 
-public class Tap
-{
-	public Vector2 pos;
-	public int count;
-}
+public class Tap { }
 
 public class SwipeInfo
 {

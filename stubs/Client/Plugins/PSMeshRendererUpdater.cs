@@ -1,13 +1,7 @@
-// Stand-in for the mesh effect pack's PSMeshRendererUpdater: it binds a particle effect to a mesh; here it only
-// remembers the mesh object.
+// Stand-in for the mesh effect pack's PSMeshRendererUpdater: it binds a particle effect to a mesh; here it does nothing.
 using UnityEngine;
 
 public class PSMeshRendererUpdater : MonoBehaviour
 {
-	public GameObject MeshObject;
-
-	public void UpdateMeshEffect(GameObject go)
-	{
-		MeshObject = go;
-	}
+	public void UpdateMeshEffect(GameObject go) { }
 }

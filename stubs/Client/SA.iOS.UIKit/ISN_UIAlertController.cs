@@ -5,20 +5,16 @@ using System.Collections.Generic;
 
 namespace SA.iOS.UIKit
 {
-	public enum ISN_UIAlertControllerStyle { ActionSheet, Alert }
+	public enum ISN_UIAlertControllerStyle { Alert }
 
-	public enum ISN_UIAlertActionStyle { Default, Cancel, Destructive }
+	public enum ISN_UIAlertActionStyle { Default }
 
 	public class ISN_UIAlertAction
 	{
-		public string Title;
-		public ISN_UIAlertActionStyle Style;
 		readonly System.Action action;
 
 		public ISN_UIAlertAction(string title, ISN_UIAlertActionStyle style, System.Action action)
 		{
-			Title = title;
-			Style = style;
 			this.action = action;
 		}
 
@@ -33,16 +29,13 @@ namespace SA.iOS.UIKit
 		public static string LastTitle;
 		public static string LastMessage;
 
-		public string Title;
-		public string Message;
-		public ISN_UIAlertControllerStyle PreferredStyle;
+		readonly string Title, Message;
 		readonly List<ISN_UIAlertAction> actions = new List<ISN_UIAlertAction>();
 
 		public ISN_UIAlertController(string title, string message, ISN_UIAlertControllerStyle preferredStyle)
 		{
 			Title = title;
 			Message = message;
-			PreferredStyle = preferredStyle;
 		}
 
 		public void AddAction(ISN_UIAlertAction action)

@@ -24,15 +24,12 @@ namespace Sfs2X.Entities.Data
 		string[] GetUtfStringArray(string key);
 		ISFSObject GetSFSObject(string key);
 		bool ContainsKey(string key);
-		string[] GetKeys();
 		string ToJson();
 	}
 
 	public class SFSObject : ISFSObject
 	{
 		private readonly Dictionary<string, object> data = new Dictionary<string, object>();
-
-		public static SFSObject NewInstance() { return new SFSObject(); }
 
 		public void PutInt(string key, int value) { data[key] = value; }
 		public void PutBool(string key, bool value) { data[key] = value; }
@@ -55,7 +52,6 @@ namespace Sfs2X.Entities.Data
 		public string[] GetUtfStringArray(string key) { return Get<string[]>(key); }
 		public ISFSObject GetSFSObject(string key) { return Get<ISFSObject>(key); }
 		public bool ContainsKey(string key) { return data.ContainsKey(key); }
-		public string[] GetKeys() { return new List<string>(data.Keys).ToArray(); }
 
 		public override string ToString() { return ToJson(); }
 

@@ -125,11 +125,9 @@ namespace Sfs2X
 			}
 			catch (Exception) { }
 
-			bool manual;
 			lock (writeLock)
 			{
-				manual = client != tcp;
-				if (!manual)
+				if (client == tcp)
 				{
 					client = null;
 					writer = null;
@@ -138,7 +136,6 @@ namespace Sfs2X
 			connected = false;
 			tcp.Close();
 			mySelf = null;
-			Dispatch(SFSEvent.CONNECTION_LOST, "reason", manual ? "manual" : "unknown");
 		}
 
 		private void Receive(SFSObject msg)

@@ -1,4 +1,4 @@
-// Stand-in for SimpleJSON (JSONNode, JSON.Parse): parsing is handed to System.Text.Json; a node reads as its
+// Stand-in for SimpleJSON (JSONNode.Parse): parsing is handed to System.Text.Json; a node reads as its
 // text (a number's text for numbers, a string's value for strings).
 using System.Text.Json;
 
@@ -36,19 +36,6 @@ namespace SimpleJSON
 			}
 		}
 
-		/// <summary>Items of an array or keys of an object; 0 otherwise.</summary>
-		public int Count
-		{
-			get
-			{
-				if (element.ValueKind == JsonValueKind.Array) return element.GetArrayLength();
-				int n = 0;
-				if (element.ValueKind == JsonValueKind.Object)
-					foreach (JsonProperty p in element.EnumerateObject()) n++;
-				return n;
-			}
-		}
-
 		/// <summary>A string's value, a number's or literal's text; "" for arrays and objects.</summary>
 		public string Value
 		{
@@ -73,14 +60,6 @@ namespace SimpleJSON
 		public override string ToString()
 		{
 			return element.GetRawText();
-		}
-	}
-
-	public static class JSON
-	{
-		public static JSONNode Parse(string aJSON)
-		{
-			return JSONNode.Parse(aJSON);
 		}
 	}
 }

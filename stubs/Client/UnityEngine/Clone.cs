@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	internal static class Clone
 	{
-		internal static Object Make(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot, bool worldStays = false)
+		internal static Object Make(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject;
@@ -25,7 +25,7 @@ namespace UnityEngine
 			Vector3 wp = src.transform.position;
 			Quaternion wr = src.transform.rotation;
 			if (parent != null) { t.parentT = parent; parent.children.Add(t); }
-			if (parent == null || worldStays) { t.position = wp; t.rotation = wr; }
+			if (parent == null) { t.position = wp; t.rotation = wr; }
 			if (setPose) { t.position = pos; t.rotation = rot; }
 			if (root.activeInHierarchy) Engine.ActiveChanged(root, true);
 			Object r;
@@ -38,7 +38,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name);
 			if (src.transform is RectTransform) go.UseRectTransform();
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.m_Active = src.m_Active;
 			go.transform.CopyFrom(src.transform);
 			if (parent != null) { go.transform.parentT = parent; parent.children.Add(go.transform); }

@@ -22,10 +22,8 @@ namespace UnityEngine
 		public static void Step(float deltaTime)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
-			Time.deltaTime = deltaTime * Time.timeScale;
-			Time.timeD += Time.deltaTime;
-			Time.unscaledTimeD += deltaTime;
+			Time.deltaTime = deltaTime;
+			Time.timeD += deltaTime;
 			inFrame = true;
 			try
 			{
@@ -86,7 +84,7 @@ namespace UnityEngine
 			UnityEngine.Advertisements.Advertisement.Clear();
 			UnityEngine.SceneManagement.SceneManager.current = "";
 			Time.Reset();
-			Input.Clear();
+			Input.EndFrame();
 			Application.quitRequested = false;
 			GUI.labels.Clear();
 			try { DG.Tweening.DOTween.Clear(); }
@@ -225,24 +223,14 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static double timeD, unscaledTimeD;
+		internal static double timeD;
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get { return (float)timeD; } }
-		public static float unscaledTime { get { return (float)unscaledTimeD; } }
-		public static float realtimeSinceStartup { get { return (float)unscaledTimeD; } }
-		public static float timeSinceLevelLoad { get { return (float)(timeD - levelLoad); } }
-		internal static double levelLoad;
-		public static int frameCount { get; internal set; }
-		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
+		internal static int frameCount;
 
 		internal static void Reset()
 		{
-			timeD = unscaledTimeD = levelLoad = 0;
-			deltaTime = unscaledDeltaTime = 0;
-			frameCount = 0;
-			timeScale = 1f;
+			timeD = deltaTime = frameCount = 0;
 		}
 	}
 }

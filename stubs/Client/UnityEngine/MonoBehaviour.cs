@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -46,7 +45,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { Engine.invokes.RemoveAll(p => ReferenceEquals(p.owner, this)); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => ReferenceEquals(p.owner, this) && p.method == methodName); }
-		public bool IsInvoking() { return Engine.invokes.Exists(p => ReferenceEquals(p.owner, this)); }
 		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(p => ReferenceEquals(p.owner, this) && p.method == methodName); }
 
 		/// <summary>Runs at once up to the first yield; the frame loop resumes it.</summary>
@@ -60,23 +58,12 @@ namespace UnityEngine
 			}
 			Coroutine c = new Coroutine();
 			c.owner = this;
-			c.root = routine;
 			c.stack.Push(routine);
 			Engine.coroutines.Add(c);
 			c.Advance();
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
-			return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (ReferenceEquals(c.owner, this) && c.root == routine) c.Stop();
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in Engine.coroutines.ToArray())
@@ -92,12 +79,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal double waitUntil;

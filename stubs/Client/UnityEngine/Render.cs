@@ -5,72 +5,18 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width = 1, height = 1;
-	}
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
-
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-		public Rect rect;
-		public Vector2 pivot;
-		/// <summary>A blank placeholder sprite (the stand-in allows it; Unity uses Sprite.Create).</summary>
-		public Sprite() { }
-		public Sprite(string name) { this.name = name; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			Sprite s = new Sprite();
-			s.texture = texture; s.rect = rect; s.pivot = pivot;
-			return s;
-		}
-	}
-
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { Shader s = new Shader(); s.name = name; return s; }
-	}
+	/// <summary>A blank placeholder sprite (the stand-in allows new Sprite(); Unity uses Sprite.Create).</summary>
+	public class Sprite : Object { }
 
 	public class Material : Object
 	{
-		internal Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		internal Dictionary<string, float> floats = new Dictionary<string, float>();
-		internal Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public Shader shader;
-
 		public Material() { }
 		public Material(string name) { this.name = name; }
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { name = source.name; shader = source.shader; CopyPropertiesFromMaterial(source); }
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public void SetColor(string n, Color c) { colors[n] = c; }
-		public Color GetColor(string n) { Color c; return colors.TryGetValue(n, out c) ? c : Color.white; }
-		public void SetFloat(string n, float v) { floats[n] = v; }
-		public float GetFloat(string n) { float v; floats.TryGetValue(n, out v); return v; }
-		public void SetTexture(string n, Texture t) { textures[n] = t; }
-		public Texture GetTexture(string n) { Texture t; textures.TryGetValue(n, out t); return t; }
-		public bool HasProperty(string n) { return colors.ContainsKey(n) || floats.ContainsKey(n) || textures.ContainsKey(n); }
-
-		public virtual void CopyPropertiesFromMaterial(Material m)
-		{
-			colors = new Dictionary<string, Color>(m.colors);
-			floats = new Dictionary<string, float>(m.floats);
-			textures = new Dictionary<string, Texture>(m.textures);
-		}
-
-		internal override Object CloneAsset()
-		{
-			Material m = (Material)base.CloneAsset();
-			m.CopyPropertiesFromMaterial(this);
-			return m;
-		}
+		public virtual void CopyPropertiesFromMaterial(Material m) { }
 	}
 
 	public enum ProceduralPropertyType { Boolean, Float, Vector2, Vector3, Vector4, Color3, Color4, Enum, Texture, String }
@@ -78,12 +24,7 @@ namespace UnityEngine
 	public sealed class ProceduralPropertyDescription
 	{
 		public string name;
-		public string label;
-		public string group = "";
 		public ProceduralPropertyType type;
-		public bool hasRange;
-		public float minimum, maximum = 1, step;
-		public string[] enumOptions = new string[0];
 		internal ProceduralPropertyDescription Copy() { return (ProceduralPropertyDescription)MemberwiseClone(); }
 	}
 
@@ -108,7 +49,7 @@ namespace UnityEngine
 		public void AddProceduralProperty(string n, ProceduralPropertyType type, object value)
 		{
 			ProceduralPropertyDescription d = descriptions.Find(x => x.name == n);
-			if (d == null) { d = new ProceduralPropertyDescription { name = n, label = n }; descriptions.Add(d); }
+			if (d == null) { d = new ProceduralPropertyDescription { name = n }; descriptions.Add(d); }
 			d.type = type;
 			values[n] = value;
 		}
@@ -121,7 +62,6 @@ namespace UnityEngine
 		T Get<T>(string n) { object v; return values.TryGetValue(n, out v) && v is T ? (T)v : default(T); }
 
 		public ProceduralPropertyDescription[] GetProceduralPropertyDescriptions() { return descriptions.ToArray(); }
-		public bool HasProceduralProperty(string n) { return values.ContainsKey(n); }
 		public bool GetProceduralBoolean(string n) { return Get<bool>(n); }
 		public void SetProceduralBoolean(string n, bool v) { Set(n, ProceduralPropertyType.Boolean, v); }
 		public float GetProceduralFloat(string n) { return Get<float>(n); }
@@ -141,7 +81,7 @@ namespace UnityEngine
 			rebuildFrame = Time.frameCount;
 			if (!rebuilding.Contains(this)) rebuilding.Add(this);
 		}
-		public void RebuildTexturesImmediately() { processing = false; rebuilding.Remove(this); rebuildCount++; }
+		void RebuildTexturesImmediately() { processing = false; rebuilding.Remove(this); rebuildCount++; }
 		public static void StopRebuilds()
 		{
 			foreach (ProceduralMaterial m in rebuilding) m.processing = false;
@@ -167,6 +107,7 @@ namespace UnityEngine
 		internal override Object CloneAsset()
 		{
 			ProceduralMaterial m = (ProceduralMaterial)base.CloneAsset();
+			m.CopyPropertiesFromMaterial(this);
 			m.processing = false;
 			return m;
 		}
@@ -179,7 +120,6 @@ namespace UnityEngine
 		bool instanced;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 		public Material sharedMaterial
 		{
 			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
@@ -212,12 +152,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
-		public float orthographicSize = 5f;
-		public bool orthographic;
-		public float depth;
-		public Color backgroundColor = Color.black;
-
 		/// <summary>The first enabled camera tagged MainCamera on an active object (else any active camera).</summary>
 		public static Camera main
 		{
@@ -234,8 +168,6 @@ namespace UnityEngine
 				return any;
 			}
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 	}
 
 	public class TextMesh : Component
@@ -248,8 +180,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
 	}
 
 	public class ParticleSystem : Component
@@ -258,7 +188,6 @@ namespace UnityEngine
 		bool playing;
 		public bool enableEmission { get { return m_Emission; } set { m_Emission = value; } }
 		public bool isPlaying { get { return playing; } }
-		public bool isEmitting { get { return playing && m_Emission; } }
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { playing = true; }
 		public void Stop() { playing = false; }
@@ -267,7 +196,6 @@ namespace UnityEngine
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class GUIStyleState
 	{
@@ -278,8 +206,6 @@ namespace UnityEngine
 	{
 		public int fontSize;
 		public TextAnchor alignment;
-		public FontStyle fontStyle;
-		public bool wordWrap;
 		public GUIStyleState normal = new GUIStyleState();
 	}
 

@@ -7,10 +7,8 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string layer, state;
-		internal float time;
 		/// <summary>The state's name, or "Layer Name.State Name".</summary>
 		public bool IsName(string name) { return name == state || name == layer + "." + state; }
-		public float normalizedTime { get { return time; } }
 	}
 
 	/// <summary>Keeps its parameters and each layer's current state. A trigger moves its layer (layer 0 unless the
@@ -22,8 +20,7 @@ namespace UnityEngine
 
 		[SerializeField] List<Layer> layers = new List<Layer> { new Layer { name = "Base Layer", entry = "Idle", state = "Idle", weight = 1 } };
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public float clipLength = 1f;
-		public float speed = 1f;
+		const float clipLength = 1f;
 
 		/// <summary>Host side: adds layer number layerCount with its entry state and the triggers that drive it.</summary>
 		public int AddLayer(string name, string entryState, params string[] triggers)
@@ -33,12 +30,6 @@ namespace UnityEngine
 			layers.Add(l);
 			return layers.Count - 1;
 		}
-		/// <summary>Host side: the base layer's entry state (default "Idle").</summary>
-		public void SetEntryState(string state) { layers[0].entry = layers[0].state = state; }
-
-		public int layerCount { get { return layers.Count; } }
-		public int GetLayerIndex(string name) { return layers.FindIndex(l => l.name == name); }
-		public string GetLayerName(int i) { return layers[i].name; }
 		public float GetLayerWeight(int i) { return i < layers.Count ? layers[i].weight : 0; }
 		public void SetLayerWeight(int i, float w) { while (layers.Count <= i) layers.Add(new Layer { name = "Layer " + layers.Count, entry = "Idle", state = "Idle" }); layers[i].weight = w; }
 
@@ -49,20 +40,16 @@ namespace UnityEngine
 			l.state = name;
 			l.time = 0;
 		}
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void SetBool(string name, bool v) { parameters[name] = v; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void SetFloat(string name, float v) { parameters[name] = v; }
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public void SetInteger(string name, int v) { parameters[name] = v; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-		public void Play(string state, int layer = 0) { layers[layer].state = state; layers[layer].time = 0; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			if (layerIndex < 0 || layerIndex >= layers.Count) return new AnimatorStateInfo();
 			Layer l = layers[layerIndex];
-			return new AnimatorStateInfo { layer = l.name, state = l.state, time = clipLength > 0 ? l.time / clipLength : 1 };
+			return new AnimatorStateInfo { layer = l.name, state = l.state };
 		}
 
 		internal void Tick()
@@ -70,7 +57,7 @@ namespace UnityEngine
 			foreach (Layer l in layers)
 			{
 				if (l.state == l.entry) continue;
-				l.time += Time.deltaTime * speed;
+				l.time += Time.deltaTime;
 				if (l.time >= clipLength) { l.state = l.entry; l.time = 0; }
 			}
 		}
@@ -79,12 +66,7 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length = 1f;
-		public AudioClip() { }
-		public AudioClip(string name, float length = 1f) { this.name = name; this.length = length; }
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			return new AudioClip(name, frequency > 0 ? (float)lengthSamples / frequency : 0);
-		}
+		public AudioClip(string name) { this.name = name; }
 	}
 
 	/// <summary>Plays nothing; isPlaying is true from Play until the clip's length has passed (or Stop).</summary>
@@ -93,19 +75,16 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		double playEnd = -1;
 		bool playing;
 
 		public bool isPlaying { get { return playing && (loop || Time.timeD < playEnd); } }
 		public void Play() { playing = true; playEnd = Time.timeD + (clip != null ? clip.length : 0); }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 
-	/// <summary>Plain bounds: a box (center, size) or a sphere (center, radius) scaled with the object.</summary>
+	/// <summary>Plain bounds: a box (center, size) scaled with the object.</summary>
 	public class Collider : Component
 	{
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
@@ -117,12 +96,10 @@ namespace UnityEngine
 		internal virtual Vector3 Extents() { return lossy() * 0.5f; }
 		internal Vector3 lossy() { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
 		internal virtual Vector3 Center() { return transform.position; }
-		internal virtual bool IsSphere { get { return false; } }
 
 		internal static bool Overlap(Collider a, Collider b)
 		{
 			Vector3 ca = a.Center(), cb = b.Center(), ea = a.Extents(), eb = b.Extents();
-			if (a.IsSphere && b.IsSphere) return Vector3.Distance(ca, cb) <= ea.x + eb.x;
 			return Math.Abs(ca.x - cb.x) <= ea.x + eb.x && Math.Abs(ca.y - cb.y) <= ea.y + eb.y && Math.Abs(ca.z - cb.z) <= ea.z + eb.z;
 		}
 
@@ -162,15 +139,6 @@ namespace UnityEngine
 		internal override Vector3 Extents() { return Vector3.Scale(size, lossy()) * 0.5f; }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Vector3 Center() { return transform.TransformPoint(center); }
-		internal override Vector3 Extents() { Vector3 s = lossy(); float r = radius * Math.Max(s.x, Math.Max(s.y, s.z)); return new Vector3(r, r, r); }
-		internal override bool IsSphere { get { return true; } }
-	}
-
 	public class AssetBundle : Object
 	{
 		readonly List<Object> assets = new List<Object>();
@@ -185,11 +153,6 @@ namespace UnityEngine
 		}
 		public bool Contains(string name) { return Find(name, typeof(Object)) != null; }
 		public Object LoadAsset(string name) { return Find(name, typeof(Object)); }
-		public Object LoadAsset(string name, Type type) { return Find(name, type); }
-		public T LoadAsset<T>(string name) where T : Object { return (T)Find(name, typeof(T)); }
-		public Object[] LoadAllAssets() { return assets.ToArray(); }
-		public string[] GetAllAssetNames() { return assets.ConvertAll(a => a.name).ToArray(); }
-		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 		Object Find(string name, Type type)
 		{
 			foreach (Object a in assets)

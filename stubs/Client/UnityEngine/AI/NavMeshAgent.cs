@@ -6,27 +6,22 @@ namespace UnityEngine.AI
 		Vector3 m_Destination;
 		bool moving;
 		public float speed = 3.5f;
-		public float stoppingDistance;
-		public bool isStopped;
-		public Vector3 velocity { get; set; }
+		public Vector3 velocity { get; private set; }
 
-		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-		public bool SetDestination(Vector3 target) { m_Destination = target; moving = true; return true; }
-		public bool hasPath { get { return moving; } }
-		public float remainingDistance { get { return moving ? Vector3.Distance(transform.position, m_Destination) : 0; } }
-		public void ResetPath() { moving = false; velocity = Vector3.zero; }
+		public Vector3 destination { get { return m_Destination; } set { m_Destination = value; moving = true; } }
+		void ResetPath() { moving = false; velocity = Vector3.zero; }
 
 		/// <summary>Each frame: a step of speed*deltaTime toward the destination; velocity zero on arrival.</summary>
 		internal void Tick()
 		{
-			if (!moving || isStopped) { velocity = Vector3.zero; return; }
+			if (!moving) { velocity = Vector3.zero; return; }
 			Vector3 pos = transform.position, to = m_Destination - pos;
 			float dist = to.magnitude;
-			if (dist <= Mathf.Max(stoppingDistance, 1e-3f)) { ResetPath(); return; }
+			if (dist <= 1e-3f) { ResetPath(); return; }
 			Vector3 dir = to / dist;
 			transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0, dir.z));
 			float step = speed * Time.deltaTime;
-			if (step >= dist - stoppingDistance) { transform.position = m_Destination - dir * stoppingDistance; ResetPath(); return; }
+			if (step >= dist) { transform.position = m_Destination; ResetPath(); return; }
 			transform.position = pos + dir * step;
 			velocity = dir * speed;
 		}

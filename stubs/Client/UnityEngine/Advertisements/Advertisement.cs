@@ -9,25 +9,14 @@ namespace UnityEngine.Advertisements
 	public class ShowOptions
 	{
 		public Action<ShowResult> resultCallback;
-		public string gamerSid;
 	}
 
 	public static class Advertisement
 	{
 		static readonly List<Action<ShowResult>> pending = new List<Action<ShowResult>>();
-		/// <summary>The result the stand-in ad reports (tests may change it).</summary>
-		public static ShowResult result = ShowResult.Finished;
-		public static bool isInitialized { get { return true; } }
-		public static bool isShowing { get { return pending.Count > 0; } }
-		public static bool IsReady() { return true; }
-		public static bool IsReady(string placementId) { return true; }
-		public static void Initialize(string gameId, bool testMode = false) { }
-		public static void Show() { Show(null, null); }
-		public static void Show(string placementId) { Show(placementId, null); }
-		public static void Show(ShowOptions options) { Show(null, options); }
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Debug.Log("Advertisement: showing " + (placementId ?? "video"));
+			Debug.Log("Advertisement: showing " + placementId);
 			if (options != null && options.resultCallback != null) pending.Add(options.resultCallback);
 		}
 
@@ -37,10 +26,10 @@ namespace UnityEngine.Advertisements
 			pending.Clear();
 			foreach (Action<ShowResult> a in now)
 			{
-				try { a(result); }
+				try { a(ShowResult.Finished); }
 				catch (Exception e) { Engine.LogException(e, null); }
 			}
 		}
-		internal static void Clear() { pending.Clear(); result = ShowResult.Finished; }
+		internal static void Clear() { pending.Clear(); }
 	}
 }

@@ -4,21 +4,13 @@ using System.Text;
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
-
 	public static class Analytics
 	{
-		public static AnalyticsResult CustomEvent(string customEventName)
-		{
-			return CustomEvent(customEventName, null);
-		}
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			StringBuilder sb = new StringBuilder("Analytics: " + customEventName);
-			if (eventData != null)
-				foreach (KeyValuePair<string, object> kv in eventData) sb.Append(" " + kv.Key + "=" + kv.Value);
+			foreach (KeyValuePair<string, object> kv in eventData) sb.Append(" " + kv.Key + "=" + kv.Value);
 			Debug.Log(sb.ToString());
-			return AnalyticsResult.Ok;
 		}
 	}
 }

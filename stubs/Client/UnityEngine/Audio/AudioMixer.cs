@@ -7,11 +7,9 @@ namespace UnityEngine.Audio
 	{
 		readonly Dictionary<string, float> values = new Dictionary<string, float>();
 		readonly Dictionary<string, float> defaults = new Dictionary<string, float>();
-		internal readonly List<AudioMixerSnapshot> snapshots = new List<AudioMixerSnapshot>();
 		/// <summary>The name of the snapshot last transitioned to (stand-in readout).</summary>
 		public string currentSnapshot = "";
 
-		public AudioMixer() { }
 		public AudioMixer(string name) { this.name = name; }
 
 		/// <summary>Host side: declares an exposed parameter and its snapshot value (ClearFloat returns to it).</summary>
@@ -24,18 +22,16 @@ namespace UnityEngine.Audio
 			return defaults.TryGetValue(name, out value);
 		}
 		public bool ClearFloat(string name) { return values.Remove(name) || defaults.ContainsKey(name); }
-		public AudioMixerSnapshot FindSnapshot(string name) { return snapshots.Find(s => s.name == name); }
 	}
 
 	public class AudioMixerSnapshot : Object
 	{
-		public AudioMixer audioMixer { get; private set; }
+		readonly AudioMixer mixer;
 		public AudioMixerSnapshot(AudioMixer mixer, string name)
 		{
-			audioMixer = mixer;
+			this.mixer = mixer;
 			this.name = name;
-			mixer.snapshots.Add(this);
 		}
-		public void TransitionTo(float timeToReach) { audioMixer.currentSnapshot = name; }
+		public void TransitionTo(float timeToReach) { mixer.currentSnapshot = name; }
 	}
 }

@@ -7,16 +7,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal string m_Name;
 		public string name { get { return m_Name; } }
-		public bool isLoaded { get { return true; } }
-		public bool IsValid() { return !string.IsNullOrEmpty(m_Name); }
-		/// <summary>Every root object, inactive ones and DontDestroyOnLoad ones included.</summary>
-		public GameObject[] GetRootGameObjects()
-		{
-			return Engine.objects.FindAll(go => !go.destroyed && go.transform.parent == null).ToArray();
-		}
 	}
-
-	public enum LoadSceneMode { Single, Additive }
 
 	public static class SceneManager
 	{
@@ -34,10 +25,8 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject go in Engine.objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.keep) Engine.DestroyNow(go);
 			current = sceneName;
-			Time.levelLoad = Time.timeD;
 			if (Builder != null) Builder(sceneName);
 			else Debug.LogError("SceneManager.Builder is not set; scene '" + sceneName + "' not built");
 		}
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
 	}
 }

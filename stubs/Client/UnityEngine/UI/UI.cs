@@ -5,33 +5,20 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		[SerializeField] Color m_Color = Color.white;
-		public bool raycastTarget = true;
-		public Material material;
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] float m_FillAmount = 1f;
-		public Type type;
-		public FillMethod fillMethod;
-		public bool preserveAspect;
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField] string m_Text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment;
-		public FontStyle fontStyle;
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
@@ -40,7 +27,6 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_Interactable = true;
 		public Graphic targetGraphic;
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public bool IsInteractable() { return m_Interactable; }
 	}
 
 	public class Button : Selectable
@@ -63,18 +49,16 @@ namespace UnityEngine.UI
 		[SerializeField] float m_Value;
 		public float minValue = 0f;
 		public float maxValue = 1f;
-		public bool wholeNumbers;
 		public float value
 		{
 			get { return m_Value; }
-			set { m_Value = wholeNumbers ? Mathf.Round(Mathf.Clamp(value, minValue, maxValue)) : Mathf.Clamp(value, minValue, maxValue); }
+			set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
 		}
 	}
 
 	public class InputField : Selectable
 	{
 		[SerializeField] string m_Text = "";
-		public int characterLimit;
 		public Text textComponent;
 		public string text
 		{
