@@ -27,7 +27,7 @@ public static partial class Scenes
 		canvas.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
 		// The dragon and its camera, which orbits it until the customize panel takes over.
-		DragonSkin dragon = MenuDragon(root, prefabs);
+		DragonSkin dragon = Dragon("Dragon", root, true, prefabs);
 		GameObject dragonCamera = Add<Camera>("DragonCamera", root).gameObject;
 		dragonCamera.transform.localPosition = new Vector3(0, 2, -6);
 		dragonCamera.AddComponent<dragon_cameraRotate>().target = dragon.transform;
@@ -279,18 +279,6 @@ public static partial class Scenes
 		card.textAmount = Label("Amount", card.transform);
 		card.center = center;
 		return card;
-	}
-
-	/// <summary>
-	/// The menu's dragon: the nine parts DragonSkin switches between, each with its own material, and the
-	/// effect prefabs it copies onto the body.
-	/// </summary>
-	static DragonSkin MenuDragon(Transform root, Transform prefabs)
-	{
-		DragonSkin dragon = Dragon("Dragon", root, true);
-		dragon.effectPrefabs = new GameObject[4];
-		for (int i = 0; i < 4; i++) dragon.effectPrefabs[i] = Add<PSMeshRendererUpdater>("DragonEffect" + i, prefabs).gameObject;
-		return dragon;
 	}
 
 	/// <summary>

@@ -53,9 +53,7 @@ public static partial class Scenes
 
 		// The normal dragon: a DragonSkin whose parts hold the default materials.
 		AssetBundleLoader loader = Add<AssetBundleLoader>("AssetBundleLoader", r);
-		DragonSkin dragon = Dragon("DragonNormal", loader.transform, false);
-		loader.dragonNormal = dragon.gameObject;
-		dragon.effectPrefabs = new GameObject[0];
+		loader.dragonNormal = Dragon("DragonNormal", loader.transform, false, null).gameObject;
 
 		QualityAutomater quality = Add<QualityAutomater>("QualityAutomater", r);
 		quality.fpsShow = quality.gameObject.AddComponent<FPSShow>();
@@ -82,8 +80,11 @@ public static partial class Scenes
 		return source;
 	}
 
-	/// <summary>A DragonSkin with its nine parts, each holding its own material.</summary>
-	static DragonSkin Dragon(string name, Transform parent, bool active)
+	/// <summary>
+	/// A DragonSkin with its nine parts, each holding its own material, and four effect prefabs under prefabs
+	/// (none without) that it copies onto the body.
+	/// </summary>
+	static DragonSkin Dragon(string name, Transform parent, bool active, Transform prefabs)
 	{
 		DragonSkin dragon = Add<DragonSkin>(name, parent, active);
 		dragon.neckCarapace = Part(dragon, "DragonCarapace");
@@ -95,6 +96,8 @@ public static partial class Scenes
 		dragon.fins = Part(dragon, "DragonFins");
 		dragon.spikes = Part(dragon, "DragonSpikes");
 		dragon.body = Part(dragon, "DragonBody");
+		dragon.effectPrefabs = new GameObject[prefabs == null ? 0 : 4];
+		for (int i = 0; i < dragon.effectPrefabs.Length; i++) dragon.effectPrefabs[i] = Add<PSMeshRendererUpdater>(name + "Effect" + i, prefabs).gameObject;
 		return dragon;
 	}
 

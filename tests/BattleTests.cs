@@ -43,16 +43,22 @@ public class BattleTests
 		lock (Server.Lock) battle = Battles.Of(Server.Sessions.Find(x => x.UserId == PlayerProfile.getInstance().GetUserId()));
 	}
 
+	/// <summary>The result shows: the battle is over.</summary>
+	static bool Over()
+	{
+		return Harness.Active("GameDialog");
+	}
+
 	static void MyTurn()
 	{
-		Harness.RunUntil(() => Game.IsOver() || Enabled().Count > 0, 20, "my turn");
+		Harness.RunUntil(() => Over() || Enabled().Count > 0, 20, "my turn");
 	}
 
 	static void Play(string button)
 	{
 		int turn = Game.GetTurn();
 		Host.Tap(button, "Clicked");
-		Harness.RunUntil(() => Game.GetTurn() > turn || Game.IsOver(), 20, "the round");
+		Harness.RunUntil(() => Game.GetTurn() > turn || Over(), 20, "the round");
 	}
 
 	static void BackInMenu()
@@ -76,7 +82,7 @@ public class BattleTests
 			Host.Tap("OffensePanelLeft/SkillBox1", "ClickedInfo");
 			Assert.Equal("Level 1", Harness.Text("SkillInfo/Level/Text"));
 			int turns = 0;
-			while (!Game.IsOver())
+			while (!Over())
 			{
 				// A player taps a skill that can hurt when there is one, else charges.
 				List<ButtonAction> enabled = Enabled();
@@ -179,8 +185,18 @@ public class BattleTests
 		friend.Send(new ExtensionRequest("friendMatch", code));
 		Host.Type("PrivateCode", "leave");
 		Join("SceneMainMenu", "ClickedFriendMatch");
+		// The friend attacks or counters, as its role lets it: my attack into its counter, or my charge, is hit.
+		foreach (string skill in new[] { "ATTACK", "COUNTER" })
+		{
+			SFSObject action = new SFSObject();
+			action.PutUtfString("action", skill);
+			friend.Send(new ExtensionRequest("action", action));
+		}
+		Play(Game.GetOffensePlayer() == Game.GetMe() ? "ButtonATTACK" : "ButtonCHARGE");
+		CameraFilterPack_AAA_Blood_Hit blood = Host.Find("MainCamera").GetComponent<CameraFilterPack_AAA_Blood_Hit>();
+		Assert.True(blood.Blood_Hit_Full_1 + blood.Blood_Hit_Full_2 + blood.Blood_Hit_Full_3 > 0);
 		friend.Disconnect();
-		Harness.RunUntil(() => Game.IsOver(), 10, "the leave");
+		Harness.RunUntil(() => Over(), 10, "the leave");
 		Assert.Equal("Your opponent left the battle.", Harness.Text("GameDialog/Message"));
 		BackInMenu();
 	}
@@ -191,7 +207,8 @@ public class BattleTests
 		Menu();
 		Host.Tap("SceneMainMenu", "ClickedSettings");
 		Join("SettingPanel", "ClickedTutorial");
-		SkillType target = Game.GetTargetSkill();
+		SkillType target;
+		lock (Server.Lock) target = Util.ParseEnum<SkillType>(battle.TargetSkill);
 		Assert.Equal(new List<ButtonAction> { Host.Find("Button" + target).GetComponent<ButtonAction>() }, Enabled());
 		TutorialFinger finger = Assert.Single(GameObject.FindObjectsOfType<TutorialFinger>());
 		Assert.Equal(target, finger.transform.parent.GetComponent<GameSkillBox>().GetSkillInfo().type);

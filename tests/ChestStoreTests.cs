@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -51,39 +50,42 @@ public class ChestStoreTests
 	[Fact]
 	public void Job03_ChestSlotInfoUnlockWatchAdAndOpen()
 	{
-		PlayerProfile p = LogIn();
-		PlayerPrefs.SetInt("TUTORIAL_STAGE", 1);
-		Assert.True(Harness.Active("Slot1/ChestEmpty(Clone)"));
-		Tap(First, "ClickedRewardInfo");
-		Assert.Equal("FIRST CHEST", Harness.Text("RewardInfo/ChestName"));
-		Assert.Equal("20", Harness.Text("RewardInfo/AmountCoin"));
-		Assert.Equal("0 Hours", Harness.Text("ChestInfoPanel/WaitTime"));
-		Assert.Equal("10s", Harness.Text("ButtonUnlock/UnlockTime"));
-		Assert.False(Harness.Active("ChestInfoPanel/ButtonBuyNow"));
-		Harness.Run(1);
-		Assert.StartsWith("Go ahead and unlock", Harness.Text("GameDialog/Message"));
-		Tap("ChestInfoPanel", "Clicked");
-		Tap("GameDialog", "Clicked");
-		Assert.False(Harness.Active("GameDialog"));
-		Tap("ChestInfoPanel", "ClickedUnlock");
-		Assert.Equal(2, p.GetTutorialStage());
-		Harness.RunUntil(() => Harness.Text(First + "/Timer").Length > 0, 5, "countdown");
-		Assert.False(Harness.Active("ChestInfoPanel"));
-		Assert.StartsWith("First Chest unlocked! (in 1h", NotifyManager.getInstance().GetScheduled(NotifyManager.NotifyType.CHEST_OPEN));
+		MenuTests.WithLog(log =>
+		{
+			PlayerProfile p = LogIn();
+			PlayerPrefs.SetInt("TUTORIAL_STAGE", 1);
+			Assert.True(Harness.Active("Slot1/ChestEmpty(Clone)"));
+			Tap(First, "ClickedRewardInfo");
+			Assert.Equal("FIRST CHEST", Harness.Text("RewardInfo/ChestName"));
+			Assert.Equal("20", Harness.Text("RewardInfo/AmountCoin"));
+			Assert.Equal("0 Hours", Harness.Text("ChestInfoPanel/WaitTime"));
+			Assert.Equal("10s", Harness.Text("ButtonUnlock/UnlockTime"));
+			Assert.False(Harness.Active("ChestInfoPanel/ButtonBuyNow"));
+			Harness.Run(1);
+			Assert.StartsWith("Go ahead and unlock", Harness.Text("GameDialog/Message"));
+			Tap("ChestInfoPanel", "Clicked");
+			Tap("GameDialog", "Clicked");
+			Assert.False(Harness.Active("GameDialog"));
+			Tap("ChestInfoPanel", "ClickedUnlock");
+			Assert.Equal(2, p.GetTutorialStage());
+			Harness.RunUntil(() => Harness.Text(First + "/Timer").Length > 0, 5, "countdown");
+			Assert.False(Harness.Active("ChestInfoPanel"));
+			Assert.Contains("Notification scheduled CHEST_OPEN: First Chest unlocked! (in 1h", log.ToString());
 
-		Tap(First, "ClickedRewardInfo");
-		Assert.True(Harness.Active("ChestInfoPanel/ButtonWatchAd") && Harness.Active("ChestInfoPanel/ButtonBuyNow"));
-		Assert.Equal("1", Harness.Text("ButtonBuyNow/Price"));
-		Tap("ChestInfoPanel", "ClickedWatchAd");
-		ChestPackage chest = Host.Find(First).GetComponent<ChestPackage>();
-		Harness.RunUntil(chest.IsReadyToOpen, 5, "ready chest");
-		Assert.Null(NotifyManager.getInstance().GetScheduled(NotifyManager.NotifyType.CHEST_OPEN));
-		Tap(First, "ClickedRewardInfo");
-		Harness.RunUntil(() => Harness.Active("Slot0/ChestEmpty(Clone)"), 5, "opened chest");
-		Assert.True(Harness.Active("ChestRewardPanel"));
-		Assert.Equal(520, p.GetCoins());
-		Assert.Equal(202, p.GetGems());
-		Assert.Equal("NONE;NONE;NONE;NONE", p.GetChestKeys());
+			Tap(First, "ClickedRewardInfo");
+			Assert.True(Harness.Active("ChestInfoPanel/ButtonWatchAd") && Harness.Active("ChestInfoPanel/ButtonBuyNow"));
+			Assert.Equal("1", Harness.Text("ButtonBuyNow/Price"));
+			Tap("ChestInfoPanel", "ClickedWatchAd");
+			ChestPackage chest = Host.Find(First).GetComponent<ChestPackage>();
+			Harness.RunUntil(chest.IsReadyToOpen, 5, "ready chest");
+			Assert.Contains("Notification removed CHEST_OPEN", log.ToString());
+			Tap(First, "ClickedRewardInfo");
+			Harness.RunUntil(() => Harness.Active("Slot0/ChestEmpty(Clone)"), 5, "opened chest");
+			Assert.True(Harness.Active("ChestRewardPanel"));
+			Assert.Equal(520, p.GetCoins());
+			Assert.Equal(202, p.GetGems());
+			Assert.Equal("NONE;NONE;NONE;NONE", p.GetChestKeys());
+		});
 	}
 
 	[Fact]
@@ -198,7 +200,7 @@ public class ChestStoreTests
 		LogIn(d => d.ChestKeys = new string[] { "COMMON", "NONE", "NONE", "NONE" });
 		const string common = "Slot0/ChestCommon(Clone)";
 		Unlock(common);
-		for (int ad = 1; ad <= PlayerProfile.MAX_ADS_PER_HOUR; ad++)
+		for (int ad = 1; ad <= 3; ad++)
 		{
 			string unlocked = AppManager.getInstance().GetChestUnlocked();
 			Tap(common, "ClickedRewardInfo");
@@ -218,14 +220,14 @@ public class ChestStoreTests
 	{
 		PlayerProfile p = LogIn();
 		Tap("SceneMainMenu", "ClickedShop");
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
 		try
 		{
-			Host.Tap("BuyPanel", "ClickedBuyGem", "0");
-			Harness.RunUntil(() => output.ToString().Contains("[Error] onError: BILLING"), 5, "billing error");
-			Harness.Run(0.5f);
+			MenuTests.WithLog(log =>
+			{
+				Host.Tap("BuyPanel", "ClickedBuyGem", "0");
+				Harness.RunUntil(() => log.ToString().Contains("[Error] onError: BILLING"), 5, "billing error");
+				Harness.Run(0.5f);
+			});
 			Assert.Equal(200, p.GetGems());
 			Assert.False(Harness.Active("BuyPanel/BuyEffect"));
 			Server.BillingPaid = true;
@@ -237,7 +239,6 @@ public class ChestStoreTests
 		finally
 		{
 			Server.BillingPaid = false;
-			Console.SetOut(console);
 		}
 	}
 }

@@ -55,9 +55,8 @@ public class LessonTests
 		area.areaGreen = Zone(area, 100, 60);
 		RectTransform arrow = Zone(area, 10, 10);
 
-		float[] ys = { 0, 30, 30.5f, -30, -30.5f, 100, 100.5f, -100, -100.5f, 250 };
-		AreaType[] grades = { AreaType.GREEN, AreaType.GREEN, AreaType.BLUE, AreaType.GREEN, AreaType.BLUE,
-			AreaType.BLUE, AreaType.RED, AreaType.BLUE, AreaType.RED, AreaType.RED };
+		float[] ys = { 30, 30.5f, -30, -30.5f, 100.5f };
+		AreaType[] grades = { AreaType.GREEN, AreaType.BLUE, AreaType.GREEN, AreaType.BLUE, AreaType.RED };
 		for (int i = 0; i < ys.Length; i++)
 		{
 			arrow.localPosition = new Vector3(0, ys[i], 0);

@@ -42,13 +42,20 @@ public class MenuTests
 		Harness.Run(0.6f);
 	}
 
-	[Fact]
-	public void Job01_ConnectsLogsInAndLoadsTheProfile()
+	/// <summary>Plays with the console (Debug output, as the start prints it) read into the log.</summary>
+	internal static void WithLog(Action<StringWriter> play)
 	{
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(TextWriter.Synchronized(log));
-		try
+		try { play(log); }
+		finally { Console.SetOut(console); }
+	}
+
+	[Fact]
+	public void Job01_ConnectsLogsInAndLoadsTheProfile()
+	{
+		WithLog(log =>
 		{
 			Harness.Load("MainMenu");
 			Harness.Run(0.02f);
@@ -65,8 +72,7 @@ public class MenuTests
 			Assert.DoesNotContain("onHeartbeat", log.ToString());
 			Harness.Run(15.2f);
 			Assert.Contains("onHeartbeat", log.ToString());
-		}
-		finally { Console.SetOut(console); }
+		});
 	}
 
 	[Fact]
@@ -85,26 +91,29 @@ public class MenuTests
 	[Fact]
 	public void Job07_DailyRewardAndQuests()
 	{
-		Harness.Load("MainMenu");
-		Player().Quests[0].Progress = 1;
-		Harness.LoggedIn();
-		Tap("SceneMainMenu", "ClickedRewards");
-		Assert.Equal("Day 1: 100 Coins <", Harness.Text("RewardPanel/Day1"));
-		Assert.Equal("Claim Day 1", Harness.Text("DailyStatus"));
-		Assert.Equal("Win a battle 1/1: 100 Coins", Harness.Text("Quest1"));
+		WithLog(log =>
+		{
+			Harness.Load("MainMenu");
+			Player().Quests[0].Progress = 1;
+			Harness.LoggedIn();
+			Tap("SceneMainMenu", "ClickedRewards");
+			Assert.Equal("Day 1: 100 Coins <", Harness.Text("RewardPanel/Day1"));
+			Assert.Equal("Claim Day 1", Harness.Text("DailyStatus"));
+			Assert.Equal("Win a battle 1/1: 100 Coins", Harness.Text("Quest1"));
 
-		TapUntil("RewardPanel", "ClickedClaimDaily", null, () => PlayerProfile.getInstance().GetCoins() == 600);
-		Assert.Equal("+100 Coins", Harness.Text("RewardEffect"));
-		Assert.Equal("600", Harness.Text("TopBar/Coins"));
-		Assert.StartsWith("Next reward in", Harness.Text("DailyStatus"));
-		Assert.StartsWith("Your daily reward is here!", NotifyManager.getInstance().GetScheduled(NotifyManager.NotifyType.DAILY_REWARD));
-		Tap("RewardPanel", "ClickedClaimDaily");
-		Assert.StartsWith("Your next reward is ready in", Harness.Text("NotifyMessage/Text"));
+			TapUntil("RewardPanel", "ClickedClaimDaily", null, () => PlayerProfile.getInstance().GetCoins() == 600);
+			Assert.Equal("+100 Coins", Harness.Text("RewardEffect"));
+			Assert.Equal("600", Harness.Text("TopBar/Coins"));
+			Assert.StartsWith("Next reward in", Harness.Text("DailyStatus"));
+			Assert.Contains("Notification scheduled DAILY_REWARD: Your daily reward is here!", log.ToString());
+			Tap("RewardPanel", "ClickedClaimDaily");
+			Assert.StartsWith("Your next reward is ready in", Harness.Text("NotifyMessage/Text"));
 
-		TapUntil("RewardPanel", "ClickedClaimQuest", "0", () => PlayerProfile.getInstance().GetCoins() == 700);
-		Assert.Equal("Play 3 battles 0/3: 5 Gems", Harness.Text("Quest1"));
-		Tap("RewardPanel", "ClickedClaimQuest", "1");
-		Assert.Equal("Finish the quest first: Complete 2 lessons.", Harness.Text("NotifyMessage/Text"));
+			TapUntil("RewardPanel", "ClickedClaimQuest", "0", () => PlayerProfile.getInstance().GetCoins() == 700);
+			Assert.Equal("Play 3 battles 0/3: 5 Gems", Harness.Text("Quest1"));
+			Tap("RewardPanel", "ClickedClaimQuest", "1");
+			Assert.Equal("Finish the quest first: Complete 2 lessons.", Harness.Text("NotifyMessage/Text"));
+		});
 	}
 
 	[Fact]

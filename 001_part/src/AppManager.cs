@@ -24,7 +24,6 @@ public class AppManager : MonoBehaviour
 	private JSONNode arenaInfo; // one entry per arena level, from BRONZE
 	private string dailyReward = string.Empty;
 	private string questArray = string.Empty;
-	private int questWaitTime;
 	private LevelUpInfo levelUpInfo;
 
 	public static AppManager getInstance()
@@ -67,7 +66,8 @@ public class AppManager : MonoBehaviour
 	public void SetDailyReward(string dailyReward) { this.dailyReward = dailyReward; }
 	public string GetQuestArray() { return questArray; }
 	public void SetQuestArray(string questArray) { this.questArray = questArray; }
-	public void SetQuestWaitTime(int questWaitTime) { this.questWaitTime = questWaitTime; }
+	// The quest list renews on the server; nothing here shows when.
+	public void SetQuestWaitTime(int questWaitTime) { }
 
 	public LevelUpInfo GetLevelUpInfo() { return levelUpInfo; }
 	public void SetLevelUpInfo(LevelUpInfo levelUpInfo) { this.levelUpInfo = levelUpInfo; }

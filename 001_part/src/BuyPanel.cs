@@ -52,13 +52,8 @@ public class BuyPanel : FullScreenPanel
 	public void ClickedBuyGem(int index)
 	{
 		SoundManager.getInstance().PlayClick();
-		string packageId = GetGemPackageId(index);
+		string packageId = "gems" + AppManager.getInstance().GetGemPackages()[index];
 		SFX.getInstance().SendBuyGemRequest(PurchasePlatform.ANDROID, packageId, packageId + ";" + SystemInfo.deviceUniqueIdentifier);
-	}
-
-	private string GetGemPackageId(int index)
-	{
-		return "gems" + AppManager.getInstance().GetGemPackages()[index];
 	}
 
 	public void ClickedBuyCard(SkillType skillType)

@@ -39,7 +39,7 @@ public class DialogPanel : MonoBehaviour
 		SFX.getInstance().SendGameMessage(messageIndex);
 	}
 
-	public void Hide()
+	private void Hide()
 	{
 		bubble.SetActive(false);
 	}

@@ -27,12 +27,7 @@ public class DragonPlayer : MonoBehaviour
 	private bool dead;
 	private int hp;           // the server's hp after the round being played
 	private int energyShown;  // what the energy bar shows, as EnergyBar counts it
-
-	private bool hpLostShown;
-	private bool hpGainShown;
-	private bool energySpentShown;
-	private bool energyGainShown;
-	private bool energyLostShown;
+	private int shown;        // the round's numbers already shown, a bit each
 
 	public void Init(Player player, PlayerBar playerBar, DragonPlayer opponent)
 	{
@@ -57,7 +52,7 @@ public class DragonPlayer : MonoBehaviour
 	public void StartRound(int hp)
 	{
 		this.hp = hp;
-		hpLostShown = hpGainShown = energySpentShown = energyGainShown = energyLostShown = false;
+		shown = 0;
 	}
 
 	public bool IsDead()
@@ -69,35 +64,37 @@ public class DragonPlayer : MonoBehaviour
 	// Bars
 	//----------------------------------------------------------
 
+	/// <summary>
+	/// True the first time a number (its bit) is asked for this round.
+	/// </summary>
+	private bool First(int bit)
+	{
+		bool first = (shown & bit) == 0;
+		shown |= bit;
+		return first;
+	}
+
 	public void ShowEnergySpent()
 	{
-		if (energySpentShown) return;
-		energySpentShown = true;
-		ShowEnergy(-player.energySpent);
+		if (First(1)) ShowEnergy(-player.energySpent);
 	}
 
 	public void ShowEnergyGain()
 	{
-		if (energyGainShown) return;
-		energyGainShown = true;
-		ShowEnergy(player.energyGain);
+		if (First(2)) ShowEnergy(player.energyGain);
 	}
 
 	public void ShowHPGain()
 	{
-		if (hpGainShown) return;
-		hpGainShown = true;
-		playerBar.RefreshHPGain(player.hpGain);
+		if (First(4)) playerBar.RefreshHPGain(player.hpGain);
 	}
 
 	/// <summary>
 	/// The blood overlay plays when my own dragon loses hp (part D).
 	/// </summary>
-	public void ShowHPLost()
+	private void ShowHPLost()
 	{
-		if (hpLostShown) return;
-		hpLostShown = true;
-		if (player.hpLost == 0) return;
+		if (!First(8) || player.hpLost == 0) return;
 		playerBar.RefreshHPGain(-player.hpLost);
 		if (player == GameManager.getInstance().GetMe())
 		{
@@ -105,11 +102,9 @@ public class DragonPlayer : MonoBehaviour
 		}
 	}
 
-	public void ShowEnergyLost()
+	private void ShowEnergyLost()
 	{
-		if (energyLostShown) return;
-		energyLostShown = true;
-		ShowEnergy(-player.energyLost);
+		if (First(16)) ShowEnergy(-player.energyLost);
 	}
 
 	/// <summary>
@@ -126,7 +121,7 @@ public class DragonPlayer : MonoBehaviour
 		if (hp != playerBar.GetHP()) playerBar.RefreshHPGain(hp - playerBar.GetHP());
 		if (player.energy != energyShown) ShowEnergy(player.energy - energyShown);
 		player.setCurrentEnergy(player.energy);
-		if (IsDead() && !dead) Die();
+		if (IsDead()) Die();
 	}
 
 	private void ShowEnergy(int diff)

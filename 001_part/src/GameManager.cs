@@ -15,16 +15,22 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class GameManager : MonoBehaviour {
 
-	public static readonly string SCENE_BATTLE = "Battle";
+	private static readonly string SCENE_BATTLE = "Battle";
 	private static readonly string SCENE_MENU = "MainMenu";
 	private static readonly float TIME_RESULT = 4f;      // seconds the result shows before the menu
 	private static readonly float TIME_AFTER_PLAY = 0.5f;
 
 	/// <summary>
-	/// The pairing categories in the order the X_vs_Y class names use: a class names the earlier one
-	/// first (Melee_vs_Counter, never Counter_vs_Melee).
+	/// The pairing categories, each with the skills that play as it, in the order the X_vs_Y class
+	/// names use: a class names the earlier one first (Melee_vs_Counter, never Counter_vs_Melee).
 	/// </summary>
-	public static readonly string[] CATEGORIES = { "Melee", "Powerup", "LateSpell", "RangeAttack", "Counter", "Fly", "FlyFire", "FlyStrike" };
+	private static readonly string[] CATEGORIES = {
+		"Melee ATTACK POISON_ATTACK CRITICAL_ATTACK CRIPPLE_ATTACK QUICK_ATTACK VAMPIRE_ATTACK",
+		"Powerup CHARGE HEAL SHIELD EMPOWER WEAKEN PARALYZE CURE",
+		"LateSpell ENERGY_DRAIN GROUND_BREAK",
+		"RangeAttack FIRE POWER_FIRE",
+		"Counter COUNTER POISON_COUNTER VAMPIRE_COUNTER TAIL_STRIKE TAIL_WHIP",
+		"Fly FLY", "FlyFire FLY_FIRE", "FlyStrike FLY_STRIKE" };
 
 	private static GameManager instance;
 
@@ -162,10 +168,6 @@ public class GameManager : MonoBehaviour {
 		return me;
 	}
 
-	public Player GetOpponent() {
-		return opponent;
-	}
-
 	public Player GetOffensePlayer() {
 		return offensePlayer;
 	}
@@ -174,20 +176,12 @@ public class GameManager : MonoBehaviour {
 		return tutorial;
 	}
 
-	public SkillType GetTargetSkill() {
-		return targetSkill;
-	}
-
 	public int GetTimePerTurn() {
 		return timePerTurn;
 	}
 
 	public int GetTurn() {
 		return turn;
-	}
-
-	public bool IsOver() {
-		return over;
 	}
 
 	public void AddMoveToHistory(SkillType skill1, SkillType skill2) {
@@ -206,59 +200,21 @@ public class GameManager : MonoBehaviour {
 	//----------------------------------------------------------
 
 	/// <summary>
-	/// The pairing category a skill plays as; null for NONE (no choice).
-	/// </summary>
-	public static string GetCategory(SkillType skill) {
-		switch (skill) {
-			case SkillType.ATTACK:
-			case SkillType.POISON_ATTACK:
-			case SkillType.CRITICAL_ATTACK:
-			case SkillType.CRIPPLE_ATTACK:
-			case SkillType.QUICK_ATTACK:
-			case SkillType.VAMPIRE_ATTACK:
-				return "Melee";
-			case SkillType.CHARGE:
-			case SkillType.HEAL:
-			case SkillType.SHIELD:
-			case SkillType.EMPOWER:
-			case SkillType.WEAKEN:
-			case SkillType.PARALYZE:
-			case SkillType.CURE:
-				return "Powerup";
-			case SkillType.ENERGY_DRAIN:
-			case SkillType.GROUND_BREAK:
-				return "LateSpell";
-			case SkillType.FIRE:
-			case SkillType.POWER_FIRE:
-				return "RangeAttack";
-			case SkillType.COUNTER:
-			case SkillType.POISON_COUNTER:
-			case SkillType.VAMPIRE_COUNTER:
-			case SkillType.TAIL_STRIKE:
-			case SkillType.TAIL_WHIP:
-				return "Counter";
-			case SkillType.FLY:
-				return "Fly";
-			case SkillType.FLY_FIRE:
-				return "FlyFire";
-			case SkillType.FLY_STRIKE:
-				return "FlyStrike";
-		}
-		return null;
-	}
-
-	/// <summary>
 	/// The pairing class that plays two skills, "Melee_vs_Counter" for ATTACK and COUNTER; swap is true
 	/// when skill2's category comes first, so skill2's dragon is the class's p1. Null when a skill has
 	/// no category or no class pairs the two (the bars only move then).
 	/// </summary>
 	public static string GetPairing(SkillType skill1, SkillType skill2, out bool swap) {
-		int category1 = Array.IndexOf(CATEGORIES, GetCategory(skill1));
-		int category2 = Array.IndexOf(CATEGORIES, GetCategory(skill2));
+		int category1 = Category(skill1);
+		int category2 = Category(skill2);
 		swap = category1 > category2;
 		if (category1 < 0 || category2 < 0) return null;
-		string name = CATEGORIES[Mathf.Min(category1, category2)] + "_vs_" + CATEGORIES[Mathf.Max(category1, category2)];
+		string name = CATEGORIES[Mathf.Min(category1, category2)].Split(' ')[0] + "_vs_" + CATEGORIES[Mathf.Max(category1, category2)].Split(' ')[0];
 		return Type.GetType(name) == null ? null : name;
+	}
+
+	private static int Category(SkillType skill) {
+		return Array.FindIndex(CATEGORIES, c => (c + " ").Contains(" " + skill + " "));
 	}
 
 	/// <summary>
@@ -294,8 +250,8 @@ public class GameManager : MonoBehaviour {
 		gameDialog = root.GetComponentInChildren<GameDialog>(true);
 		statsPanels = root.GetComponentsInChildren<PlayerStatsPanel>(true);
 		PlayerBar[] bars = root.GetComponentsInChildren<PlayerBar>(true);
-		barMe = Side(bars, true);
-		barOpponent = Side(bars, false);
+		barMe = Array.Find(bars, b => IsLeft(b.transform));
+		barOpponent = Array.Find(bars, b => !IsLeft(b.transform));
 		// The action buttons are copies of the charge button; each is named after its skill so that it
 		// can be told apart ("ButtonATTACK").
 		foreach (ButtonAction button in actionButtonPanel.GetComponentsInChildren<ButtonAction>(true)) {
@@ -467,16 +423,6 @@ public class GameManager : MonoBehaviour {
 
 	private static bool IsLeft(Transform t) {
 		return t.localPosition.x < 0;
-	}
-
-	/// <summary>
-	/// The item on the left (negative x) or right side; by order when both sit on one side.
-	/// </summary>
-	private static T Side<T>(T[] items, bool left) where T : Component {
-		foreach (T item in items) {
-			if (IsLeft(item.transform) == left) return item;
-		}
-		return items[left ? 0 : items.Length - 1];
 	}
 
 	private static void ShowSkin(DragonPlayer dragon, Player player) {

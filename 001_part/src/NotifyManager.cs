@@ -37,10 +37,4 @@ public class NotifyManager : MonoBehaviour
 	{
 		if (scheduled.Remove(type)) Debug.Log("Notification removed " + type);
 	}
-
-	public string GetScheduled(NotifyType type)
-	{
-		string text;
-		return scheduled.TryGetValue(type, out text) ? text : null;
-	}
 }

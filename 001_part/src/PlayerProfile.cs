@@ -21,7 +21,7 @@ public class PlayerProfile : MonoBehaviour {
 	private const string PREF_AD_COUNT = "AD_COUNT";
 	private const string PREF_PREVIOUS_SKILLS = "PREVIOUS_SKILLS";
 
-	public const int MAX_ADS_PER_HOUR = 3;
+	private const int MAX_ADS_PER_HOUR = 3;
 	private const int SKILLS_PER_BAR = 3;
 	private const int PREVIOUS_SKILLS_KEPT = 50;
 

@@ -16,16 +16,13 @@ public class TurnTypePanel : MonoBehaviour
 
 	private Tween flashOffense;
 	private Tween flashDefense;
-	private bool flashing;
 
 	public void Refresh(bool offense)
 	{
-		bool wasFlashing = flashing;
 		StopFlashing();
 		imageOffense.gameObject.SetActive(offense);
 		imageDefense.gameObject.SetActive(!offense);
 		textTurnType.text = offense ? "ATTACK" : "DEFEND";
-		if (wasFlashing) StartFlashing();
 	}
 
 	/// <summary>
@@ -35,7 +32,6 @@ public class TurnTypePanel : MonoBehaviour
 	public void StartFlashing()
 	{
 		StopFlashing();
-		flashing = true;
 		if (imageOffense.gameObject.activeSelf)
 		{
 			flashOffense = Flash(imageOffense, flashOffense);
@@ -48,14 +44,8 @@ public class TurnTypePanel : MonoBehaviour
 
 	public void StopFlashing()
 	{
-		flashing = false;
 		Stop(imageOffense, flashOffense);
 		Stop(imageDefense, flashDefense);
-	}
-
-	public bool IsFlashing()
-	{
-		return flashing;
 	}
 
 	private Tween Flash(Image image, Tween tween)

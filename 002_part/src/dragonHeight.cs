@@ -12,12 +12,12 @@ public class dragonHeight : MonoBehaviour {
 	//height above the ground when flying, and how fast the dragon rises and lands
 	public float flyHeight=2.0F;
 	public float speed=2.0F;
-	//current and wanted height above the ground
+	//current height above the ground
 	public float height;
-	public float desHeight;
 	public bool isFlying;
 
 	public void Update () {
+		float desHeight = isFlying ? flyHeight : 0.0F;
 		if(height != desHeight){
 			float step = speed * Time.deltaTime;
 			float newHeight = desHeight > height ? Mathf.Min(height + step, desHeight) : Mathf.Max(height - step, desHeight);
@@ -27,12 +27,10 @@ public class dragonHeight : MonoBehaviour {
 	}
 	public void StartFlying(){
 		isFlying = true;
-		desHeight = flyHeight;
 		GetAnimator().SetBool ("flying", true);
 	}
 	public void StartGround(){
 		isFlying = false;
-		desHeight = 0.0F;
 		GetAnimator().SetBool ("flying", false);
 	}
 	//the dragon's own Animator unless one was set
@@ -41,5 +39,4 @@ public class dragonHeight : MonoBehaviour {
 			animControl = GetComponent<Animator>();
 		return animControl;
 	}
-	void Main(){}
 }

@@ -15,5 +15,4 @@ public class dragon_cameraRotate : MonoBehaviour {
 		if(target)
 			transform.RotateAround(target.position + Vector3.up, Vector3.up, speed * Time.deltaTime);
 	}
-	void Main(){}
 }

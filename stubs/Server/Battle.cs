@@ -28,8 +28,7 @@ namespace GameServer
 
 		public static void Handle(Session s, string cmd, ISFSObject req)
 		{
-			Battle battle;
-			bySession.TryGetValue(s, out battle);
+			Battle battle = Of(s);
 			switch (cmd)
 			{
 				case "quickJoin":
@@ -62,12 +61,12 @@ namespace GameServer
 		/// <summary>A disconnect, logout or new join: out of the friend queue, and out of its battle.</summary>
 		public static void Leave(Session s)
 		{
-			foreach (KeyValuePair<string, KeyValuePair<Session, ISFSObject>> w in new List<KeyValuePair<string, KeyValuePair<Session, ISFSObject>>>(waiting))
+			foreach (string code in new List<string>(waiting.Keys))
 			{
-				if (w.Value.Key == s) waiting.Remove(w.Key);
+				if (waiting[code].Key == s) waiting.Remove(code);
 			}
-			Battle battle;
-			if (bySession.TryGetValue(s, out battle)) battle.Leave(s);
+			Battle battle = Of(s);
+			if (battle != null) battle.Leave(s);
 		}
 
 		/// <summary>The battle a session plays, or null (for tests).</summary>
@@ -197,30 +196,17 @@ namespace GameServer
 			return picked;
 		}
 
+		/// <summary>The skill's data; for CHARGE and NONE, which no player unlocks, none: no damage, no cost, no group.</summary>
 		public SkillData Skill(string type)
 		{
 			SkillData skill;
-			return type != null && Skills.TryGetValue(type, out skill) ? skill : null;
-		}
-
-		public int Damage(string type)
-		{
-			SkillData skill = Skill(type);
-			return skill == null ? 0 : skill.Damage;
-		}
-
-		public int Cost(string type)
-		{
-			SkillData skill = Skill(type);
-			return skill == null ? 0 : skill.Cost;
+			return type != null && Skills.TryGetValue(type, out skill) ? skill : new SkillData();
 		}
 
 		/// <summary>The pairing group the skill plays as: CHARGE powers up, NONE has none.</summary>
 		public string Group(string type)
 		{
-			if (type == "CHARGE") return "Powerup";
-			SkillData skill = Skill(type);
-			return skill == null ? null : skill.Group;
+			return type == "CHARGE" ? "Powerup" : Skill(type).Group;
 		}
 
 		/// <summary>The bar's skills it can pay for, and CHARGE, always allowed.</summary>
@@ -229,7 +215,7 @@ namespace GameServer
 			List<string> valid = new List<string>();
 			foreach (string skill in offense ? Offense : Defense)
 			{
-				if (Cost(skill) <= Energy) valid.Add(skill);
+				if (Skill(skill).Cost <= Energy) valid.Add(skill);
 			}
 			valid.Add("CHARGE");
 			return valid;
@@ -263,7 +249,7 @@ namespace GameServer
 	public class Battle
 	{
 		/// <summary>The pairing groups in the order the client's X_vs_Y class names use (the earlier one first).</summary>
-		public static readonly string[] Groups = { "Melee", "Powerup", "LateSpell", "RangeAttack", "Counter", "Fly", "FlyFire", "FlyStrike" };
+		private static readonly string[] Groups = { "Melee", "Powerup", "LateSpell", "RangeAttack", "Counter", "Fly", "FlyFire", "FlyStrike" };
 
 		/// <summary>
 		/// Where the client's pairing class plays PerformGotHit: "1" on its p1 (the earlier group's side), "2" on its
@@ -271,7 +257,7 @@ namespace GameServer
 		/// counter (COUNTER, POISON_COUNTER, VAMPIRE_COUNTER), and RangeAttack_vs_FlyFire and RangeAttack_vs_FlyStrike
 		/// hit p2 with p1's POWER_FIRE.
 		/// </summary>
-		public static readonly Dictionary<string, string> Hits = new Dictionary<string, string> {
+		private static readonly Dictionary<string, string> Hits = new Dictionary<string, string> {
 			{ "Melee_vs_Counter", "1" }, { "Melee_vs_Fly", "1" }, { "Melee_vs_FlyFire", "" }, { "Melee_vs_LateSpell", "2" },
 			{ "Melee_vs_Powerup", "2" }, { "Melee_vs_RangeAttack", "1" },
 			{ "Powerup_vs_Fly", "" }, { "Powerup_vs_FlyFire", "1" }, { "Powerup_vs_FlyStrike", "" }, { "Powerup_vs_LateSpell", "" },
@@ -319,7 +305,7 @@ namespace GameServer
 			return battle;
 		}
 
-		public Fighter Other(Fighter f)
+		private Fighter Other(Fighter f)
 		{
 			return f == A ? B : A;
 		}
@@ -347,15 +333,13 @@ namespace GameServer
 		/// <summary>The tutorial asks for the first skill of the player's role it can pay for, else for CHARGE.</summary>
 		private void SetTarget()
 		{
-			if (!Tutorial) return;
-			List<string> valid = A.Valid(A == Offense);
-			TargetSkill = valid[0];
+			if (Tutorial) TargetSkill = A.Valid(A == Offense)[0];
 		}
 
 		/// <summary>The turn starts: the bot chooses at once, and the timer runs for the players.</summary>
 		private void BeginTurn(int allowance)
 		{
-			foreach (Fighter f in new Fighter[] { A, B }) f.Choice = null;
+			A.Choice = B.Choice = null;
 			if (B.Session == null)
 			{
 				List<string> valid = Valid(B);
@@ -370,10 +354,8 @@ namespace GameServer
 		private void TimeUp(int turn)
 		{
 			if (Over || turn != Turn) return;
-			foreach (Fighter f in new Fighter[] { A, B })
-			{
-				if (f.Choice == null) f.Choice = "NONE";
-			}
+			A.Choice = A.Choice ?? "NONE";
+			B.Choice = B.Choice ?? "NONE";
 			Play();
 		}
 
@@ -400,18 +382,10 @@ namespace GameServer
 
 		public void Speak(Session s, int messageIndex)
 		{
-			Fighter other = Other(Of(s));
+			Session other = Other(Of(s)).Session;
 			SFSObject o = new SFSObject();
-			if (other.Session != null)
-			{
-				o.PutInt("messageIndex", messageIndex);
-				other.Session.Send("onMessage", o);
-			}
-			else
-			{
-				o.PutInt("messageIndex", Rules.Random.Next(Battles.MessageCount));
-				s.Send("onMessage", o);
-			}
+			o.PutInt("messageIndex", other != null ? messageIndex : Rules.Random.Next(Battles.MessageCount));
+			(other ?? s).Send("onMessage", o);
 		}
 
 		/// <summary>The player's client has gone: the battle ends with no result, and the other player is told.</summary>
@@ -488,29 +462,29 @@ namespace GameServer
 		/// The plain rules: costs are spent, CHARGE gains energy up to full, HEAL gains hp (at most to full), the hits
 		/// of the pairing take hp (a VAMPIRE skill that hits gains as much), ENERGY_DRAIN drains the other's energy.
 		/// </summary>
-		public static void Resolve(Fighter offense, Fighter defense)
+		private static void Resolve(Fighter offense, Fighter defense)
 		{
 			Fighter[] both = { offense, defense };
 			foreach (Fighter f in both)
 			{
-				f.HpLost = f.HpGain = f.EnergySpent = f.EnergyGain = f.EnergyLost = 0;
-				f.EnergySpent = Math.Min(f.Cost(f.Choice), f.Energy);
+				f.HpLost = f.HpGain = f.EnergyGain = f.EnergyLost = 0;
+				f.EnergySpent = Math.Min(f.Skill(f.Choice).Cost, f.Energy);
 				f.Energy -= f.EnergySpent;
 				if (f.Choice == "CHARGE") f.EnergyGain = Math.Min(Battles.EnergyPerCharge, Battles.EnergyFull - f.Energy);
 				f.Energy += f.EnergyGain;
-				if (f.Choice == "HEAL") f.HpGain = Math.Min(f.Damage("HEAL"), f.HpFull - f.Hp);
+				if (f.Choice == "HEAL") f.HpGain = Math.Min(f.Skill("HEAL").Damage, f.HpFull - f.Hp);
 			}
 			foreach (Fighter victim in Victims(offense, defense))
 			{
 				Fighter hitter = victim == offense ? defense : offense;
-				int damage = hitter.Damage(hitter.Choice);
+				int damage = hitter.Skill(hitter.Choice).Damage;
 				victim.HpLost += damage;
 				if (hitter.Choice.StartsWith("VAMPIRE")) hitter.HpGain += Math.Max(0, Math.Min(damage, hitter.HpFull - hitter.Hp - hitter.HpGain));
 			}
 			foreach (Fighter f in both)
 			{
 				Fighter other = f == offense ? defense : offense;
-				if (f.Choice == "ENERGY_DRAIN") other.EnergyLost = Math.Min(f.Damage("ENERGY_DRAIN"), other.Energy);
+				if (f.Choice == "ENERGY_DRAIN") other.EnergyLost = Math.Min(f.Skill("ENERGY_DRAIN").Damage, other.Energy);
 			}
 			foreach (Fighter f in both)
 			{
@@ -523,16 +497,16 @@ namespace GameServer
 		/// Who is hit this round (once each): as the pairing class of the two skills plays it; with no class, the
 		/// defender, by an offense skill that attacks (not a power-up or spell), unless the defender flies.
 		/// </summary>
-		public static List<Fighter> Victims(Fighter offense, Fighter defense)
+		private static List<Fighter> Victims(Fighter offense, Fighter defense)
 		{
 			List<Fighter> victims = new List<Fighter>();
 			int g1 = Array.IndexOf(Groups, offense.Group(offense.Choice));
 			int g2 = Array.IndexOf(Groups, defense.Group(defense.Choice));
+			string pair = g1 >= 0 && g2 >= 0 ? Groups[Math.Min(g1, g2)] + "_vs_" + Groups[Math.Max(g1, g2)] : string.Empty;
 			string hits;
-			if (g1 >= 0 && g2 >= 0 && Hits.TryGetValue(Groups[Math.Min(g1, g2)] + "_vs_" + Groups[Math.Max(g1, g2)], out hits))
+			if (Hits.TryGetValue(pair, out hits))
 			{
-				Fighter p1 = g1 <= g2 ? offense : defense, p2 = Other(p1, offense, defense);
-				string pair = p1.Group(p1.Choice) + "_vs_" + p2.Group(p2.Choice);
+				Fighter p1 = g1 <= g2 ? offense : defense, p2 = p1 == offense ? defense : offense;
 				bool counter = p2.Choice == "COUNTER" || p2.Choice == "POISON_COUNTER" || p2.Choice == "VAMPIRE_COUNTER";
 				if (hits.Contains("1")) victims.Add(p1);
 				if (hits.Contains("2") || (pair == "Melee_vs_Counter" && p1.Choice == "QUICK_ATTACK" && counter)
@@ -547,11 +521,6 @@ namespace GameServer
 				if (attack != "Powerup" && attack != "LateSpell" && !dodge.StartsWith("Fly")) victims.Add(defense);
 			}
 			return victims;
-		}
-
-		private static Fighter Other(Fighter f, Fighter a, Fighter b)
-		{
-			return f == a ? b : a;
 		}
 
 		/// <summary>Game over: the winner gains trophies and a chest key (if a slot is empty), the loser loses trophies;

@@ -52,25 +52,17 @@ namespace GameServer
 			}
 		}
 
-		private static bool PayCoins(Session s, int coins)
+		/// <summary>Takes the price, or sends onOutOfCoins / onOutOfGems when the player has too few.</summary>
+		private static bool Pay(Session s, int coins, int gems)
 		{
-			if (s.Data.Coins < coins)
+			PlayerData d = s.Data;
+			if (d.Coins < coins || d.Gems < gems)
 			{
-				s.Send("onOutOfCoins", new SFSObject());
+				s.Send(d.Coins < coins ? "onOutOfCoins" : "onOutOfGems", new SFSObject());
 				return false;
 			}
-			s.Data.Coins -= coins;
-			return true;
-		}
-
-		private static bool PayGems(Session s, int gems)
-		{
-			if (s.Data.Gems < gems)
-			{
-				s.Send("onOutOfGems", new SFSObject());
-				return false;
-			}
-			s.Data.Gems -= gems;
+			d.Coins -= coins;
+			d.Gems -= gems;
 			return true;
 		}
 
@@ -125,7 +117,7 @@ namespace GameServer
 			if (skill.Card < skill.CardRequired) { s.Error("NOT_ENOUGH_CARDS", skillType + " needs " + skill.CardRequired + " cards"); return; }
 			int coins = skill.CostRequired;
 			int xp = Rules.Data.upgradeXp[Math.Min(skill.Level, Rules.Data.upgradeXp.Length) - 1];
-			if (!PayCoins(s, coins)) return;
+			if (!Pay(s, coins, 0)) return;
 			skill.Card -= skill.CardRequired;
 			skill.SetLevel(skill.Level + 1);
 			SFSObject o = new SFSObject();
@@ -156,7 +148,7 @@ namespace GameServer
 			string entry = skinType + "," + typeIndex;
 			if (typeIndex <= 0 || HasEntry(s.Data.SkinTypeUnlock, entry)) { s.Error("SKIN_UNLOCKED", entry + " is already unlocked"); return; }
 			int gems = Rules.Data.skinTypePrice;
-			if (!PayGems(s, gems)) return;
+			if (!Pay(s, 0, gems)) return;
 			s.Data.SkinTypeUnlock = AddEntry(s.Data.SkinTypeUnlock, entry);
 			SFSObject o = new SFSObject();
 			o.PutUtfString("skinTypeUnlock", s.Data.SkinTypeUnlock);
@@ -168,7 +160,7 @@ namespace GameServer
 		{
 			if (index <= 0 || HasEntry(s.Data.SkinEffectUnlock, index.ToString())) { s.Error("SKIN_UNLOCKED", "effect " + index + " is already unlocked"); return; }
 			int gems = Rules.Data.skinEffectPrice;
-			if (!PayGems(s, gems)) return;
+			if (!Pay(s, 0, gems)) return;
 			s.Data.SkinEffectUnlock = AddEntry(s.Data.SkinEffectUnlock, index.ToString());
 			SFSObject o = new SFSObject();
 			o.PutUtfString("skinEffectUnlock", s.Data.SkinEffectUnlock);
@@ -224,7 +216,7 @@ namespace GameServer
 			}
 			else if (purchase && chestType != null && Rules.Data.chestPrices.ContainsKey(chestType)) gems = Rules.Data.chestPrices[chestType];
 			else { s.Error("NO_CHEST", chestType + " cannot be bought"); return; }
-			if (!PayGems(s, gems)) return;
+			if (!Pay(s, 0, gems)) return;
 
 			ChestDef chest = Rules.Chest(d.Trophies, chestType);
 			if (slot >= 0)
@@ -274,7 +266,7 @@ namespace GameServer
 			SkillData skill;
 			if (count <= 0 || !s.Data.Skills.TryGetValue(skillType ?? string.Empty, out skill)) { s.Error("SKILL_LOCKED", "Cannot buy cards of " + skillType); return; }
 			int coins = count * Rules.Data.cardPrice;
-			if (!PayCoins(s, coins)) return;
+			if (!Pay(s, coins, 0)) return;
 			skill.Card += count;
 			SFSObject o = new SFSObject();
 			o.PutUtfString("skillType", skillType);
@@ -287,7 +279,7 @@ namespace GameServer
 		{
 			Rules r = Rules.Data;
 			if (packageId < 0 || packageId >= r.coinPackages.Length) { s.Error("NO_PACKAGE", "No coin package " + packageId); return; }
-			if (!PayGems(s, r.coinPackageCosts[packageId])) return;
+			if (!Pay(s, 0, r.coinPackageCosts[packageId])) return;
 			s.Data.Coins += r.coinPackages[packageId];
 			SFSObject o = new SFSObject();
 			o.PutInt("packageId", packageId);

@@ -98,10 +98,6 @@ namespace GameServer
 			}
 		}
 
-		public int ArenaIndex() { return Rules.Arena(Trophies); }
-
-		public string ArenaType() { return Rules.ArenaNames[ArenaIndex()]; }
-
 		public string ChestKeyString() { return string.Join(";", ChestKeys); }
 
 		/// <summary>"" or "slotIndex;endUnixSeconds".</summary>
@@ -173,7 +169,7 @@ namespace GameServer
 			o.PutInt("maxSkillLevel", r.maxSkillLevel);
 			o.PutUtfString("skinTypeUnlock", SkinTypeUnlock);
 			o.PutUtfString("skinEffectUnlock", SkinEffectUnlock);
-			o.PutUtfString("arenaType", ArenaType());
+			o.PutUtfString("arenaType", Rules.ArenaNames[Rules.Arena(Trophies)]);
 			o.PutUtfString("lastDailyClaim", LastDailyClaim);
 			o.PutIntArray("coinPackages", r.coinPackages);
 			o.PutIntArray("coinPackageCosts", r.coinPackageCosts);

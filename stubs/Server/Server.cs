@@ -24,7 +24,7 @@ namespace GameServer
 
 		private static TcpListener listener;
 		private static Thread acceptThread;
-		private static int nextUserId;
+		internal static int LastUserId;
 
 		/// <summary>Starts listening with empty memory (players start again from players.json).</summary>
 		public static void Start()
@@ -75,11 +75,6 @@ namespace GameServer
 				lock (Lock) Sessions.Add(s);
 				s.Begin();
 			}
-		}
-
-		internal static int NextUserId()
-		{
-			return ++nextUserId;
 		}
 
 		public static void Log(string text)
@@ -217,7 +212,7 @@ namespace GameServer
 				Server.Players[name] = Data;
 			}
 			Name = name;
-			UserId = Server.NextUserId();
+			UserId = ++Server.LastUserId;
 			Data.RenewQuests();
 			reply.PutUtfString("t", "login");
 			reply.PutInt("id", UserId);
