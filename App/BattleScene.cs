@@ -93,21 +93,10 @@ public static partial class Scenes
 		dragon.transform.localPosition = new Vector3(0, 0, z);
 		if (z > 0) dragon.transform.localRotation = Quaternion.Euler(0, 180, 0);
 
-		DragonSkin model = Add<DragonSkin>("Model", dragon.transform);
+		DragonSkin model = Dragon("Model", dragon.transform, true, prefabs);
 		Animator animator = model.gameObject.AddComponent<Animator>();
 		animator.AddLayer("Head Layer", "FlyIdle", "headFire1", "headFire2", "lookBackLeft", "lookBackRight", "endLookBackLeft", "endLookBackRight");
 		model.gameObject.AddComponent<dragonHeight>().animControl = animator;
-		model.neckCarapace = Part(model, "DragonCarapace");
-		model.head1 = Part(model, "DragonHeadA");
-		model.head2 = Part(model, "DragonHeadB");
-		model.head3 = Part(model, "DragonHeadC");
-		model.tail1 = Part(model, "DragonTailA");
-		model.tail2 = Part(model, "DragonTailB");
-		model.fins = Part(model, "DragonFins");
-		model.spikes = Part(model, "DragonSpikes");
-		model.body = Part(model, "DragonBody");
-		model.effectPrefabs = new GameObject[4];
-		for (int i = 0; i < 4; i++) model.effectPrefabs[i] = Add<PSMeshRendererUpdater>(name + "Effect" + i, prefabs).gameObject;
 
 		dragon.animControl = dragon.gameObject.AddComponent<dragon_animationControl>();
 		dragon.animControl.target = model.gameObject;

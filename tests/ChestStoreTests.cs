@@ -15,16 +15,7 @@ public class ChestStoreTests
 	private static PlayerProfile LogIn(Action<PlayerData> change = null)
 	{
 		Harness.Load("MainMenu");
-		if (change != null)
-		{
-			lock (Server.Lock)
-			{
-				string name = PlayerPrefs.GetString("LOGIN_NAME");
-				PlayerData d = PlayerData.Create(name);
-				change(d);
-				Server.Players[name] = d;
-			}
-		}
+		if (change != null) lock (Server.Lock) change(Harness.Player());
 		Harness.LoggedIn();
 		return PlayerProfile.getInstance();
 	}

@@ -96,4 +96,21 @@ public static class Harness
 	{
 		return Host.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 	}
+
+	/// <summary>The server stand-in's player for this test's login, made before login to start it elsewhere.</summary>
+	public static GameServer.PlayerData Player()
+	{
+		string name = PlayerPrefs.GetString("LOGIN_NAME");
+		lock (GameServer.Server.Lock)
+		{
+			GameServer.PlayerData d;
+			if (!GameServer.Server.Players.TryGetValue(name, out d))
+			{
+				d = GameServer.PlayerData.Create(name);
+				d.RenewQuests();
+				GameServer.Server.Players[name] = d;
+			}
+			return d;
+		}
+	}
 }

@@ -13,22 +13,6 @@ using Xunit;
 public class MenuTests
 {
 	/// <summary>This test's player on the server, made before the login so a test can set where it starts.</summary>
-	static PlayerData Player()
-	{
-		string name = PlayerPrefs.GetString("LOGIN_NAME");
-		lock (Server.Lock)
-		{
-			PlayerData d;
-			if (!Server.Players.TryGetValue(name, out d))
-			{
-				d = PlayerData.Create(name);
-				d.RenewQuests();
-				Server.Players[name] = d;
-			}
-			return d;
-		}
-	}
-
 	static void Tap(string name, string method, string arg = null)
 	{
 		Host.Tap(name, method, arg);
@@ -94,7 +78,7 @@ public class MenuTests
 		WithLog(log =>
 		{
 			Harness.Load("MainMenu");
-			Player().Quests[0].Progress = 1;
+			Harness.Player().Quests[0].Progress = 1;
 			Harness.LoggedIn();
 			Tap("SceneMainMenu", "ClickedRewards");
 			Assert.Equal("Day 1: 100 Coins <", Harness.Text("RewardPanel/Day1"));
@@ -120,7 +104,7 @@ public class MenuTests
 	public void Job08_SkillUpgradeAndLevelUp()
 	{
 		Harness.Load("MainMenu");
-		Player().Xp = 46;
+		Harness.Player().Xp = 46;
 		Harness.LoggedIn();
 		Tap("SceneMainMenu", "ClickedSkill", "ATTACK");
 		Assert.Equal("Level 1", Harness.Text("SkillLevel"));
@@ -149,7 +133,7 @@ public class MenuTests
 	public void Job09_BattleHistory()
 	{
 		Harness.Load("MainMenu");
-		Player().AddBattle("Bot", "WIN", 30);
+		Harness.Player().AddBattle("Bot", "WIN", 30);
 		Harness.LoggedIn();
 		TapUntil("SceneMainMenu", "ClickedBattleHistory", null, () => Harness.Active("BattleHistoryPanel"));
 		Assert.Equal("Bot  WIN  30\n", Harness.Text("BattleHistory"));
@@ -159,7 +143,7 @@ public class MenuTests
 	public void Job10_CustomizeTheDragon()
 	{
 		Harness.Load("MainMenu");
-		Player().Level = 3;
+		Harness.Player().Level = 3;
 		Harness.LoggedIn();
 		PlayerProfile profile = PlayerProfile.getInstance();
 		Tap("SceneMainMenu", "ClickedCustomize");
