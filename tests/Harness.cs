@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -16,20 +17,35 @@ public static class Harness
 {
 	private static int players;
 
-	/// <summary>A new world: no objects, no prefs, the game's static singletons cleared, then the scene.</summary>
+	/// <summary>The tests' prefs stay apart from a player's, in a folder of this process's own.</summary>
+	static Harness()
+	{
+		string prefs = Path.Combine(Path.GetTempPath(), "tests_prefs_" + Environment.ProcessId);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefs);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => { if (Directory.Exists(prefs)) Directory.Delete(prefs, true); };
+	}
+
+	/// <summary>A new device (its own prefs, so its own player on the server), then the scene as the app starts it.</summary>
 	public static void Load(string scene, bool server = true)
 	{
+		Environment.SetEnvironmentVariable("DEVICE_ID", "tester" + (++players) + "_" + Environment.ProcessId);
+		Restart(scene, server);
+	}
+
+	/// <summary>
+	/// The app started again on this device: no objects, the game's static singletons cleared, the prefs read
+	/// again from disk, then the scene.
+	/// </summary>
+	public static void Restart(string scene, bool server = true)
+	{
 		Environment.SetEnvironmentVariable("SFX_HOST", "127.0.0.1");
-		// The previous test's connection ends as it does when the app quits.
+		// The previous run's connection ends as it does when the app quits.
 		Engine.Quit();
 		Engine.Reset();
-		PlayerPrefs.DeleteAll();
 		ResetStatics();
 		// Start keeps a running server; a test without one stops it, and the next test starts it again.
 		if (server) GameServer.Server.Start();
 		else GameServer.Server.Stop();
-		// Each test logs in as a new player.
-		PlayerPrefs.SetString("LOGIN_NAME", "tester" + (++players) + "_" + Environment.ProcessId);
 		SceneManager.Builder = Scenes.Build;
 		SceneManager.LoadScene(scene);
 	}
@@ -97,20 +113,9 @@ public static class Harness
 		return Host.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 	}
 
-	/// <summary>The server stand-in's player for this test's login, made before login to start it elsewhere.</summary>
+	/// <summary>The server stand-in's player for this test's device, made before login to start it elsewhere.</summary>
 	public static GameServer.PlayerData Player()
 	{
-		string name = PlayerPrefs.GetString("LOGIN_NAME");
-		lock (GameServer.Server.Lock)
-		{
-			GameServer.PlayerData d;
-			if (!GameServer.Server.Players.TryGetValue(name, out d))
-			{
-				d = GameServer.PlayerData.Create(name);
-				d.RenewQuests();
-				GameServer.Server.Players[name] = d;
-			}
-			return d;
-		}
+		lock (GameServer.Server.Lock) return GameServer.Server.Player(SystemInfo.deviceUniqueIdentifier);
 	}
 }

@@ -249,6 +249,31 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void RestartKeepsTheSavedLookNameAndSettings()
+	{
+		Harness.Load("MainMenu");
+		Harness.LoggedIn();
+		// Before any choice the menu's dragon shows the default look, one part of each kind.
+		Assert.True(Harness.Active("Dragon/DragonHeadA") && Harness.Active("Dragon/DragonTailA") && Harness.Active("Dragon/DragonSpikes"));
+		Assert.False(Harness.Active("Dragon/DragonHeadB") || Harness.Active("Dragon/DragonTailB") || Harness.Active("Dragon/DragonFins"));
+		string name = PlayerProfile.getInstance().GetName();
+		Tap("SceneMainMenu", "ClickedCustomize");
+		Tap("CustomizePanel", "ClickedSkinEffect", "ButtonEffect");
+		TapUntil("Effect1", "ClickedBuy", null, () => PlayerProfile.getInstance().GetGems() == 125);
+		Tap("Effect1", "ClickedEffect");
+		Tap("CustomizePanel", "ClickedOkay");
+		Tap("SceneMainMenu", "ClickedSettings");
+		Tap("SettingPanel", "ToggleMusic");
+
+		Harness.Restart("MainMenu");
+		Harness.LoggedIn();
+		Assert.True(Harness.Active("DragonEffect1(Clone)") && Harness.Active("Dragon/DragonHeadA"));
+		Assert.False(Harness.Active("Dragon/DragonHeadB") || Harness.Active("Dragon/DragonHeadC"));
+		Assert.Equal(name, PlayerProfile.getInstance().GetName());
+		Assert.Equal(0f, MusicManager.getInstance().music.volume);
+	}
+
+	[Fact]
 	public void Job15_LoadingOverlayOnItsOwn()
 	{
 		Harness.Load("MainMenu");

@@ -29,8 +29,9 @@ public class SceneMainMenu : MonoBehaviour
 			chestStorePanel.Show();
 		};
 
-		// The chest slots are made from the profile's chest keys, so they wait for the login: the
-		// connecting overlay hides once it has loaded. Back from a battle or lesson they show at once.
+		// The chest slots and the dragon's look are made from the profile, so they wait for the login
+		// and the dragon bundles: the connecting overlay hides once they have loaded. Back from a
+		// battle or lesson they show at once.
 		if (AppCanvas.getInstance().imageConnecting.gameObject.activeSelf)
 		{
 			AppCanvas.getInstance().OnHide += ShowChestStore;
@@ -45,6 +46,7 @@ public class SceneMainMenu : MonoBehaviour
 	{
 		AppCanvas.getInstance().OnHide -= ShowChestStore;
 		chestStorePanel.gameObject.SetActive(true);
+		customizePanel.dragonSkin.RefreshAll();
 	}
 
 	public void ClickedQuickJoin()

@@ -44,6 +44,7 @@ namespace GameServer
 	public class PlayerData
 	{
 		public string Name;
+		public int UserId;                                                    // kept across logins, as the client's default name uses it
 		public int Coins, Gems, Xp, XpNext, Level, Hp, Trophies, HighestTrophies, Wins, Losses;
 		public string[] ChestKeys;                                            // 4 slots of ChestType names, NONE for empty
 		public Dictionary<string, SkillData> Skills = new Dictionary<string, SkillData>();  // unlocked skills by SkillType name

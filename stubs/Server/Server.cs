@@ -24,7 +24,7 @@ namespace GameServer
 
 		private static TcpListener listener;
 		private static Thread acceptThread;
-		internal static int LastUserId;
+		private static int LastUserId;
 
 		/// <summary>Starts listening with empty memory (players start again from players.json).</summary>
 		public static void Start()
@@ -62,6 +62,20 @@ namespace GameServer
 			foreach (Session s in all) s.Close();
 			foreach (Session s in all) s.Join();
 			Log("stopped");
+		}
+
+		/// <summary>The player of that login name, made from players.json with a user id of its own on first use; its quests renewed.</summary>
+		public static PlayerData Player(string name)
+		{
+			PlayerData d;
+			if (!Players.TryGetValue(name, out d))
+			{
+				d = PlayerData.Create(name);
+				d.UserId = ++LastUserId;
+				Players[name] = d;
+			}
+			d.RenewQuests();
+			return d;
 		}
 
 		private static void Accept(TcpListener l)
@@ -206,14 +220,9 @@ namespace GameServer
 				Write(reply);
 				return;
 			}
-			if (!Server.Players.TryGetValue(name, out Data))
-			{
-				Data = PlayerData.Create(name);
-				Server.Players[name] = Data;
-			}
+			Data = Server.Player(name);
 			Name = name;
-			UserId = ++Server.LastUserId;
-			Data.RenewQuests();
+			UserId = Data.UserId;
 			reply.PutUtfString("t", "login");
 			reply.PutInt("id", UserId);
 			reply.PutUtfString("name", name);

@@ -69,7 +69,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Destroys every object (DontDestroyOnLoad ones too); time 0; input cleared. PlayerPrefs stay.</summary>
+		/// <summary>Destroys every object (DontDestroyOnLoad ones too); time 0; input cleared. PlayerPrefs stay on disk and are read again.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
@@ -85,6 +85,7 @@ namespace UnityEngine
 			UnityEngine.SceneManagement.SceneManager.current = "";
 			Time.Reset();
 			Input.EndFrame();
+			PlayerPrefs.Forget();
 			Application.quitRequested = false;
 			GUI.labels.Clear();
 			try { DG.Tweening.DOTween.Clear(); }

@@ -1,6 +1,9 @@
 // Stand-in for Unity's engine: Random, Screen, Input, Application, PlayerPrefs, SystemInfo, Debug, attributes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -53,19 +56,52 @@ namespace UnityEngine
 		public static void OpenURL(string url) { lastOpenedURL = url; Debug.Log("OpenURL " + url); }
 	}
 
-	/// <summary>In memory only.</summary>
+	/// <summary>
+	/// Kept on this machine's disk, one store per device (SystemInfo.deviceUniqueIdentifier) in PLAYERPREFS_DIR, else
+	/// the user's application data folder: read on first use, written on each change.
+	/// </summary>
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-		static T Get<T>(string key, T def) { object v; return prefs.TryGetValue(key, out v) && v is T ? (T)v : def; }
+		static Dictionary<string, object> prefs;
+		static string file;
+
+		static Dictionary<string, object> Prefs
+		{
+			get
+			{
+				if (prefs != null) return prefs;
+				string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PlayerPrefs");
+				file = Path.Combine(dir, SystemInfo.deviceUniqueIdentifier + ".json");
+				prefs = new Dictionary<string, object>();
+				if (!File.Exists(file)) return prefs;
+				// Each value is stored as [type name, invariant text], so an int and a float stay apart.
+				foreach (KeyValuePair<string, string[]> p in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(file)))
+					prefs[p.Key] = Convert.ChangeType(p.Value[1], Type.GetType("System." + p.Value[0]), CultureInfo.InvariantCulture);
+				return prefs;
+			}
+		}
+
+		static void Set(string key, object value)
+		{
+			Prefs[key] = value;
+			Dictionary<string, string[]> data = new Dictionary<string, string[]>();
+			foreach (KeyValuePair<string, object> p in prefs)
+				data[p.Key] = new string[] { p.Value.GetType().Name, Convert.ToString(p.Value, CultureInfo.InvariantCulture) };
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, JsonSerializer.Serialize(data));
+		}
+
+		/// <summary>A new process: the store is read from disk again on next use.</summary>
+		internal static void Forget() { prefs = null; }
+
+		static T Get<T>(string key, T def) { object v; return Prefs.TryGetValue(key, out v) && v is T ? (T)v : def; }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
-		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteAll() { prefs.Clear(); }
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 	}
 
 	public static class SystemInfo
