@@ -127,7 +127,7 @@ public static partial class Scenes
 		setting.imageVibrateOn = Img("VibrateOn", setting.transform);
 		setting.imageVibrateOff = Img("VibrateOff", setting.transform);
 		setting.creditsPanel = Add<FullScreenPanel>("CreditsPanel", canvas, false);
-		Label("Credits", setting.creditsPanel.transform, "Dragon Trainer");
+		Label("Credits", setting.creditsPanel.transform, "Dragon battle game");
 
 		CustomizePanel customize = MenuCustomizePanel(canvas, dragon, dragonCamera);
 

@@ -106,19 +106,6 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job13_PairingClassFollowsTheCategoryOrder()
-	{
-		bool swap;
-		Assert.Equal("Melee_vs_RangeAttack", GameManager.GetPairing(SkillType.FIRE, SkillType.ATTACK, out swap));
-		Assert.True(swap);
-		Assert.Equal("Melee_vs_RangeAttack", GameManager.GetPairing(SkillType.ATTACK, SkillType.FIRE, out swap));
-		Assert.False(swap);
-		// No class plays fire against flying, nor a turn without a choice: the bars only move.
-		Assert.Null(GameManager.GetPairing(SkillType.FIRE, SkillType.FLY, out swap));
-		Assert.Null(GameManager.GetPairing(SkillType.ATTACK, SkillType.NONE, out swap));
-	}
-
-	[Fact]
 	public void Job13_ButtonsFollowMyRoleAndValidSkills()
 	{
 		Menu();

@@ -115,16 +115,13 @@ public class ChestStoreTests
 	}
 
 	[Fact]
-	public void Job05_StoreSellsCoinsAndChests()
+	public void Job05_StoreSellsChests()
 	{
 		PlayerProfile p = LogIn();
 		Tap("SceneMainMenu", "ClickedShop");
 		Assert.Equal("1000 Coins: 10 Gems", Harness.Text("BuyPanel/CoinPackage0"));
 		Assert.Equal("80 Gems", Harness.Text("BuyPanel/GemPackage0"));
-		Tap("BuyPanel", "ClickedBuyCoin", "0");
-		Assert.Equal("+1000 Coins", Harness.Text("BuyPanel/BuyEffect"));
-		Assert.Equal(1500, p.GetCoins());
-		Assert.Equal(190, p.GetGems());
+		// Buying coins for gems is played in Job02, where the top bar follows it.
 
 		Assert.Equal("20", Harness.Text("BuyCommon/Cost"));
 		Tap("BuyCommon", "Clicked");
@@ -135,8 +132,8 @@ public class ChestStoreTests
 		Tap("ChestInfoPanel", "ClickedBuyNow");
 		Harness.RunUntil(() => Harness.Active("ChestRewardPanel"), 5, "reward panel");
 		Assert.True(Harness.Active("RewardChest/Common"));
-		Assert.Equal(1530, p.GetCoins());
-		Assert.Equal(171, p.GetGems());
+		Assert.Equal(530, p.GetCoins());
+		Assert.Equal(181, p.GetGems());
 		Assert.Equal("FIRST;NONE;NONE;NONE", p.GetChestKeys());
 	}
 

@@ -46,37 +46,6 @@ public class LessonTests
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 	}
 
-	[Fact]
-	public void HitAreaGradesAtTheZoneEdges()
-	{
-		HitArea area = new GameObject("HitArea").AddComponent<HitArea>();
-		area.transform.position = new Vector3(500, 300, 0);
-		area.areaBlue = Zone(area, 100, 200);
-		area.areaGreen = Zone(area, 100, 60);
-		RectTransform arrow = Zone(area, 10, 10);
-
-		float[] ys = { 30, 30.5f, -30, -30.5f, 100.5f };
-		AreaType[] grades = { AreaType.GREEN, AreaType.BLUE, AreaType.GREEN, AreaType.BLUE, AreaType.RED };
-		for (int i = 0; i < ys.Length; i++)
-		{
-			arrow.localPosition = new Vector3(0, ys[i], 0);
-			Assert.Equal(grades[i], area.checkAreaType(arrow));
-		}
-		arrow.localPosition = new Vector3(50, 0, 0);
-		Assert.Equal(AreaType.GREEN, area.checkAreaType(arrow));
-		arrow.localPosition = new Vector3(-50.5f, 0, 0);
-		Assert.Equal(AreaType.RED, area.checkAreaType(arrow));
-	}
-
-	private static RectTransform Zone(HitArea area, float width, float height)
-	{
-		GameObject zone = new GameObject("Zone");
-		zone.transform.SetParent(area.transform, false);
-		RectTransform rect = zone.AddComponent<RectTransform>();
-		rect.sizeDelta = new Vector2(width, height);
-		return rect;
-	}
-
 	private static ProgressBarXP StartLesson(LessonType type)
 	{
 		Harness.Load("MainMenu");
@@ -164,11 +133,13 @@ public class LessonTests
 		bool circle = type == LessonType.FLY_FIRE;
 		Transform timing = Host.Find(circle ? "TimingCircle" : "TimingBar").transform;
 		Transform arrow = timing.Find("Arrow");
-		Vector3 green = circle ? new Vector3(0, 150, 0) : Vector3.zero;
-		Vector3 blue = circle ? new Vector3(60, 140, 0) : new Vector3(0, 80, 0);
+		// On the green zone's edge, on the blue zone's edge, just outside it: the scene's zones include their edges.
+		Vector3 green = circle ? new Vector3(30, 150, 0) : new Vector3(0, 30, 0);
+		Vector3 blue = circle ? new Vector3(80, 140, 0) : new Vector3(0, 100, 0);
+		Vector3 red = circle ? new Vector3(80.5f, 140, 0) : new Vector3(0, 100.5f, 0);
 
 		int[] gains = { 150, 75, 0 };
-		Vector3[] stops = { green, blue, new Vector3(0, -150, 0) };
+		Vector3[] stops = { green, blue, red };
 		int expected = 0;
 		for (int i = 0; i < stops.Length; i++)
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using GameServer;
-using SA.iOS.UIKit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,7 +11,6 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
-	/// <summary>This test's player on the server, made before the login so a test can set where it starts.</summary>
 	static void Tap(string name, string method, string arg = null)
 	{
 		Host.Tap(name, method, arg);
@@ -68,6 +66,7 @@ public class MenuTests
 		Assert.Equal("1", Harness.Text("TopBar/Level"));
 		Tap("SceneMainMenu", "ClickedShop");
 		TapUntil("BuyPanel", "ClickedBuyCoin", "0", () => PlayerProfile.getInstance().GetCoins() == 1500);
+		Assert.Equal("+1000 Coins", Harness.Text("BuyPanel/BuyEffect"));
 		Assert.Equal("1500", Harness.Text("TopBar/Coins"));
 		Assert.Equal("190", Harness.Text("TopBar/Gems"));
 	}
@@ -235,10 +234,13 @@ public class MenuTests
 		Tap("SettingPanel", "ToggleMusic");
 		Assert.Equal(MusicManager.VOLUME_DEFAULT, MusicManager.getInstance().music.volume);
 
-		Tap("SettingPanel", "ClickedRate");
-		Assert.Equal(AppManager.APP_STORE_URL, Application.lastOpenedURL);
+		WithLog(log =>
+		{
+			Tap("SettingPanel", "ClickedRate");
+			Assert.Contains("[Log] OpenURL " + AppManager.APP_STORE_URL, log.ToString());
+		});
 		Tap("SettingPanel", "ClickedCredits");
-		Assert.Equal("Dragon Trainer", Harness.Text("CreditsPanel/Credits"));
+		Assert.Equal("Dragon battle game", Harness.Text("CreditsPanel/Credits"));
 		Tap("CreditsPanel", "Hide");
 		Tap("SettingPanel", "ClickedShowFPS");
 		Assert.Contains(GUI.labels, l => l.EndsWith("fps)"));
@@ -306,26 +308,28 @@ public class MenuTests
 	{
 		try
 		{
-			ISN_UIAlertController.LastTitle = null;
-			Harness.Load("MainMenu", false);
-			Harness.RunUntil(() => ISN_UIAlertController.LastTitle != null, 10, "alert");
-			Assert.Equal("Connection Error", ISN_UIAlertController.LastTitle);
+			WithLog(log =>
+			{
+				Harness.Load("MainMenu", false);
+				Harness.RunUntil(() => log.ToString().Contains("[Alert]"), 10, "alert");
+				Assert.Contains("[Alert] Connection Error:", log.ToString());
 
-			ISN_UIAlertController.LastTitle = null;
-			Server.MinVersion = "1.0.1";
-			Harness.Load("MainMenu");
-			Harness.RunUntil(() => ISN_UIAlertController.LastTitle != null, 10, "alert");
-			Assert.Equal("A new version is available. Please upgrade.", ISN_UIAlertController.LastMessage);
-			Assert.False(Application.quitRequested);
-			Server.MinVersion = "1.0.0";
+				log.GetStringBuilder().Clear();
+				Server.MinVersion = "1.0.1";
+				Harness.Load("MainMenu");
+				Harness.RunUntil(() => log.ToString().Contains("[Alert]"), 10, "alert");
+				Assert.Contains("[Alert] Login Error: A new version is available. Please upgrade.", log.ToString());
+				Assert.False(Application.quitRequested);
+				Server.MinVersion = "1.0.0";
 
-			ISN_UIAlertController.LastTitle = null;
-			Server.Maintenance = true;
-			Harness.Load("MainMenu");
-			Harness.RunUntil(() => ISN_UIAlertController.LastTitle != null, 10, "alert");
-			Assert.Equal("Server is under maintenance. Please come back later.", ISN_UIAlertController.LastMessage);
-			Assert.True(Application.quitRequested);
-			Assert.Equal(0, PlayerProfile.getInstance().GetLevel());
+				log.GetStringBuilder().Clear();
+				Server.Maintenance = true;
+				Harness.Load("MainMenu");
+				Harness.RunUntil(() => log.ToString().Contains("[Alert]"), 10, "alert");
+				Assert.Contains("[Alert] Login Error: Server is under maintenance. Please come back later.", log.ToString());
+				Assert.True(Application.quitRequested);
+				Assert.Equal(0, PlayerProfile.getInstance().GetLevel());
+			});
 		}
 		finally
 		{

@@ -12,7 +12,7 @@ public class AppManager : MonoBehaviour
 {
 	public static Platform PLATFORM = Platform.OTHER;
 	public static bool serverMaintenance = false;
-	public const string APP_STORE_URL = "https://play.google.com/store/apps/details?id=com.example.dragontrainer";
+	public const string APP_STORE_URL = "https://play.google.com/store/apps/details?id=com.example.dragongame";
 
 	private static AppManager instance;
 
@@ -43,34 +43,103 @@ public class AppManager : MonoBehaviour
 		SFX.getInstance().ConnectToServer();
 	}
 
-	public string GetChestUnlocked() { return chestUnlocked; }
-	public void SetChestUnlocked(string chestUnlocked) { this.chestUnlocked = chestUnlocked; }
+	public string GetChestUnlocked()
+	{
+		return chestUnlocked;
+	}
 
-	public int GetChestCoinCost(ChestType chestType) { return chestCoinCosts[chestType]; }
-	public void SetChestCoinCost(ChestType chestType, int cost) { chestCoinCosts[chestType] = cost; }
+	public void SetChestUnlocked(string chestUnlocked)
+	{
+		this.chestUnlocked = chestUnlocked;
+	}
 
-	public int[] GetCoinPackages() { return coinPackages; }
-	public void SetCoinPackages(int[] coinPackages) { this.coinPackages = coinPackages; }
-	public int[] GetCoinPackageCosts() { return coinPackageCosts; }
-	public void SetCoinPackageCosts(int[] coinPackageCosts) { this.coinPackageCosts = coinPackageCosts; }
-	public int[] GetGemPackages() { return gemPackages; }
-	public void SetGemPackages(int[] gemPackages) { this.gemPackages = gemPackages; }
+	public int GetChestCoinCost(ChestType chestType)
+	{
+		return chestCoinCosts[chestType];
+	}
+
+	public void SetChestCoinCost(ChestType chestType, int cost)
+	{
+		chestCoinCosts[chestType] = cost;
+	}
+
+	public int[] GetCoinPackages()
+	{
+		return coinPackages;
+	}
+
+	public void SetCoinPackages(int[] coinPackages)
+	{
+		this.coinPackages = coinPackages;
+	}
+
+	public int[] GetCoinPackageCosts()
+	{
+		return coinPackageCosts;
+	}
+
+	public void SetCoinPackageCosts(int[] coinPackageCosts)
+	{
+		this.coinPackageCosts = coinPackageCosts;
+	}
+
+	public int[] GetGemPackages()
+	{
+		return gemPackages;
+	}
+
+	public void SetGemPackages(int[] gemPackages)
+	{
+		this.gemPackages = gemPackages;
+	}
 
 	/// <summary>
 	/// The JSON array of arena info; entry [arenaLevel - 1] holds each chest type's rewards.
 	/// </summary>
-	public JSONNode GetArenaInfo() { return arenaInfo; }
-	public void SetArenaInfo(string json) { arenaInfo = JSONNode.Parse(json); }
+	public JSONNode GetArenaInfo()
+	{
+		return arenaInfo;
+	}
 
-	public string GetDailyReward() { return dailyReward; }
-	public void SetDailyReward(string dailyReward) { this.dailyReward = dailyReward; }
-	public string GetQuestArray() { return questArray; }
-	public void SetQuestArray(string questArray) { this.questArray = questArray; }
+	public void SetArenaInfo(string json)
+	{
+		arenaInfo = JSONNode.Parse(json);
+	}
+
+	public string GetDailyReward()
+	{
+		return dailyReward;
+	}
+
+	public void SetDailyReward(string dailyReward)
+	{
+		this.dailyReward = dailyReward;
+	}
+
+	public string GetQuestArray()
+	{
+		return questArray;
+	}
+
+	public void SetQuestArray(string questArray)
+	{
+		this.questArray = questArray;
+	}
+
 	// The quest list renews on the server; nothing here shows when.
-	public void SetQuestWaitTime(int questWaitTime) { }
+	public void SetQuestWaitTime(int questWaitTime)
+	{
+	}
 
-	public LevelUpInfo GetLevelUpInfo() { return levelUpInfo; }
-	public void SetLevelUpInfo(LevelUpInfo levelUpInfo) { this.levelUpInfo = levelUpInfo; }
+	public LevelUpInfo GetLevelUpInfo()
+	{
+		return levelUpInfo;
+	}
+
+	public void SetLevelUpInfo(LevelUpInfo levelUpInfo)
+	{
+		this.levelUpInfo = levelUpInfo;
+	}
 
 	public void OpenGooglePlayStorePage()
 	{

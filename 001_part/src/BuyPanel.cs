@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BuyPanel : FullScreenPanel
 {
-	public const int CARDS_PER_PURCHASE = 10;
+	private const int CARDS_PER_PURCHASE = 10;
 
 	public ChestRewardPanel chestRewardPanel;
 	// One label per package, in the order of the server's package lists.

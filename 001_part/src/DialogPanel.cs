@@ -8,7 +8,7 @@ using DG.Tweening;
 /// </summary>
 public class DialogPanel : MonoBehaviour
 {
-	public static readonly string[] MESSAGES = { "Hello!", "Good luck!", "Well played!", "Oops!", "Thanks!", "Wow!" };
+	private static readonly string[] MESSAGES = { "Hello!", "Good luck!", "Well played!", "Oops!", "Thanks!", "Wow!" };
 	private static readonly float TIME_SHOW = 3f;
 
 	public GameObject bubble;

@@ -41,7 +41,7 @@ public class GameDialog : MonoBehaviour
 		}
 	}
 
-	public void Hide()
+	private void Hide()
 	{
 		gameObject.SetActive(false);
 	}

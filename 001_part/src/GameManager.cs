@@ -204,7 +204,7 @@ public class GameManager : MonoBehaviour {
 	/// when skill2's category comes first, so skill2's dragon is the class's p1. Null when a skill has
 	/// no category or no class pairs the two (the bars only move then).
 	/// </summary>
-	public static string GetPairing(SkillType skill1, SkillType skill2, out bool swap) {
+	private static string GetPairing(SkillType skill1, SkillType skill2, out bool swap) {
 		int category1 = Category(skill1);
 		int category2 = Category(skill2);
 		swap = category1 > category2;

@@ -39,7 +39,7 @@ public class NotifyMessage : MonoBehaviour
 		Invoke("Hide", longMessage ? TIME_LONG : TIME_SHORT);
 	}
 
-	public void Hide()
+	private void Hide()
 	{
 		textMessage.gameObject.SetActive(false);
 	}

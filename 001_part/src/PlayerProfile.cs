@@ -84,24 +84,77 @@ public class PlayerProfile : MonoBehaviour {
 		if (topBar != null) topBar.Refresh();
 	}
 
-	public int GetUserId() { return userId; }
-	public int GetWins() { return wins; }
-	public int GetWinStreak() { return winStreak; }
-	public int GetTrophies() { return trophies; }
-	public int GetHighestBattlePoint() { return highestTrophies; }
-	public int GetCoins() { return coins; }
-	public int GetGems() { return gems; }
-	public int GetXP() { return xp; }
-	public int GetXPNext() { return xpNext; }
-	public int GetLevel() { return level; }
-	public int GetHP() { return hp; }
-	public ArenaType GetArena() { return arenaType; }
-	public string GetLastDailyClaim() { return lastDailyClaim; }
-	public string GetSkinTypeUnlock() { return skinTypeUnlock; }
-	public string GetSkinEffectUnlock() { return skinEffectUnlock; }
-	public string GetChestKeys() { return chestKeys; }
-	public Dictionary<SkillType, SkillInfo> GetSkillDict() { return skillDict; }
-	public Dictionary<PassiveType, PassiveSkillInfo> GetPassiveDict() { return passiveDict; }
+	public int GetUserId() {
+		return userId;
+	}
+
+	public int GetWins() {
+		return wins;
+	}
+
+	public int GetWinStreak() {
+		return winStreak;
+	}
+
+	public int GetTrophies() {
+		return trophies;
+	}
+
+	public int GetHighestBattlePoint() {
+		return highestTrophies;
+	}
+
+	public int GetCoins() {
+		return coins;
+	}
+
+	public int GetGems() {
+		return gems;
+	}
+
+	public int GetXP() {
+		return xp;
+	}
+
+	public int GetXPNext() {
+		return xpNext;
+	}
+
+	public int GetLevel() {
+		return level;
+	}
+
+	public int GetHP() {
+		return hp;
+	}
+
+	public ArenaType GetArena() {
+		return arenaType;
+	}
+
+	public string GetLastDailyClaim() {
+		return lastDailyClaim;
+	}
+
+	public string GetSkinTypeUnlock() {
+		return skinTypeUnlock;
+	}
+
+	public string GetSkinEffectUnlock() {
+		return skinEffectUnlock;
+	}
+
+	public string GetChestKeys() {
+		return chestKeys;
+	}
+
+	public Dictionary<SkillType, SkillInfo> GetSkillDict() {
+		return skillDict;
+	}
+
+	public Dictionary<PassiveType, PassiveSkillInfo> GetPassiveDict() {
+		return passiveDict;
+	}
 
 	/// <summary>
 	/// Arena levels count from 1 (BRONZE), the arena info list from 0.
@@ -110,11 +163,30 @@ public class PlayerProfile : MonoBehaviour {
 		return (int)arenaType + 1;
 	}
 
-	public void IncrementCoins(int amount) { coins += amount; Changed(); }
-	public void DecrementCoins(int amount) { coins -= amount; Changed(); }
-	public void IncrementGems(int amount) { gems += amount; Changed(); }
-	public void DecrementGems(int amount) { gems -= amount; Changed(); }
-	public void IncrementXP(int amount) { xp += amount; Changed(); }
+	public void IncrementCoins(int amount) {
+		coins += amount;
+		Changed();
+	}
+
+	public void DecrementCoins(int amount) {
+		coins -= amount;
+		Changed();
+	}
+
+	public void IncrementGems(int amount) {
+		gems += amount;
+		Changed();
+	}
+
+	public void DecrementGems(int amount) {
+		gems -= amount;
+		Changed();
+	}
+
+	public void IncrementXP(int amount) {
+		xp += amount;
+		Changed();
+	}
 
 	/// <summary>
 	/// The new level's numbers replace xp and xpNext, and the bonus adds to hp.

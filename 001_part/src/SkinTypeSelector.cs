@@ -9,7 +9,7 @@ public class SkinTypeSelector : SkinSelector
 	public delegate void OnClickEvent(SkinType skinType, string newSkin);
 	public event OnClickEvent OnClick;
 
-	public const int COST = 50;
+	private const int COST = 50;
 	// Number of types per part in SkinType order (HEAD, BODY, NECK, TAIL, EFFECT), as DragonSkin
 	// shows them. The body has a single type, so it offers no choice.
 	static readonly int[] TYPE_COUNTS = { 3, 0, 3, 2, 0 };

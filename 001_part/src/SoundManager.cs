@@ -62,15 +62,58 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 
-	public void PlayClick() { audioClick.Play(); }
-	public void PlayWoosh() { audioWoosh.Play(); }
-	public void PlayWindowSlideIn() { audioWindowSlideIn.Play(); }
-	public void PlayWindowSlideOut() { audioWindowSlideOut.Play(); }
-	public void PlayStarGain() { audioStarGain.Play(); }
-	public void PlayStomp() { audioStomp.Play(); }
-	public void PlayTap() { audioTap.Play(); }
-	public void PlayUpgradeCard() { audioUpgradeCard.Play(); }
-	public void PlayGemsSpent() { audioGemsSpent.Play(); }
-	public void PlayHappy() { audioHappy.Play(); }
-	public void PlayHardButton() { audioHardButton.Play(); }
+	public void PlayClick()
+	{
+		audioClick.Play();
+	}
+
+	public void PlayWoosh()
+	{
+		audioWoosh.Play();
+	}
+
+	public void PlayWindowSlideIn()
+	{
+		audioWindowSlideIn.Play();
+	}
+
+	public void PlayWindowSlideOut()
+	{
+		audioWindowSlideOut.Play();
+	}
+
+	public void PlayStarGain()
+	{
+		audioStarGain.Play();
+	}
+
+	public void PlayStomp()
+	{
+		audioStomp.Play();
+	}
+
+	public void PlayTap()
+	{
+		audioTap.Play();
+	}
+
+	public void PlayUpgradeCard()
+	{
+		audioUpgradeCard.Play();
+	}
+
+	public void PlayGemsSpent()
+	{
+		audioGemsSpent.Play();
+	}
+
+	public void PlayHappy()
+	{
+		audioHappy.Play();
+	}
+
+	public void PlayHardButton()
+	{
+		audioHardButton.Play();
+	}
 }

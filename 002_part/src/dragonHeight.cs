@@ -14,7 +14,7 @@ public class dragonHeight : MonoBehaviour {
 	public float speed=2.0F;
 	//current height above the ground
 	public float height;
-	public bool isFlying;
+	private bool isFlying;
 
 	public void Update () {
 		float desHeight = isFlying ? flyHeight : 0.0F;

@@ -69,7 +69,7 @@ namespace GameServer
 			if (battle != null) battle.Leave(s);
 		}
 
-		/// <summary>The battle a session plays, or null (for tests).</summary>
+		/// <summary>The battle a session plays, or null.</summary>
 		public static Battle Of(Session s)
 		{
 			Battle battle;

@@ -1,6 +1,6 @@
 // A plain stand-in for the game's server (a SmartFox server with the game's zone extension, not rebuilt):
 // listens on 127.0.0.1 only, speaks the JSON-line wire of ../shared/PROTOCOL.md through the Sfs2X codec, logs in
-// players of zone DragonTrainer and hands their requests to Commands (and to Battles for the battle ones).
+// players of the game's zone (SFX.ZONE) and hands their requests to Commands (and to Battles for the battle ones).
 using System;
 using System.Collections.Generic;
 using System.IO;

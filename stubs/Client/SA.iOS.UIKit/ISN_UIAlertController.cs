@@ -1,5 +1,5 @@
 // Stand-in for the iOS native alert (SA.iOS.UIKit): Present prints the alert to the console and presses its
-// action at once, as a player tapping its only button. The last alert shown is kept for tests.
+// action at once, as a player tapping its only button.
 using System;
 using System.Collections.Generic;
 
@@ -26,9 +26,6 @@ namespace SA.iOS.UIKit
 
 	public class ISN_UIAlertController
 	{
-		public static string LastTitle;
-		public static string LastMessage;
-
 		readonly string Title, Message;
 		readonly List<ISN_UIAlertAction> actions = new List<ISN_UIAlertAction>();
 
@@ -45,8 +42,6 @@ namespace SA.iOS.UIKit
 
 		public void Present()
 		{
-			LastTitle = Title;
-			LastMessage = Message;
 			Console.Out.WriteLine("[Alert] " + Title + ": " + Message);
 			if (actions.Count > 0) actions[0].Press();
 		}

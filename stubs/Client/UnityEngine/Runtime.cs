@@ -50,10 +50,9 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		/// <summary>Set by Quit(); the host program exits on it.</summary>
 		public static bool quitRequested;
-		/// <summary>The last URL OpenURL was given (the stand-in only logs it).</summary>
-		public static string lastOpenedURL;
 		public static void Quit() { quitRequested = true; }
-		public static void OpenURL(string url) { lastOpenedURL = url; Debug.Log("OpenURL " + url); }
+		/// <summary>The stand-in only logs the URL.</summary>
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	/// <summary>
