@@ -217,5 +217,14 @@ public class BattleTests
 		Assert.Equal(NotifyMessage.MESSAGE_USE_SKILL_LATER, Harness.Text("NotifyMessage/Text"));
 		Play("Button" + target);
 		Assert.Equal(target, Game.GetMe().skill);
+		// Tapping the target skill every turn wins in a few turns.
+		int turns = 1;
+		for (MyTurn(); !Over() && turns < 10; MyTurn(), turns++)
+		{
+			lock (Server.Lock) target = Util.ParseEnum<SkillType>(battle.TargetSkill);
+			Play("Button" + target);
+		}
+		Assert.InRange(turns, 2, 6);
+		Assert.Equal("You win!", Harness.Text("GameDialog/Message"));
 	}
 }

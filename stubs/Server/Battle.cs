@@ -33,7 +33,7 @@ namespace GameServer
 			{
 				case "quickJoin":
 					Leave(s);
-					Battle.Begin(new Fighter(s, req), Bot(s), req.GetBool("tutorial"));
+					Battle.Begin(new Fighter(s, req), Bot(s, req.GetBool("tutorial")), req.GetBool("tutorial"));
 					break;
 				case "friendMatch":
 					Leave(s);
@@ -86,14 +86,14 @@ namespace GameServer
 		private static readonly string[] BotNames = { "Ember", "Fang", "Scorch", "Talon", "Cinder", "Blaze" };
 		private static readonly string[] Colors = { "DEFAULT", "BLACK", "BLUE", "GREEN", "ORANGE", "RED", "PURPLE" };
 
-		/// <summary>The server's bot, made to the player's measure: its level, hp and skills.</summary>
-		private static Fighter Bot(Session s)
+		/// <summary>The server's bot, made to the player's measure: its level, hp and skills; the tutorial's, a quarter of the hp.</summary>
+		private static Fighter Bot(Session s, bool tutorial)
 		{
 			Random r = Rules.Random;
 			Fighter bot = new Fighter();
 			bot.UserId = int.MaxValue - (nextBotId++ % 1000000);
 			bot.Name = BotNames[r.Next(BotNames.Length)];
-			bot.Hp = bot.HpFull = s.Data.Hp;
+			bot.Hp = bot.HpFull = tutorial ? s.Data.Hp / 4 : s.Data.Hp;
 			bot.Level = s.Data.Level;
 			bot.Trophies = Math.Max(0, s.Data.Trophies + r.Next(-30, 31));
 			bot.Skins = new string[] { r.Next(3) + ";" + Colors[r.Next(Colors.Length)], r.Next(3) + ";" + Colors[r.Next(Colors.Length)],
@@ -323,17 +323,20 @@ namespace GameServer
 			return players;
 		}
 
-		/// <summary>What the fighter may choose this turn: in the tutorial, the player only the target skill.</summary>
+		/// <summary>What the fighter may choose this turn: in the tutorial, the player only the target skill, the bot only CHARGE.</summary>
 		public List<string> Valid(Fighter f)
 		{
-			if (Tutorial && f.Session != null) return new List<string> { TargetSkill };
+			if (Tutorial) return new List<string> { f.Session != null ? TargetSkill : "CHARGE" };
 			return f.Valid(f == Offense);
 		}
 
-		/// <summary>The tutorial asks for the first skill of the player's role it can pay for, else for CHARGE.</summary>
+		/// <summary>
+		/// The tutorial asks, on offence, for the first offense skill the player can pay for that attacks (not a power-up
+		/// or spell), else for CHARGE; on defence for CHARGE, which keeps the energy for the attacks.
+		/// </summary>
 		private void SetTarget()
 		{
-			if (Tutorial) TargetSkill = A.Valid(A == Offense)[0];
+			if (Tutorial) TargetSkill = A == Offense ? A.Valid(true).Find(x => A.Group(x) != "Powerup" && A.Group(x) != "LateSpell") ?? "CHARGE" : "CHARGE";
 		}
 
 		/// <summary>The turn starts: the bot chooses at once, and the timer runs for the players.</summary>
