@@ -68,9 +68,10 @@ public static partial class Scenes
 		charge.transform.localPosition = new Vector3(460, 0, 0);
 		actions.buttonCharge = charge;
 
-		// The move history waits active off screen, so its Start hooks the multitap that closes it.
+		// The move history waits active off screen, so its Start hooks the multitap that closes it. Show slides it in
+		// from the left to the origin; Hide slides it out to UIPanel's hidden place, 1500 further left.
 		MoveHistory history = Img("MoveHistory", canvas).gameObject.AddComponent<MoveHistory>();
-		history.transform.localPosition = new Vector3(1500, 0, 0);
+		history.transform.localPosition = new Vector3(-1500, 0, 0);
 		((RectTransform)history.transform).sizeDelta = new Vector2(1000, 1000);
 		history.container = Obj("Container", history.transform);
 		MoveSet move = Add<MoveSet>("MoveSet", prefabs);

@@ -1,5 +1,18 @@
 // The host's part of Unity's scenes: the asset pack's dragon demo scene (002_part and StayWithTarget), built
 // with the pack's real scripts, blank placeholders for models and art, and Texts where the demo shows values.
+// Keys: b, f, l, space, d. Taps: AnimationControl Die / IdleBreak / GotHit1 / ... / FlyGotHit (each trigger by its
+// name) / SwitchToFlying / SwitchToGround / HeadFire1 / HeadFire2 / LookBackLeft / LookBackRight / EndLookBackLeft /
+// EndLookBackRight; SubstanceControl LoadSubPanel <n> (0 Body, 1 Underside, 2 Wings, 3 Claws, 4 Saddle, 5 Blanket,
+// 6 Spikes, 7 Fins, 8 Carapace, 9 Ridges, 10 Mouth, 11 GroundDirt, 12 SurfaceDirt) / CloseSubPanels /
+// <Part>Hue|Saturation|Lightness|Contrast|RoughnessShift <0-1> / GroundDirtLevel|GroundDirtContrast|GroundDirtHeight|
+// GroundDirtRoughness|DirtLevel|DirtContrast|DirtGrungeAmount|DirtRoughness <0-1>. A toggle or slider is set first,
+// then its method called: SaddleToggle|ReinsToggle|SpikesToggle|FinsToggle|CarapaceToggle set_isOn <bool> then
+// SubstanceControl Saddle|Reins|Spikes|Fins|Carapace <bool>; HeadToggle<n>|TailToggle<n> set_isOn <bool> then
+// SubstanceControl Head|Tail <n>; <Part>Panel/R|G|B|Blend|Alpha set_value <0-1> (its sub-panel open) then
+// SubstanceControl <Part>Color (SurfaceDirt: DirtColor); after MixerControl SetSelectedTrack <Track> (Master, Drums,
+// Strings or Choir), <Track> set_value <dB> then MixerControl SetVolume <dB>. Also MixerControl SwitchToSnapshot
+// <0-2> / ResetValue <Track>; Copier AddAction / DeleteAction <row> / CopySettings; Human SetNavMeshDestination
+// MountSpot|HumanStart (the mount trigger); FireBreath StartSpell / EndSpell; Dragon UpdateLocomotion <value>.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
@@ -15,7 +28,7 @@ public static partial class Scenes
 		// The dragon: its Animator with the head layer, the demo key commands, flying height and locomotion.
 		GameObject dragon = Obj("Dragon", root);
 		Animator anim = dragon.AddComponent<Animator>();
-		anim.AddLayer("Head Layer", "FlyIdle", "headFire1", "headFire2", "lookBackLeft", "lookBackRight", "endLookBackLeft", "endLookBackRight");
+		anim.AddLayer("Head Layer", "FlyIdle", "headFire1", "headFire2", "lookBackLeft", "lookBackRight", "stopBackLeft", "stopBackRight", "endLookBackLeft", "endLookBackRight");
 		dragon.AddComponent<dragonAnimationDemo>();
 		dragonHeight height = dragon.AddComponent<dragonHeight>();
 		dragon.AddComponent<sfbDragonDemo>();
@@ -161,6 +174,10 @@ public static partial class Scenes
 		v1_CopyThisToThat copier = Add<v1_CopyThisToThat>("Copier", canvas);
 		copier.actions.Add(new Action { sourceMaterial = source, sourceName = "Body", targetMaterial = target, targetName = "Skin" });
 		Readout(copier.gameObject, () => copier.actions.Count + " rows");
+		// What jobs 18 and 19 do to the body, head 0 and the fins (which follow the body).
+		MaterialReadout("BodyMaterial", canvas, bodyMat);
+		MaterialReadout("Head0Material", canvas, (ProceduralMaterial)heads[0].GetComponent<Renderer>().sharedMaterial);
+		MaterialReadout("FinsMaterial", canvas, finsMat);
 		Readout(Obj("CopyTarget", canvas), () => "Skin_Hue " + target.GetProceduralFloat("Skin_Hue").ToString("0.00") + ", Skin_Color " + target.GetProceduralColor("Skin_Color")
 			+ ", Skin_Pattern " + target.GetProceduralFloat("Skin_Pattern").ToString("0.00") + ", Skin_Glow " + target.GetProceduralBoolean("Skin_Glow") + (target.isProcessing ? ", processing" : ""));
 
@@ -193,6 +210,21 @@ public static partial class Scenes
 		foreach (string input in new string[] { "GroundDirtColor", "DirtColor", "GrungeColor", "SFXMossColor" })
 			mat.AddProceduralProperty(input, ProceduralPropertyType.Color4, Color.gray);
 		return mat;
+	}
+
+	/// <summary>A readout of a part's substance material: the inputs that differ from the values Substance gives them,
+	/// and whether it is rebuilding.</summary>
+	static void MaterialReadout(string name, Transform parent, ProceduralMaterial mat)
+	{
+		Readout(Obj(name, parent), () => {
+			List<string> changed = new List<string>();
+			foreach (ProceduralPropertyDescription d in mat.GetProceduralPropertyDescriptions())
+			{
+				if (d.type == ProceduralPropertyType.Float && mat.GetProceduralFloat(d.name) != 0.5f) changed.Add(d.name + " " + mat.GetProceduralFloat(d.name).ToString("0.00"));
+				if (d.type == ProceduralPropertyType.Color4 && mat.GetProceduralColor(d.name) != Color.gray) changed.Add(d.name + " " + mat.GetProceduralColor(d.name));
+			}
+			return (changed.Count == 0 ? "as built" : string.Join(", ", changed)) + (mat.isProcessing ? ", processing" : "");
+		});
 	}
 
 	/// <summary>A dragon part: a Text naming it (shown while the part is active) and its renderer.</summary>

@@ -33,6 +33,20 @@ public static class Host
 	{
 		GameObject obj = Find(name);
 		if (obj == null) throw new ArgumentException("No active object " + name);
+		// The connecting overlay covers the screen and takes the taps on what lies under it.
+		AppCanvas overlay = UnityEngine.Object.FindObjectOfType<AppCanvas>();
+		if (overlay != null && overlay.imageConnecting.gameObject.activeInHierarchy && !Path(obj.transform).StartsWith(Path(overlay.transform)))
+		{
+			Console.WriteLine("The connecting overlay covers " + name + ": the tap does nothing");
+			return;
+		}
+		// A Button's onClick does not fire while it is not interactable.
+		Button button = obj.GetComponent<Button>();
+		if (button != null && !button.interactable)
+		{
+			Console.WriteLine(name + " is not interactable: the tap does nothing");
+			return;
+		}
 		foreach (Component c in obj.GetComponents<Component>())
 		{
 			foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
@@ -60,7 +74,7 @@ public static class Host
 		Find(name).GetComponent<InputField>().text = text;
 	}
 
-	/// <summary>Every active Text with its object's path, one a line.</summary>
+	/// <summary>Every active Text with its object's path, then the labels GUI drew in the last frame, one a line.</summary>
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -70,6 +84,7 @@ public static class Host
 			if (text.enabled) lines.Add(Path(text.transform) + ": " + text.text);
 		}
 		lines.Sort(StringComparer.Ordinal);
+		foreach (string label in GUI.labels) lines.Add("GUI: " + label);
 		foreach (string line in lines) sb.AppendLine(line);
 		return sb.ToString();
 	}

@@ -198,18 +198,19 @@ public static partial class Scenes
 		package.chestRewardPanel = chestReward;
 		package.textName = Label("Name", package.transform, type == ChestType.NONE ? string.Empty : type + " CHEST");
 		package.imageChest = Img("Image", package.transform);
-		package.textTimer = Label("Timer", package.transform);
-		package.clockPanel = MenuClockPanel(package.transform);
+		package.clockPanel = MenuClockPanel(package.transform, "Timer");
+		package.textTimer = package.clockPanel.textSecondsRemain;
 		package.imageGems = Img("GemsImage", package.transform, false);
 		package.textGems = Label("GemsCost", package.transform);
 		package.textGems.gameObject.SetActive(false);
 		return package;
 	}
 
-	static ClockPanel MenuClockPanel(Transform parent)
+	/// <summary>The hidden clock with its timer label (the slot's or the info panel's timer text).</summary>
+	static ClockPanel MenuClockPanel(Transform parent, string timer)
 	{
 		ClockPanel clockPanel = Add<ClockPanel>("ClockPanel", parent, false);
-		clockPanel.textSecondsRemain = Label("SecondsRemain", clockPanel.transform);
+		clockPanel.textSecondsRemain = Label(timer, clockPanel.transform);
 		Clock clock = Add<Clock>("Clock", clockPanel.transform);
 		clock.imageClockHand = Img("Hand", clock.transform);
 		clock.pivot = Obj("Pivot", clock.transform);
@@ -247,8 +248,8 @@ public static partial class Scenes
 		panel.buttonUnlock.textTime = Label("UnlockTime", panel.buttonUnlock.transform);
 		panel.imageGems = Img("PriceImage", panel.buttonBuyNow.transform);
 		panel.textGems = Label("Price", panel.buttonBuyNow.transform);
-		panel.textTimer = Label("InfoTimer", t);
-		panel.clockPanel = MenuClockPanel(t);
+		panel.clockPanel = MenuClockPanel(t, "InfoTimer");
+		panel.textTimer = panel.clockPanel.textSecondsRemain;
 		GameDialog dialog = Add<GameDialog>("GameDialog", t, false);
 		dialog.textMessage = Label("Message", dialog.transform);
 		panel.gameDialog = dialog;

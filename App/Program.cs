@@ -54,7 +54,7 @@ public static class Program
 			switch (words[0])
 			{
 				case "tap": Host.Tap(words[1], words[2], words.Length > 3 ? words[3] : null); break;
-				case "type": Host.Type(words[1], command.Substring(command.IndexOf(words[1]) + words[1].Length + 1)); break;
+				case "type": Host.Type(words[1], command.Substring(Math.Min(command.Length, command.IndexOf(words[1]) + words[1].Length + 1))); break;
 				case "key": Input.PressKey(words[1]); Engine.Step(0.02f); Input.ReleaseKey(words[1]); break;
 				case "click": Input.Click(); break;
 				case "swipe": IT_Gesture.Swiping(new SwipeInfo(Vector2.zero, new Vector2(float.Parse(words[1]), 0))); break;

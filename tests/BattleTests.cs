@@ -93,7 +93,15 @@ public class BattleTests
 				MyTurn();
 			}
 			Assert.Equal("You win!\n+30 trophies", Harness.Text("GameDialog/Message"));
+			// The move history slides in with a row a turn, and a multitap slides it out.
+			Transform history = Host.Find("MoveHistory").transform;
+			Host.Tap("MoveHistory", "Show");
+			Harness.Run(0.4f);
+			Assert.Equal(0f, history.localPosition.x);
 			Assert.Equal(turns, GameObject.FindObjectsOfType<MoveSet>().Length);
+			IT_Gesture.MultiTap(new Tap());
+			Harness.Run(0.15f);
+			Assert.InRange(history.localPosition.x, -2999f, -1f);
 			BackInMenu();
 			Assert.Equal("LEGENDARY CHEST", Harness.Text("Slot1/ChestLegendary(Clone)/Name"));
 			Host.Tap("SceneMainMenu", "ClickedProfile");

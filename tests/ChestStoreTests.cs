@@ -30,7 +30,7 @@ public class ChestStoreTests
 	{
 		Tap(slot, "ClickedRewardInfo");
 		Tap("ChestInfoPanel", "ClickedUnlock");
-		Harness.RunUntil(() => Harness.Text(slot + "/Timer").Length > 0, 5, "countdown");
+		Harness.RunUntil(() => Harness.Active(slot + "/ClockPanel") && Harness.Text(slot + "/ClockPanel/Timer").Length > 0, 5, "countdown");
 	}
 
 	private static string Message()
@@ -59,12 +59,13 @@ public class ChestStoreTests
 			Assert.False(Harness.Active("GameDialog"));
 			Tap("ChestInfoPanel", "ClickedUnlock");
 			Assert.Equal(2, p.GetTutorialStage());
-			Harness.RunUntil(() => Harness.Text(First + "/Timer").Length > 0, 5, "countdown");
+			Harness.RunUntil(() => Harness.Active(First + "/ClockPanel/Timer"), 5, "countdown");
 			Assert.False(Harness.Active("ChestInfoPanel"));
 			Assert.Contains("Notification scheduled CHEST_OPEN: First Chest unlocked! (in 1h", log.ToString());
 
 			Tap(First, "ClickedRewardInfo");
 			Assert.True(Harness.Active("ChestInfoPanel/ButtonWatchAd") && Harness.Active("ChestInfoPanel/ButtonBuyNow"));
+			Assert.Matches("ChestInfoPanel/ClockPanel/InfoTimer: [0-9]+s", Host.Screen());
 			Assert.Equal("1", Harness.Text("ButtonBuyNow/Price"));
 			Tap("ChestInfoPanel", "ClickedWatchAd");
 			ChestPackage chest = Host.Find(First).GetComponent<ChestPackage>();
@@ -180,6 +181,7 @@ public class ChestStoreTests
 		Tap("Slot1/ChestCommon(Clone)", "ClickedRewardInfo");
 		Assert.Equal("3 Hours", Harness.Text("ChestInfoPanel/WaitTime"));
 		Assert.Equal("12", Harness.Text("ButtonBuyNow/Price"));
+		Assert.DoesNotContain("InfoTimer", Host.Screen());
 		Assert.True(Harness.Active("ChestInfoPanel/ButtonBuyNow"));
 		foreach (string button in new string[] { "ButtonUnlock", "ButtonWatchAd", "ButtonOpen" })
 			Assert.False(Harness.Active("ChestInfoPanel/" + button), button);

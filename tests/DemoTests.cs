@@ -66,7 +66,7 @@ public class DemoTests
 		Key("l");
 		Assert.True(State(1, "lookBackLeft") || State(1, "lookBackRight"));
 		Harness.Run(5.1f);
-		Assert.True(anim.GetBool("stopBackLeft") || anim.GetBool("stopBackRight"));
+		Assert.Matches("head stopBack(Left|Right)", Harness.Text("Dragon"));
 
 		Key("f");
 		Assert.False(demo.isFlying);
@@ -185,18 +185,13 @@ public class DemoTests
 	public void FinsAndHeadFollowTheBodyMaterial()
 	{
 		Load();
-		ProceduralMaterial fins = Mat("Fins0"), head = Mat("Head0");
+		ProceduralMaterial fins = Mat("Fins0");
 		int rebuilds = fins.rebuildCount;
 		Host.Tap("SubstanceControl", "BodyHue", "0.8");
 		Host.Tap("SubstanceControl", "GroundDirtLevel", "0.3");
 		Harness.Run(0.1f);
-		Assert.Equal(0.8f, fins.GetProceduralFloat("SpikesHue"));
-		Assert.Equal(0.5f, fins.GetProceduralFloat("FinsHue"));
-		Assert.Equal(0.3f, fins.GetProceduralFloat("GroundDirtLevel"));
-		Assert.Equal(0.8f, head.GetProceduralFloat("BodyHue"));
-		Assert.Equal(0.8f, head.GetProceduralFloat("RidgesHue"));
-		Assert.Equal(0.8f, head.GetProceduralFloat("ArmoredSkinHue"));
-		Assert.Equal(0.3f, head.GetProceduralFloat("GroundDirtLevel"));
+		Assert.Equal("SpikesHue 0.80, GroundDirtLevel 0.30", Harness.Text("FinsMaterial"));
+		Assert.Equal("BodyHue 0.80, RidgesHue 0.80, ArmoredSkinHue 0.80, GroundDirtLevel 0.30", Harness.Text("Head0Material"));
 		Assert.Equal(0.5f, sc.substanceHead[1].GetProceduralFloat("BodyHue"));
 		Assert.Equal(rebuilds + 1, fins.rebuildCount);
 		Harness.Run(0.1f);

@@ -38,6 +38,7 @@ public class LessonTests
 		// The three stars pop in one after another.
 		Harness.Run(0.75f);
 		Assert.Equal(Vector3.zero, Host.Find("Container/Star3").transform.localScale);
+		Assert.False(Harness.Active("ProgressBarXP"));
 		Harness.Run(2f);
 		Assert.Equal(Vector3.one, Host.Find("Container/Star3").transform.localScale);
 
@@ -80,6 +81,7 @@ public class LessonTests
 	private static ProgressBarXP StartLesson(LessonType type)
 	{
 		Harness.Load("MainMenu");
+		Harness.LoggedIn();
 		LessonManager.selectedLesson = type;
 		SceneManager.LoadScene("Lesson");
 		Harness.Run(0.6f);
@@ -148,6 +150,9 @@ public class LessonTests
 
 		Host.Tap(red.name, "Click");
 		Assert.Equal("75/1000", Harness.Text("ProgressBarXP/TextXP"));
+		Host.Tap(green.name, "Click");
+		Assert.Equal("100/1000", Harness.Text("ProgressBarXP/TextXP"));
+		// A bar or circle takes one tap: the circle's button is no longer interactable.
 		Host.Tap(green.name, "Click");
 		Assert.Equal("100/1000", Harness.Text("ProgressBarXP/TextXP"));
 		Harness.Run(0.05f);

@@ -241,9 +241,9 @@ public class MenuTests
 		Assert.Equal("Dragon Trainer", Harness.Text("CreditsPanel/Credits"));
 		Tap("CreditsPanel", "Hide");
 		Tap("SettingPanel", "ClickedShowFPS");
-		Assert.Contains(GUI.labels, l => l.EndsWith("fps)"));
+		Assert.Matches("GUI: .* fps\\)", Host.Screen());
 		Tap("SettingPanel", "ClickedShowFPS");
-		Assert.Empty(GUI.labels);
+		Assert.DoesNotContain("GUI: ", Host.Screen());
 
 		TapUntil("SettingPanel", "ClickedTutorial", null, () => SceneManager.GetActiveScene().name == "Battle");
 	}
@@ -262,6 +262,9 @@ public class MenuTests
 		Assert.Equal(1, shown);
 		Assert.True(Harness.Active("ImageConnecting"));
 		Assert.False(Harness.Active("LoadingBar"));
+		// The overlay takes the taps on the menu under it.
+		Tap("SceneMainMenu", "ClickedShop");
+		Assert.False(Harness.Active("BuyPanel"));
 
 		canvas.ShowConnecting(true);
 		Assert.Equal("Waking up your dragon...", Harness.Text("LoadingBar/TextMessage"));

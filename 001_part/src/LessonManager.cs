@@ -4,8 +4,9 @@ using DG.Tweening;
 
 /// <summary>
 /// Runs the lesson chosen in the menu (selectedLesson) with the panel its LessonType names. Every hit
-/// moves the XP bar; when the bar's third star lights the lesson ends, the stars go to the server, and
-/// the award (onLessonAward) opens LessonCompletePanel, whose close returns to the menu.
+/// moves the XP bar; when the bar's third star lights the lesson ends: the panel and the bar leave, the
+/// stars go to the server, and the award (onLessonAward) opens LessonCompletePanel, whose close returns
+/// to the menu.
 /// </summary>
 public class LessonManager : MonoBehaviour
 {
@@ -132,6 +133,7 @@ public class LessonManager : MonoBehaviour
     private void EndLesson()
     {
         ShowLessonPanel(false);
+        progressBarXP.Hide();
         SFX.getInstance().SendCompleteLesson(progressBarXP.GetStars());
     }
 
