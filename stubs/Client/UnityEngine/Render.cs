@@ -42,8 +42,6 @@ namespace UnityEngine
 		public ProceduralMaterial(string name) { this.name = name; }
 
 		public bool isProcessing { get { return processing; } }
-		/// <summary>How many times textures were rebuilt (stand-in readout).</summary>
-		public int rebuildCount;
 
 		/// <summary>Declares an input with its type and value (host side).</summary>
 		public void AddProceduralProperty(string n, ProceduralPropertyType type, object value)
@@ -81,7 +79,7 @@ namespace UnityEngine
 			rebuildFrame = Time.frameCount;
 			if (!rebuilding.Contains(this)) rebuilding.Add(this);
 		}
-		void RebuildTexturesImmediately() { processing = false; rebuilding.Remove(this); rebuildCount++; }
+		void RebuildTexturesImmediately() { processing = false; rebuilding.Remove(this); }
 		public static void StopRebuilds()
 		{
 			foreach (ProceduralMaterial m in rebuilding) m.processing = false;
