@@ -3,7 +3,7 @@
 // blood overlay, the stats panels and the result dialog, wired as the scripts use them, with blank placeholders
 // for art. GameManager (one of the managers) finds these objects under this scene's root; my side is the left.
 // Taps: Button<SkillType> Clicked (my action buttons, ButtonCHARGE included); OffensePanelLeft/SkillBox<n> and
-// DefensePanelLeft/SkillBox<n> ClickedInfo (the skill info popup); MoveHistory Show (a multitap closes it);
+// DefensePanelLeft/SkillBox<n> ClickedInfo (the skill info popup); ButtonHistory onClick (the move history's Show; a multitap closes it);
 // PlayerBarLeft/Dialog Speak <0-5> (my speech bubble); GameDialog Clicked.
 using Guirao.UltimateTextDamage;
 using UnityEngine;
@@ -79,6 +79,8 @@ public static partial class Scenes
 		move.imageSkill1 = Img("Skill1", move.transform);
 		move.imageSkill2 = Img("Skill2", move.transform);
 		history.movePrefab = move;
+		Button historyButton = Img("ButtonHistory", canvas).gameObject.AddComponent<Button>();
+		historyButton.onClick.AddListener(history.Show);
 
 		GameDialog dialog = Img("GameDialog", canvas, false).gameObject.AddComponent<GameDialog>();
 		dialog.textMessage = Label("Message", dialog.transform);

@@ -42,7 +42,10 @@ public static partial class Scenes
 			Part("Saddle1", dragon.transform, "saddle (over carapace)", Substance("DragonSaddle1", false, "Blanket", "Saddle"), false) };
 		GameObject[] heads = new GameObject[3];
 		for (int i = 0; i < 3; i++) heads[i] = Part("Head" + i, dragon.transform, "head " + i, Substance("DragonHead" + i, true, "Body", "Underside", "Ridges", "ArmoredSkin", "Mouth"), i == 0);
-		heads[0].AddComponent<SFB_DragonMatchHead_A>().bodyMaterial = bodyMat;
+		// Head 0 follows the body, but for its ridges: the Ridges panel sets those (on the first head).
+		SFB_DragonMatchHead_A matchHead = heads[0].AddComponent<SFB_DragonMatchHead_A>();
+		matchHead.bodyMaterial = bodyMat;
+		matchHead.matchRidgesToBody = false;
 		GameObject[] tails = { Part("Tail0", dragon.transform, "tail 0", Substance("DragonTail0", false), true), Part("Tail1", dragon.transform, "tail 1", Substance("DragonTail1", false), false) };
 		GameObject[] reins = { Part("Reins", dragon.transform, "reins", null, false) };
 		GameObject[] bridle = { Part("Bridle", dragon.transform, "bridle", null, false) };

@@ -28,6 +28,7 @@ public static class Host
 	/// <summary>
 	/// What a UI button's onClick does: calls that public method of the object's component, with the
 	/// argument read as the parameter's type (number, bool, text, enum or another object by name).
+	/// The method onClick runs what the scene wired to the object's Button.
 	/// </summary>
 	public static void Tap(string name, string method, string arg = null)
 	{
@@ -45,6 +46,12 @@ public static class Host
 		if (button != null && !button.interactable)
 		{
 			Console.WriteLine(name + " is not interactable: the tap does nothing");
+			return;
+		}
+		// A button the scene wired to another object's method.
+		if (button != null && method == "onClick")
+		{
+			button.onClick.Invoke();
 			return;
 		}
 		foreach (Component c in obj.GetComponents<Component>())

@@ -88,20 +88,26 @@ public class BattleTests
 				List<ButtonAction> enabled = Enabled();
 				Play((enabled.Find(b => b.GetSkillType() != SkillType.CHARGE) ?? enabled[0]).name);
 				turns++;
+				// The round played with the timer stopped, however soon both chose.
+				Assert.Equal("", Harness.Text("GameBar/Timer"));
 				lock (Server.Lock) Assert.Equal(Me.Hp + "/" + Me.Energy + " " + battle.B.Hp + "/" + battle.B.Energy, Harness.Text("PlayerBarLeft/HealthBar/Value") + "/"
 					+ Harness.Text("PlayerBarLeft/EnergyBar/Value") + " " + Harness.Text("PlayerBarRight/HealthBar/Value") + "/" + Harness.Text("PlayerBarRight/EnergyBar/Value"));
 				MyTurn();
 			}
 			Assert.Equal("You win!\n+30 trophies", Harness.Text("GameDialog/Message"));
-			// The move history slides in with a row a turn, and a multitap slides it out.
+			// The move history's button slides it in with a row a turn, a multitap slides it out, and it opens again.
 			Transform history = Host.Find("MoveHistory").transform;
-			Host.Tap("MoveHistory", "Show");
-			Harness.Run(0.4f);
-			Assert.Equal(0f, history.localPosition.x);
-			Assert.Equal(turns, GameObject.FindObjectsOfType<MoveSet>().Length);
-			IT_Gesture.MultiTap(new Tap());
-			Harness.Run(0.15f);
-			Assert.InRange(history.localPosition.x, -2999f, -1f);
+			for (int open = 0; open < 2; open++)
+			{
+				Host.Tap("ButtonHistory", "onClick");
+				Harness.Run(0.4f);
+				Assert.Equal(0f, history.localPosition.x);
+				Assert.Equal(turns, GameObject.FindObjectsOfType<MoveSet>().Length);
+				IT_Gesture.MultiTap(new Tap());
+				Harness.Run(0.15f);
+				Assert.InRange(history.localPosition.x, -2999f, -1f);
+				Harness.Run(0.2f);
+			}
 			BackInMenu();
 			Assert.Equal("LEGENDARY CHEST", Harness.Text("Slot1/ChestLegendary(Clone)/Name"));
 			Host.Tap("SceneMainMenu", "ClickedProfile");

@@ -188,13 +188,15 @@ public class DemoTests
 		ProceduralMaterial fins = Mat("Fins0");
 		Host.Tap("SubstanceControl", "BodyHue", "0.8");
 		Host.Tap("SubstanceControl", "GroundDirtLevel", "0.3");
-		// The two changes cost one rebuild, which ends: nothing rebuilds again while the body stays.
+		// The head's ridges keep what the Ridges panel set.
+		Host.Tap("SubstanceControl", "RidgesHue", "0.05");
+		// The two body changes cost one rebuild, which ends: nothing rebuilds again while the body stays.
 		Harness.Run(0.02f);
 		Assert.True(fins.isProcessing);
 		Harness.Run(0.1f);
 		Assert.False(fins.isProcessing);
 		Assert.Equal("SpikesHue 0.80, GroundDirtLevel 0.30", Harness.Text("FinsMaterial"));
-		Assert.Equal("BodyHue 0.80, RidgesHue 0.80, ArmoredSkinHue 0.80, GroundDirtLevel 0.30", Harness.Text("Head0Material"));
+		Assert.Equal("BodyHue 0.80, RidgesHue 0.05, ArmoredSkinHue 0.80, GroundDirtLevel 0.30", Harness.Text("Head0Material"));
 		Assert.Equal(0.5f, sc.substanceHead[1].GetProceduralFloat("BodyHue"));
 	}
 

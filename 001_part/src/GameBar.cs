@@ -129,6 +129,7 @@ public class GameBar : MonoBehaviour
     /// </summary>
     public void StopTick()
     {
+        CancelInvoke("StartTick");
         tick = false;
         textTimer.text = string.Empty;
         imageTimerRed.gameObject.SetActive(false);

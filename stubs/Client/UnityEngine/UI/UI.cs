@@ -31,6 +31,7 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
+		public Events.UnityEvent onClick = new Events.UnityEvent();
 	}
 
 	public class Toggle : Selectable

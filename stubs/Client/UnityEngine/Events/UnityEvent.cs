@@ -1,0 +1,14 @@
+// Stand-in for Unity's engine: UnityEvent, the list of calls a Button's onClick makes.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> calls = new List<UnityAction>();
+		public void AddListener(UnityAction call) { calls.Add(call); }
+		public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
+	}
+}
