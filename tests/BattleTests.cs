@@ -202,6 +202,31 @@ public class BattleTests
 		BackInMenu();
 	}
 
+	/// <summary>The pairings played on the battle's dragons: a counter leads a quick attack's answer; a fly attack that kills p1 leaves it and the camera where they are.</summary>
+	[Fact]
+	public void Job13_PairingsOrderTheCounterAndLeaveTheDeadDown()
+	{
+		Menu();
+		Join("SceneMainMenu", "ClickedQuickJoin");
+		DragonPlayer left = Host.Find("DragonLeft").GetComponent<DragonPlayer>(), right = Host.Find("DragonRight").GetComponent<DragonPlayer>();
+		Animator animLeft = Host.Find("DragonLeft/Model").GetComponent<Animator>(), animRight = Host.Find("DragonRight/Model").GetComponent<Animator>();
+		left.GetPlayer().skill = SkillType.QUICK_ATTACK;
+		right.GetPlayer().skill = SkillType.COUNTER;
+		Game.StartCoroutine(new Melee_vs_Counter { p1 = left, p2 = right }.Handle());
+		Harness.Run(0.35f);
+		Assert.True(animRight.GetCurrentAnimatorStateInfo(0).IsName("attack2"));
+		Assert.True(animLeft.GetCurrentAnimatorStateInfo(0).IsName("run"));
+		Harness.Run(0.25f);
+		Assert.True(animLeft.GetCurrentAnimatorStateInfo(0).IsName("attack2"));
+		Harness.Run(5);
+
+		left.StartRound(0);
+		Game.StartCoroutine(new Melee_vs_Fly { p1 = left, p2 = right }.Handle());
+		Harness.Run(6);
+		Assert.NotEqual(-3f, left.transform.localPosition.z);
+		Assert.NotEqual(Vector3.zero, Host.Find("MainCamera").transform.localPosition);
+	}
+
 	[Fact]
 	public void Job13_TutorialEnablesOnlyItsTargetSkill()
 	{

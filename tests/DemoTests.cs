@@ -62,6 +62,9 @@ public class DemoTests
 		Input.ReleaseKey("d");
 		Engine.Step(0.02f);
 		Assert.True(State(0, "stopDiving"));
+		// However often fast flight and diving end, the glide pattern steps once a second.
+		Harness.Run(1.5f);
+		Assert.Equal(8, demo.glidePatternStep);
 
 		Key("l");
 		Assert.True(State(1, "lookBackLeft") || State(1, "lookBackRight"));

@@ -27,6 +27,6 @@ public class ChestContainer : MonoBehaviour {
 		{
 			horizontalDisplacement = -horizontalDisplacement;
 		}
-		transform.DOLocalMoveX(posInitial + horizontalDisplacement, ANIMATION_TIME_SHOW);
+		transform.DOLocalMoveX(posInitial + horizontalDisplacement, ANIMATION_TIME_HIDE);
 	}
 }

@@ -37,6 +37,7 @@ public class ChestRewardPanel : FullScreenPanel
 
 		Color imageColor = GetComponent<Image>().color;
 		imageColor = new Color(imageColor.r, imageColor.g, imageColor.b, 0f);
+		GetComponent<Image>().color = imageColor;
 
 		// Cards are filled in order: coins, gems, then one per skill entry. Zero coins or gems
 		// take no card. The container needs at least as many cards as rewards.

@@ -26,6 +26,10 @@ public class CustomizePanel : MonoBehaviour
 	public Button buttonOkay;
 	public GameObject dragonCamera;
 
+	// The selector handlers Show adds, kept so that Hide can remove them again.
+	SkinColorSelector.OnClickEvent skinColorSelectEvent;
+	SkinTypeSelector.OnClickEvent skinTypeSelectEvent;
+	SkinEffectSelector.OnClickEvent skinEffectSelectEvent;
 
 
 	// Show Panel.
@@ -46,13 +50,13 @@ public class CustomizePanel : MonoBehaviour
 		buttonTail.transform.DOLocalMoveX (buttonTail.transform.localPosition.x + ANIMATION_DISTANCE, ANIMATION_TIME_SHOW);
 		buttonEffect.transform.DOLocalMoveX (buttonEffect.transform.localPosition.x + ANIMATION_DISTANCE, ANIMATION_TIME_SHOW);
 
-		SkinColorSelector.OnClickEvent skinColorSelectEvent = delegate(SkinType skinType, string newSkin) {
+		skinColorSelectEvent = delegate(SkinType skinType, string newSkin) {
 		};
 
-		SkinTypeSelector.OnClickEvent skinTypeSelectEvent = delegate(SkinType skinType, string newSkin) {
+		skinTypeSelectEvent = delegate(SkinType skinType, string newSkin) {
 		};
 
-		SkinEffectSelector.OnClickEvent skinEffectSelectEvent = delegate(int index) {
+		skinEffectSelectEvent = delegate(int index) {
 		};
 
 		// init
@@ -79,6 +83,9 @@ public class CustomizePanel : MonoBehaviour
 		SoundManager.getInstance ().PlayWindowSlideOut ();
 
 		IT_Gesture.onSwipingE -= OnSwiping;
+		skinColorSelector.OnClick -= skinColorSelectEvent;
+		skinTypeSelector.OnClick -= skinTypeSelectEvent;
+		skinEffectSelector.OnClick -= skinEffectSelectEvent;
 
 		buttonOkay.gameObject.SetActive (false);
 		EnableButtons (false);

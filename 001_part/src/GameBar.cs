@@ -40,6 +40,14 @@ public class GameBar : MonoBehaviour
         sequenceTextTimer.Pause();
     }
 
+    /// <summary>
+    /// The sequence is never killed on its own (SetAutoKill(false)), so it is killed with the bar.
+    /// </summary>
+    void OnDestroy()
+    {
+        sequenceTextTimer.Kill();
+    }
+
     public void Init(Player playerLeft, Player playerRight)
     {
         this.playerLeft = playerLeft;
@@ -111,6 +119,7 @@ public class GameBar : MonoBehaviour
         if (all)
         {
             timeRemain = GameManager.getInstance().GetTimePerTurn();
+            timeCounter = 0;
             textTimer.text = GameManager.getInstance().GetTimePerTurn().ToString();
 
             textRound.text = Util.GetGreenText("#" + GameManager.getInstance().GetTurn());

@@ -40,6 +40,14 @@ public class GameSkillBox : MonoBehaviour
     }
 
     /// <summary>
+    /// The sequence is never killed on its own (SetAutoKill(false)), so it is killed with the box.
+    /// </summary>
+    void OnDestroy()
+    {
+        sequenceAnimate.Kill();
+    }
+
+    /// <summary>
     /// Field 0 is parsed as the SkillType, and field 3 is the value RefreshSkillCost shows as cost;
     /// at least four fields are needed.
     /// </summary>

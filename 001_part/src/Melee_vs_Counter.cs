@@ -30,13 +30,13 @@ public class Melee_vs_Counter : BaseAction
         yield return new WaitForSeconds(0.25f);
 		if (skill2 == SkillType.COUNTER || skill2 == SkillType.POISON_COUNTER || skill2 == SkillType.VAMPIRE_COUNTER)
         {
+            p2.PerformCounter();
             // A QUICK_ATTACK answers the counter 0.25s later, and p2 then takes a hit below.
             if (skill1 == SkillType.QUICK_ATTACK)
             {
                 yield return new WaitForSeconds(0.25f);
                 p1.PerformCounter();
             }
-            p2.PerformCounter();
         }
         yield return new WaitForSeconds(0.25f);
 

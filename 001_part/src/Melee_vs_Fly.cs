@@ -32,12 +32,15 @@ public class Melee_vs_Fly : BaseAction
 
         yield return new WaitForSeconds(1.2f);
     
-		// p1 starts back 1.2s after the hit. p2 lands 2s later, and then the camera returns.
-		p1.ReturnToPosition ();
+		// p1 starts back 1.2s after the hit. p2 lands 2s later, and then the camera returns. If the hit
+		// killed p1, p1 stays down and the camera is left where it is.
+		if (!p1.IsDead())
+			p1.ReturnToPosition ();
 
 		yield return new WaitForSeconds (2f);
 
 		p2.PerformLandToPosition();
-        CameraManager.getInstance().Return();
+        if (!p1.IsDead())
+            CameraManager.getInstance().Return();
 	}
 }

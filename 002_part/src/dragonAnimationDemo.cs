@@ -129,6 +129,7 @@ public class dragonAnimationDemo : MonoBehaviour
         // Starting at the flapping step delays the first glide 4 ticks: 8, 9, 10, then 11 wraps to
         // 0.
         glidePatternStep = glidePatternLoops - stepsForFlapping;
+        CancelInvoke("GlidePattern");
         InvokeRepeating("GlidePattern", 1, 1);
     }
 

@@ -43,7 +43,7 @@ namespace DG.Tweening
 			if (autoKill && complete) Kill();
 		}
 
-		internal void Kill()
+		public void Kill()
 		{
 			killed = true;
 			playing = false;
