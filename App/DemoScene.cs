@@ -1,4 +1,4 @@
-// The host's part of Unity's scenes: the asset pack's dragon demo scene (002_part and StayWithTarget), built
+// The host's part of Unity's scenes: the asset pack's dragon demo scene (its scripts and StayWithTarget), built
 // with the pack's real scripts, blank placeholders for models and art, and Texts where the demo shows values.
 // Keys: b, f, l, space, d. Taps: AnimationControl Die / IdleBreak / GotHit1 / ... / FlyGotHit (each trigger by its
 // name) / SwitchToFlying / SwitchToGround / HeadFire1 / HeadFire2 / LookBackLeft / LookBackRight / EndLookBackLeft /
