@@ -177,7 +177,7 @@ public static partial class Scenes
 		v1_CopyThisToThat copier = Add<v1_CopyThisToThat>("Copier", canvas);
 		copier.actions.Add(new Action { sourceMaterial = source, sourceName = "Body", targetMaterial = target, targetName = "Skin" });
 		Readout(copier.gameObject, () => copier.actions.Count + " rows");
-		// What jobs 18 and 19 do to the body, head 0 and the fins (which follow the body).
+		// What the substance panels and the match scripts do to the body, head 0 and the fins (which follow the body).
 		MaterialReadout("BodyMaterial", canvas, bodyMat);
 		MaterialReadout("Head0Material", canvas, (ProceduralMaterial)heads[0].GetComponent<Renderer>().sharedMaterial);
 		MaterialReadout("FinsMaterial", canvas, finsMat);

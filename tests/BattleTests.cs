@@ -8,7 +8,7 @@ using Sfs2X.Requests;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: battles from the menu through the start's scenes against the server stand-in.</summary>
+/// <summary>Battles from the menu through the start's scenes against the server stand-in.</summary>
 public class BattleTests
 {
 	/// <summary>The server's chances always fall on the last choice: the bot always charges, so it never hits.</summary>
@@ -68,7 +68,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job13_QuickJoinPlaysAWholeBattleToTheMenu()
+	public void QuickJoinPlaysAWholeBattleToTheMenu()
 	{
 		System.Random random = Rules.Random;
 		Rules.Random = new Last();
@@ -120,7 +120,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job13_ButtonsFollowMyRoleAndValidSkills()
+	public void ButtonsFollowMyRoleAndValidSkills()
 	{
 		Menu();
 		Join("SceneMainMenu", "ClickedQuickJoin");
@@ -147,7 +147,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job13_LastFiveSecondsWarnAndTimeUpPlaysNone()
+	public void LastFiveSecondsWarnAndTimeUpPlaysNone()
 	{
 		Battles.TimePerTurn = 6;
 		Battles.StartAllowance = 0;
@@ -171,7 +171,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job13_OpponentLeavingEndsTheBattle()
+	public void OpponentLeavingEndsTheBattle()
 	{
 		Menu();
 		// The friend is a bare client on the wire: the engine's one world holds one SFX.
@@ -204,7 +204,7 @@ public class BattleTests
 
 	/// <summary>The pairings played on the battle's dragons: a counter leads a quick attack's answer; a fly attack that kills p1 leaves it and the camera where they are.</summary>
 	[Fact]
-	public void Job13_PairingsOrderTheCounterAndLeaveTheDeadDown()
+	public void PairingsOrderTheCounterAndLeaveTheDeadDown()
 	{
 		Menu();
 		Join("SceneMainMenu", "ClickedQuickJoin");
@@ -228,7 +228,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job13_TutorialEnablesOnlyItsTargetSkill()
+	public void TutorialEnablesOnlyItsTargetSkill()
 	{
 		Menu();
 		Host.Tap("SceneMainMenu", "ClickedSettings");

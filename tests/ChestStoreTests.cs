@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 3-6 of JOBS.md (chest slots, chest reveal, store, card reward) and their error paths, played through
+/// Chest slots, chest reveal, store and card reward, and their error paths, played through
 /// the menu that App builds against the server stand-in.
 /// </summary>
 public class ChestStoreTests
@@ -39,7 +39,7 @@ public class ChestStoreTests
 	}
 
 	[Fact]
-	public void Job03_ChestSlotInfoUnlockWatchAdAndOpen()
+	public void ChestSlotInfoUnlockWatchAdAndOpen()
 	{
 		MenuTests.WithLog(log =>
 		{
@@ -81,7 +81,7 @@ public class ChestStoreTests
 	}
 
 	[Fact]
-	public void Job04_ChestRevealCreditsDropsOpensAndShowsEachCard()
+	public void ChestRevealCreditsDropsOpensAndShowsEachCard()
 	{
 		PlayerProfile p = LogIn();
 		Unlock(First);
@@ -116,7 +116,7 @@ public class ChestStoreTests
 	}
 
 	[Fact]
-	public void Job05_StoreSellsChests()
+	public void StoreSellsChests()
 	{
 		PlayerProfile p = LogIn();
 		Tap("SceneMainMenu", "ClickedShop");
@@ -139,7 +139,7 @@ public class ChestStoreTests
 	}
 
 	[Fact]
-	public void Job06_BoughtCardsShowHalfASecondLaterAndAreOnTheSkill()
+	public void BoughtCardsShowHalfASecondLaterAndAreOnTheSkill()
 	{
 		PlayerProfile p = LogIn();
 		Tap("SceneMainMenu", "ClickedShop");

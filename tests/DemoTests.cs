@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 16-22: the asset pack's dragon demo in the Demo scene, then the rules they rest on.</summary>
+/// <summary>The asset pack's dragon demo in the Demo scene, then the rules they rest on.</summary>
 public class DemoTests
 {
 	static Animator anim;

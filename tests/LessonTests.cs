@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 14: lessons, from the menu through the lesson scene to the award and back.</summary>
+/// <summary>Lessons, from the menu through the lesson scene to the award and back.</summary>
 public class LessonTests
 {
 	[Fact]

@@ -6,8 +6,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs (1, 2, 7-12, 15 of JOBS.md) through the start's own scenes against the in-process server
-/// stand-in, then the login's error paths.
+/// The menu (login, top bar, rewards, skills, history, customizing, profile, settings, overlay) through the
+/// start's own scenes against the in-process server stand-in, then the login's error paths.
 /// </summary>
 public class MenuTests
 {
@@ -35,7 +35,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job01_ConnectsLogsInAndLoadsTheProfile()
+	public void ConnectsLogsInAndLoadsTheProfile()
 	{
 		WithLog(log =>
 		{
@@ -58,7 +58,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job02_TopBarFollowsTheProfile()
+	public void TopBarFollowsTheProfile()
 	{
 		Harness.Load("MainMenu");
 		Harness.LoggedIn();
@@ -72,7 +72,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job07_DailyRewardAndQuests()
+	public void DailyRewardAndQuests()
 	{
 		WithLog(log =>
 		{
@@ -100,7 +100,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job08_SkillUpgradeAndLevelUp()
+	public void SkillUpgradeAndLevelUp()
 	{
 		Harness.Load("MainMenu");
 		Harness.Player().Xp = 46;
@@ -129,7 +129,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job09_BattleHistory()
+	public void BattleHistory()
 	{
 		Harness.Load("MainMenu");
 		Harness.Player().AddBattle("Bot", "WIN", 30);
@@ -139,7 +139,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job10_CustomizeTheDragon()
+	public void CustomizeTheDragon()
 	{
 		Harness.Load("MainMenu");
 		Harness.Player().Level = 3;
@@ -190,7 +190,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job11_ProfileRenameAndArenas()
+	public void ProfileRenameAndArenas()
 	{
 		Harness.Load("MainMenu");
 		Harness.LoggedIn();
@@ -218,7 +218,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job12_Settings()
+	public void Settings()
 	{
 		Harness.Load("MainMenu");
 		Harness.LoggedIn();
@@ -276,7 +276,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job15_LoadingOverlayOnItsOwn()
+	public void LoadingOverlayOnItsOwn()
 	{
 		Harness.Load("MainMenu");
 		Harness.LoggedIn();
