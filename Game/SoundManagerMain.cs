@@ -13,19 +13,19 @@ public class SoundManagerMain : MonoBehaviour
 
     /// <summary>
     /// Looks up the scene instance lazily on first use. If several exist, it logs and keeps the
-    /// first one found. If none exist, foo is empty and foo[0] throws.
+    /// first one found. If none exist, objs is empty and objs[0] throws.
     /// </summary>
     public static SoundManagerMain getInstance()
     {
         if (instance == null)
         {
-            Object[] foo = FindObjectsOfType(typeof(SoundManagerMain));
-            if (foo.Length > 1)
+            Object[] objs = FindObjectsOfType(typeof(SoundManagerMain));
+            if (objs.Length > 1)
             {
                 Debug.Log("More than one instance of SoundManagerMain was created");
             }
 
-            instance = (SoundManagerMain)foo[0];
+            instance = (SoundManagerMain)objs[0];
         }
 
         return instance;
