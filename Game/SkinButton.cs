@@ -13,7 +13,7 @@ public class SkinButton : MonoBehaviour
 	/// <summary>
 	/// Holds only the lock state reported by IsEnabled.
 	/// </summary>
-	bool enabled;
+	bool isUnlocked;
 
 
 	// Selected highlight button.
@@ -23,13 +23,13 @@ public class SkinButton : MonoBehaviour
 	}
 
 	// Activate Skin button.
-	public void Activate(bool yes)
+	public void Activate(bool unlocked)
 	{
 		// Activate always makes the button visible, whether it is locked or not.
 		gameObject.SetActive (true);
 
-		if (yes) {
-			enabled = true;
+		if (unlocked) {
+			isUnlocked = true;
 			if (image != null) {
 				image.color = new Color (image.color.r, image.color.g, image.color.b, 1);
 			}
@@ -40,7 +40,7 @@ public class SkinButton : MonoBehaviour
 			}
 		} 
 		else {
-			enabled = false;
+			isUnlocked = false;
 
 			if (image != null) {
 				// A locked button keeps its RGB and drops its alpha to 0.3, shows the lock and
@@ -64,6 +64,6 @@ public class SkinButton : MonoBehaviour
 
     public bool IsEnabled()
     {
-        return enabled;
+        return isUnlocked;
     }
 }
