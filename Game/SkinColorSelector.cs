@@ -28,8 +28,8 @@ public class SkinColorSelector : SkinSelector
 		// player level above i, so button 3 needs level 4.
 		buttons [0].Activate (true);
 		for (int i = 1; i < buttons.Length; i++) {
-			DragonColor c = buttons [i].color;
-			bool hasColor = AssetBundleLoader.getInstance ().dragonBundles.ContainsKey (c);
+			DragonColor color = buttons [i].color;
+			bool hasColor = AssetBundleLoader.getInstance ().dragonBundles.ContainsKey (color);
 			bool hasLevel = PlayerProfile.getInstance().GetLevel() > i;
 			buttons [i].Activate(hasColor && hasLevel);
 		}
@@ -49,8 +49,7 @@ public class SkinColorSelector : SkinSelector
 		if (skinButton.IsEnabled())
 		{
 			// Update it on profile.
-			string skinStr = PlayerProfile.getInstance().GetSkin(skinType);
-			string[] skinInfo = skinStr.Split(';');
+			string[] skinInfo = PlayerProfile.getInstance().GetSkin(skinType).Split(';');
 
 			// The part index is kept and only the colour is replaced, so "2;Old" becomes "2;New".
 			PlayerProfile.getInstance().SetSkin (skinType, skinInfo[0] + ";" + skinButton.color);
@@ -76,8 +75,7 @@ public class SkinColorSelector : SkinSelector
 
 	void Refresh()
 	{
-		string skinStr = PlayerProfile.getInstance().GetSkin(skinType);
-		string[] skinInfo = skinStr.Split(';');
+		string[] skinInfo = PlayerProfile.getInstance().GetSkin(skinType).Split(';');
 
 		DragonColor color = Util.ParseEnum<DragonColor>(skinInfo[1]);
 		for (int i=0; i<buttons.Length; i++) {
