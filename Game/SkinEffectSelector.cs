@@ -62,8 +62,8 @@ public class SkinEffectSelector : SkinSelector
 				// The unlock list holds typeIndex values separated by ';'. A non-integer entry
 				// throws FormatException.
 				string[] effectUnlocks = PlayerProfile.getInstance ().GetSkinEffectUnlock ().Split (';');
-				foreach (string s in effectUnlocks) {
-					if (int.Parse (s) == button.typeIndex) {
+				foreach (string effectUnlock in effectUnlocks) {
+					if (int.Parse (effectUnlock) == button.typeIndex) {
 						button.Show (0);
 						break;
 					}
