@@ -45,17 +45,17 @@ public class TopBar : MonoBehaviour
         textLevel.text = PlayerProfile.getInstance().GetLevel().ToString();
         // Each counter tweens from the last shown value to the profile value, and its label is
         // rewritten on every tween step.
-        DOTween.To(() => currentCoins, x => currentCoins = x, PlayerProfile.getInstance().GetCoins(), 0.5f).OnUpdate(() =>
+        DOTween.To(() => currentCoins, x => currentCoins = x, PlayerProfile.getInstance().GetCoins(), ANIMATION_TIME_TEXT).OnUpdate(() =>
         {
             textCoins.text = currentCoins.ToString();
         });
 
-        DOTween.To(() => currentGems, x => currentGems = x, PlayerProfile.getInstance().GetGems(), 0.5f).OnUpdate(() =>
+        DOTween.To(() => currentGems, x => currentGems = x, PlayerProfile.getInstance().GetGems(), ANIMATION_TIME_TEXT).OnUpdate(() =>
         {
             textGems.text = currentGems.ToString();
         });
 
-        DOTween.To(() => currentXp, x => currentXp = x, PlayerProfile.getInstance().GetXP(), 0.5f).OnUpdate(() =>
+        DOTween.To(() => currentXp, x => currentXp = x, PlayerProfile.getInstance().GetXP(), ANIMATION_TIME_TEXT).OnUpdate(() =>
         {
             textXp.text = currentXp.ToString() + "/" + PlayerProfile.getInstance().GetXPNext();
         });
