@@ -20,8 +20,7 @@ public class Star : MonoBehaviour
     void Show()
     {
         SoundManager.getInstance().PlayStarGain();
-        DG.Tweening.Tweener tween = transform.DOScale(Vector3.one, 1.0f);
-        tween.SetEase(Ease.OutBack);
+        transform.DOScale(Vector3.one, 1.0f).SetEase(Ease.OutBack);
     }
 
     public void Reset()

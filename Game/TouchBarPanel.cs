@@ -58,7 +58,7 @@ public class TouchBarPanel : MonoBehaviour
 
     private void Spawn()
     {
-        TouchBar touchBar = Instantiate(touchBarPrefab, transform) as TouchBar;
+        TouchBar touchBar = Instantiate(touchBarPrefab, transform);
         touchBars.Add(touchBar);
 
         // 20% of bars are red.
