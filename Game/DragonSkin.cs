@@ -105,7 +105,7 @@ public class DragonSkin : MonoBehaviour
 		// IndexOutOfRangeException, and a non-numeric index throws FormatException.
 		string[] skinInfos = skinStr.Split (';');
 		int index = int.Parse(skinInfos[0]);
-		DragonColor color = (DragonColor)Util.ParseEnum<DragonColor>(skinInfos[1]);
+		DragonColor color = Util.ParseEnum<DragonColor>(skinInfos[1]);
 
 		// All neck parts are hidden first so that only one shows. An index outside 0–2 leaves none
 		// visible.
@@ -134,7 +134,7 @@ public class DragonSkin : MonoBehaviour
 	{
 		string[] skinInfos = skinStr.Split (';');
 		// The body uses only the colour; the index part is ignored.
-		DragonColor color = (DragonColor)Util.ParseEnum<DragonColor>(skinInfos[1]);
+		DragonColor color = Util.ParseEnum<DragonColor>(skinInfos[1]);
 		ChangeMaterial (body, color, AssetType.BODY);
 	}
 
@@ -142,7 +142,7 @@ public class DragonSkin : MonoBehaviour
 	{
 		string[] skinInfos = skinStr.Split (';');
 		int index = int.Parse(skinInfos[0]);
-		DragonColor color = (DragonColor)Util.ParseEnum<DragonColor>(skinInfos[1]);
+		DragonColor color = Util.ParseEnum<DragonColor>(skinInfos[1]);
 		// Index 1 selects head3 (HEAD_C) and index 2 selects head2 (HEAD_B). Any other index
 		// leaves the heads unchanged.
 		switch (index) 
@@ -172,7 +172,7 @@ public class DragonSkin : MonoBehaviour
 	{
 		string[] skinInfos = skinStr.Split (';');
 		int index = int.Parse(skinInfos[0]);
-		DragonColor color = (DragonColor)Util.ParseEnum<DragonColor>(skinInfos[1]);
+		DragonColor color = Util.ParseEnum<DragonColor>(skinInfos[1]);
 		// Only indices 0 and 1 are handled; any other value changes nothing.
 		switch (index) 
 		{
