@@ -190,7 +190,7 @@ public class DragonSkin : MonoBehaviour
 	}
 
 	// Show Effect
-	public void ShowEffect(int i)
+	public void ShowEffect(int index)
 	{
 		// At most one effect exists at a time, so the previous one is destroyed first.
 		if (currentEffectBody != null) {
@@ -198,10 +198,9 @@ public class DragonSkin : MonoBehaviour
 		}
 		// A negative index means no effect. A non-negative index must be below
 		// effectPrefabs.Length.
-		if (i >= 0) {
-			currentEffectBody = Instantiate (effectPrefabs [i], body.transform.position, new Quaternion ());
-			PSMeshRendererUpdater p = currentEffectBody.GetComponent<PSMeshRendererUpdater> ();
-			p.UpdateMeshEffect (body.gameObject);
+		if (index >= 0) {
+			currentEffectBody = Instantiate (effectPrefabs [index], body.transform.position, new Quaternion ());
+			currentEffectBody.GetComponent<PSMeshRendererUpdater> ().UpdateMeshEffect (body.gameObject);
 		}
 	}
 }
