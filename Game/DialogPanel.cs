@@ -30,7 +30,7 @@ public class DialogPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// My own bubble (part D): shows the message here and sends it to the other side.
+	/// My own bubble: shows the message here and sends it to the other side.
 	/// </summary>
 	public void Speak(int messageIndex)
 	{
