@@ -90,7 +90,7 @@ public class DragonPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The blood overlay plays when my own dragon loses hp (part D).
+	/// The blood overlay plays when my own dragon loses hp.
 	/// </summary>
 	private void ShowHPLost()
 	{
