@@ -206,8 +206,7 @@ public class DragonPlayer : MonoBehaviour
 	public void PerformFlyIdle(float height)
 	{
 		flying = true;
-		dragonHeight dragonHeight = animControl.target.GetComponent<dragonHeight>();
-		dragonHeight.flyHeight = height;
+		animControl.target.GetComponent<dragonHeight>().flyHeight = height;
 		animControl.SwitchToFlying();
 	}
 
