@@ -370,12 +370,12 @@ public class GameManager : MonoBehaviour {
 	/// defensivePattern|offenseSkills|defenseSkills.
 	/// </summary>
 	private static Player ReadPlayer(string record) {
-		string[] f = record.Split('|');
-		PassiveInfo passive = new PassiveInfo(Util.ParseEnum<PassiveType>(f[13]), f[14]);
-		Player player = new Player(int.Parse(f[0]), f[1], int.Parse(f[2]), int.Parse(f[3]), int.Parse(f[4]), int.Parse(f[5]),
-			f[6], f[7], f[8], f[9], int.Parse(f[10]), f[11], int.Parse(f[12]), passive, int.Parse(f[15]), int.Parse(f[16]));
-		player.SetOffenseSkills(f[17]);
-		player.SetDefenseSkills(f[18]);
+		string[] fields = record.Split('|');
+		PassiveInfo passive = new PassiveInfo(Util.ParseEnum<PassiveType>(fields[13]), fields[14]);
+		Player player = new Player(int.Parse(fields[0]), fields[1], int.Parse(fields[2]), int.Parse(fields[3]), int.Parse(fields[4]), int.Parse(fields[5]),
+			fields[6], fields[7], fields[8], fields[9], int.Parse(fields[10]), fields[11], int.Parse(fields[12]), passive, int.Parse(fields[15]), int.Parse(fields[16]));
+		player.SetOffenseSkills(fields[17]);
+		player.SetDefenseSkills(fields[18]);
 		player.energy = player.getCurrentEnergy();
 		return player;
 	}
@@ -385,23 +385,23 @@ public class GameManager : MonoBehaviour {
 	/// validSkills|offenseSkills|defenseSkills|critical|dodge|weaken|evolved.
 	/// </summary>
 	private void ReadRound(string record) {
-		string[] f = record.Split('|');
-		Player player = GetPlayer(int.Parse(f[0]));
-		player.skill = Util.ParseEnum<SkillType>(f[1]);
-		player.hpLost = int.Parse(f[2]);
-		player.hpGain = int.Parse(f[3]);
-		player.energySpent = int.Parse(f[4]);
-		player.energyGain = int.Parse(f[5]);
-		player.energyLost = int.Parse(f[6]);
-		player.energy = int.Parse(f[8]);
-		player.setValidSkills(f[9]);
-		player.SetOffenseSkills(f[10]);
-		player.SetDefenseSkills(f[11]);
-		player.setCritical(bool.Parse(f[12]));
-		player.setDodge(bool.Parse(f[13]));
-		player.setWeaken(bool.Parse(f[14]));
-		player.setEvolved(bool.Parse(f[15]));
-		BarOf(player.getUserId()).dragon.StartRound(int.Parse(f[7]));
+		string[] fields = record.Split('|');
+		Player player = GetPlayer(int.Parse(fields[0]));
+		player.skill = Util.ParseEnum<SkillType>(fields[1]);
+		player.hpLost = int.Parse(fields[2]);
+		player.hpGain = int.Parse(fields[3]);
+		player.energySpent = int.Parse(fields[4]);
+		player.energyGain = int.Parse(fields[5]);
+		player.energyLost = int.Parse(fields[6]);
+		player.energy = int.Parse(fields[8]);
+		player.setValidSkills(fields[9]);
+		player.SetOffenseSkills(fields[10]);
+		player.SetDefenseSkills(fields[11]);
+		player.setCritical(bool.Parse(fields[12]));
+		player.setDodge(bool.Parse(fields[13]));
+		player.setWeaken(bool.Parse(fields[14]));
+		player.setEvolved(bool.Parse(fields[15]));
+		BarOf(player.getUserId()).dragon.StartRound(int.Parse(fields[7]));
 	}
 
 	/// <summary>
