@@ -89,7 +89,7 @@ public class SettingPanel : FullScreenPanel
         else
         {
             // Same rule as music: unmuting restores the default, not the earlier volume.
-            SoundManager.getInstance().SetVolume(SoundManager.VOLUMNE_DEFAULT);
+            SoundManager.getInstance().SetVolume(SoundManager.VOLUME_DEFAULT);
         }
         Refresh();
     }

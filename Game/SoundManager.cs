@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
-	public const float VOLUMNE_DEFAULT = 1f;
+	public const float VOLUME_DEFAULT = 1f;
 	private const string PREF_VOLUME = "SOUND_VOLUME";
 
 	private static SoundManager instance;
@@ -40,7 +40,7 @@ public class SoundManager : MonoBehaviour
 
 	public float getVolume()
 	{
-		return PlayerPrefs.GetFloat(PREF_VOLUME, VOLUMNE_DEFAULT);
+		return PlayerPrefs.GetFloat(PREF_VOLUME, VOLUME_DEFAULT);
 	}
 
 	/// <summary>
