@@ -95,21 +95,21 @@ public class dragon_substanceControl : MonoBehaviour
 			substanceSaddle[i] = rendSaddle[i].sharedMaterial as ProceduralMaterial;
 			i++;
 		}
-		int i2;
-		i2 = 0;
-		while (i2 < rendHead.Length)
+		int headIndex;
+		headIndex = 0;
+		while (headIndex < rendHead.Length)
 		{
-			rendHead[i2] = objectHead[i2].GetComponent<Renderer>();
-			substanceHead[i2] = rendHead[i2].sharedMaterial as ProceduralMaterial;
-			i2++;
+			rendHead[headIndex] = objectHead[headIndex].GetComponent<Renderer>();
+			substanceHead[headIndex] = rendHead[headIndex].sharedMaterial as ProceduralMaterial;
+			headIndex++;
 		}
-		int i3;
-		i3 = 0;
-		while (i3 < rendTail.Length)
+		int tailIndex;
+		tailIndex = 0;
+		while (tailIndex < rendTail.Length)
 		{
-			rendTail[i3] = objectTail[i3].GetComponent<Renderer>();
-			substanceTail[i3] = rendTail[i3].sharedMaterial as ProceduralMaterial;
-			i3++;
+			rendTail[tailIndex] = objectTail[tailIndex].GetComponent<Renderer>();
+			substanceTail[tailIndex] = rendTail[tailIndex].sharedMaterial as ProceduralMaterial;
+			tailIndex++;
 		}
 		rendBody = objectBody.GetComponent<Renderer>();
 		rendSpikes = objectSpikes.GetComponent<Renderer>();
