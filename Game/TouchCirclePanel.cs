@@ -57,7 +57,7 @@ public class TouchCirclePanel : MonoBehaviour
 
     private void Spawn()
     {
-        TouchCircle touchCircle = Instantiate(touchCirclePrefab, transform) as TouchCircle;
+        TouchCircle touchCircle = Instantiate(touchCirclePrefab, transform);
         touchCircles.Add(touchCircle);
 
         if (UnityEngine.Random.Range(0.0f, 1.0f) <= SPAWN_RED_PERCENTAGE)

@@ -13,7 +13,7 @@ public class sfbDragonDemo : MonoBehaviour
     public virtual void Start()
     {
         // Overwrites any Inspector-assigned animator with this GameObject's own.
-        animator = ((Animator)GetComponent<Animator>());
+        animator = GetComponent<Animator>();
     }
 
     public virtual void UpdateLocomotion(float value)
