@@ -18,27 +18,27 @@ public class dragonDemoActiveIf : MonoBehaviour
     /// </summary>
     public virtual void  Update()
     {
-        var anyToggleOn = 0;
+        var togglesOn = 0;
         for (int i = 0; i < targetToggles.Length; ++i)
         {
             if (targetToggles[i].isOn)
             {
-                anyToggleOn++;
+                togglesOn++;
             }
         }
-        if (anyToggleOn != 0 && activeIf == true)
+        if (togglesOn != 0 && activeIf == true)
         {
             targetObject.SetActive(true);
         }
-        else if (anyToggleOn != 0 && activeIf == false)
+        else if (togglesOn != 0 && activeIf == false)
         {
             targetObject.SetActive(false);
         }
-        else if (anyToggleOn == 0 && activeIf == false)
+        else if (togglesOn == 0 && activeIf == false)
         {
             targetObject.SetActive(true);
         }
-        else if (anyToggleOn == 0 && activeIf == true)
+        else if (togglesOn == 0 && activeIf == true)
         {
             targetObject.SetActive(false);
         }
