@@ -36,8 +36,7 @@ public class dragon_animationControl : MonoBehaviour {
 		if(desHeadWeight != animControl.GetLayerWeight(headLayerID)){
 			// Each frame the weight covers deltaTime*2 of the remaining gap: at 60 fps that is
 			// about 3%. Below 0.5 fps, Lerp clamps and the weight snaps straight to the target.
-			float value= Mathf.Lerp(animControl.GetLayerWeight(headLayerID), desHeadWeight, Time.deltaTime * 2);
-			animControl.SetLayerWeight(headLayerID, value);
+			animControl.SetLayerWeight(headLayerID, Mathf.Lerp(animControl.GetLayerWeight(headLayerID), desHeadWeight, Time.deltaTime * 2));
 
 		}
 	}
