@@ -15,7 +15,7 @@ public class passNavMeshToAnimator : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//pass the current speed of the nav mesh agent to the animator
-		charAnimator.SetFloat("locomotion", Vector3.Distance(navMeshAgent.velocity, new Vector3(0.0F,0.0F,0.0F)) + moveOffset);
+		charAnimator.SetFloat("locomotion", Vector3.Distance(navMeshAgent.velocity, Vector3.zero) + moveOffset);
 	}
 	public void SetNavMeshDestination(Transform newTransform){
 
