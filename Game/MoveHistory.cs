@@ -40,14 +40,14 @@ public class MoveHistory : FullScreenPanel
 
                 MoveSet moveSet = Instantiate<MoveSet>(movePrefab, movePrefab.transform.position, Quaternion.identity, container.transform);
 
-                int height = 5;
-                int width = 5;
+                int rows = 5;
+                int columns = 5;
 
                 // Entries form a 5-column grid centred on the panel: column i%5, row i/5, each
-                // shifted by 2. For i = 7 the entry sits at (0, +longitude), one row above centre.
-                int altitude = (int)(transform.GetComponent<RectTransform>().rect.width / width);
-                int longitude = (int)(transform.GetComponent<RectTransform>().rect.height / height);
-                moveSet.transform.localPosition = new Vector3((i % width - 2) * altitude, (i / height - 2) * -longitude, 0);
+                // shifted by 2. For i = 7 the entry sits at (0, +cellHeight), one row above centre.
+                int cellWidth = (int)(transform.GetComponent<RectTransform>().rect.width / columns);
+                int cellHeight = (int)(transform.GetComponent<RectTransform>().rect.height / rows);
+                moveSet.transform.localPosition = new Vector3((i % columns - 2) * cellWidth, (i / rows - 2) * -cellHeight, 0);
 
                 moveSet.Init(i + 1, Util.ParseEnum<SkillType>(skills[0]), Util.ParseEnum<SkillType>(skills[1]));
                 moveSet.gameObject.SetActive(true);
