@@ -143,7 +143,7 @@ public class LessonManager : MonoBehaviour
     /// </summary>
     public void SpawnTextMsg(AreaType type, Transform parent, Vector3 position)
     {
-        Text text = Instantiate(textMsgPrefab, parent) as Text;
+        Text text = Instantiate(textMsgPrefab, parent);
         text.gameObject.SetActive(true);
         text.transform.position = position;
 
