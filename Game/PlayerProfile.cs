@@ -77,7 +77,7 @@ public class PlayerProfile : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the change on the TopBar (part D: the bar does not watch the profile itself).
+	/// Shows the change on the TopBar (the bar does not watch the profile itself).
 	/// </summary>
 	private void Changed() {
 		TopBar topBar = (TopBar)FindObjectOfType(typeof(TopBar));
