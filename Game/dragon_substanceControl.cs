@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class dragon_substanceControl : MonoBehaviour
@@ -84,8 +83,7 @@ public class dragon_substanceControl : MonoBehaviour
 	public virtual void Start()
 	{
 		//Renderer assignments dependent on how many head, tail, and saddle prefab parts used
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < rendSaddle.Length)
 		{
 			rendSaddle[i] = objectSaddle[i].GetComponent<Renderer>();
@@ -95,16 +93,14 @@ public class dragon_substanceControl : MonoBehaviour
 			substanceSaddle[i] = rendSaddle[i].sharedMaterial as ProceduralMaterial;
 			i++;
 		}
-		int headIndex;
-		headIndex = 0;
+		int headIndex = 0;
 		while (headIndex < rendHead.Length)
 		{
 			rendHead[headIndex] = objectHead[headIndex].GetComponent<Renderer>();
 			substanceHead[headIndex] = rendHead[headIndex].sharedMaterial as ProceduralMaterial;
 			headIndex++;
 		}
-		int tailIndex;
-		tailIndex = 0;
+		int tailIndex = 0;
 		while (tailIndex < rendTail.Length)
 		{
 			rendTail[tailIndex] = objectTail[tailIndex].GetComponent<Renderer>();
@@ -131,8 +127,7 @@ public class dragon_substanceControl : MonoBehaviour
 	/// </summary>
 	public virtual void LoadSubPanel(int panelNumber)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < subPanels.Length)
 		{
 			subPanels[i].SetActive(false);
@@ -147,8 +142,7 @@ public class dragon_substanceControl : MonoBehaviour
 	/// </summary>
 	public virtual void CloseSubPanels()
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < subPanels.Length)
 		{
 			subPanels[i].SetActive(false);
@@ -268,8 +262,7 @@ public class dragon_substanceControl : MonoBehaviour
 	//Reins
 	public virtual void Reins(bool newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		// The bridle is indexed by the reins loop, so bridle must be at least as long as reins.
 		while (i < reins.Length)
 		{
@@ -360,14 +353,11 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BlanketColor()
 	{
-		Color userColor;
-		// Slider values are already floats; parseFloat passes them on as the red, green and blue
-		// channels, with alpha fixed at 1. For example sliders at 1, 0.5 and 0 give an orange of
-		// full opacity.
-		userColor = new Color(UnityBuiltins.parseFloat(blanketColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(blanketColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(blanketColor[2].GetComponent<Slider>().value), 1);
+		// The sliders give the red, green and blue channels, with alpha fixed at 1. For example
+		// sliders at 1, 0.5 and 0 give an orange of full opacity.
+		Color userColor = new Color(blanketColor[0].GetComponent<Slider>().value, blanketColor[1].GetComponent<Slider>().value, blanketColor[2].GetComponent<Slider>().value, 1);
 		colorDisplayBlanket.GetComponent<Image>().color = userColor;
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralColor("BlanketOverlayColor", userColor);
@@ -383,8 +373,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BlanketHue(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("BlanketHue", newValue);
@@ -395,8 +384,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BlanketSaturation(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("BlanketSaturation", newValue);
@@ -407,8 +395,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BlanketLightness(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("BlanketLightness", newValue);
@@ -419,8 +406,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BlanketContrast(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("BlanketContrast", newValue);
@@ -431,8 +417,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BlanketRoughnessShift(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("BlanketRoughnessShift", newValue);
@@ -443,10 +428,9 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void BodyColor()
 	{
-		Color userColor;
 		// The color arrays for the body regions hold four sliders: red, green, blue and the
 		// overlay blend at index 3.
-		userColor = new Color(UnityBuiltins.parseFloat(bodyColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(bodyColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(bodyColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(bodyColor[0].GetComponent<Slider>().value, bodyColor[1].GetComponent<Slider>().value, bodyColor[2].GetComponent<Slider>().value, 1);
 		// Body, underside, wings, claws and dirt all write to the one body material, so each of
 		// these calls regenerates the whole body texture set.
 		substanceBody.SetProceduralColor("BodyOverlayColor", userColor);
@@ -487,8 +471,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void UndersideColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(undersideColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(undersideColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(undersideColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(undersideColor[0].GetComponent<Slider>().value, undersideColor[1].GetComponent<Slider>().value, undersideColor[2].GetComponent<Slider>().value, 1);
 		substanceBody.SetProceduralColor("UndersideOverlayColor", userColor);
 		colorDisplayUnderside.GetComponent<Image>().color = userColor;
 		substanceBody.SetProceduralFloat("UndersideOverlayBlend", undersideColor[3].GetComponent<Slider>().value);
@@ -526,11 +509,9 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SaddleColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(saddleColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(saddleColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(saddleColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(saddleColor[0].GetComponent<Slider>().value, saddleColor[1].GetComponent<Slider>().value, saddleColor[2].GetComponent<Slider>().value, 1);
 		colorDisplaySaddle.GetComponent<Image>().color = userColor;
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralColor("SaddleOverlayColor", userColor);
@@ -542,8 +523,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SaddleHue(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("SaddleHue", newValue);
@@ -554,8 +534,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SaddleSaturation(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("SaddleSaturation", newValue);
@@ -566,8 +545,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SaddleLightness(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("SaddleLightness", newValue);
@@ -578,8 +556,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SaddleContrast(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("SaddleContrast", newValue);
@@ -590,8 +567,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SaddleRoughnessShift(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceSaddle.Length)
 		{
 			substanceSaddle[i].SetProceduralFloat("SaddleRoughnessShift", newValue);
@@ -602,8 +578,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void SpikesColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(spikesColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(spikesColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(spikesColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(spikesColor[0].GetComponent<Slider>().value, spikesColor[1].GetComponent<Slider>().value, spikesColor[2].GetComponent<Slider>().value, 1);
 		substanceSpikes.SetProceduralColor("SpikesOverlayColor", userColor);
 		colorDisplaySpikes.GetComponent<Image>().color = userColor;
 		substanceSpikes.SetProceduralFloat("SpikesOverlayBlend", spikesColor[3].GetComponent<Slider>().value);
@@ -641,8 +616,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void FinsColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(finsColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(finsColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(finsColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(finsColor[0].GetComponent<Slider>().value, finsColor[1].GetComponent<Slider>().value, finsColor[2].GetComponent<Slider>().value, 1);
 		substanceFins.SetProceduralColor("FinsOverlayColor", userColor);
 		colorDisplayFins.GetComponent<Image>().color = userColor;
 		substanceFins.SetProceduralFloat("FinsOverlayBlend", finsColor[3].GetComponent<Slider>().value);
@@ -681,8 +655,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void CarapaceColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(carapaceColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(carapaceColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(carapaceColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(carapaceColor[0].GetComponent<Slider>().value, carapaceColor[1].GetComponent<Slider>().value, carapaceColor[2].GetComponent<Slider>().value, 1);
 		substanceCarapace.SetProceduralColor("CarapaceOverlayColor", userColor);
 		colorDisplayCarapace.GetComponent<Image>().color = userColor;
 		substanceCarapace.SetProceduralFloat("CarapaceOverlayBlend", carapaceColor[3].GetComponent<Slider>().value);
@@ -720,8 +693,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void WingsColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(wingsColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(wingsColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(wingsColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(wingsColor[0].GetComponent<Slider>().value, wingsColor[1].GetComponent<Slider>().value, wingsColor[2].GetComponent<Slider>().value, 1);
 		substanceBody.SetProceduralColor("WingOverlayColor", userColor);
 		colorDisplayWings.GetComponent<Image>().color = userColor;
 		substanceBody.SetProceduralFloat("WingOverlayBlend", wingsColor[3].GetComponent<Slider>().value);
@@ -760,8 +732,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void RidgesColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(ridgesColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(ridgesColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(ridgesColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(ridgesColor[0].GetComponent<Slider>().value, ridgesColor[1].GetComponent<Slider>().value, ridgesColor[2].GetComponent<Slider>().value, 1);
 		// Ridge settings go only to the first head material; the other heads keep their own ridge
 		// values.
 		substanceHead[0].SetProceduralColor("RidgesOverlayColor", userColor);
@@ -803,8 +774,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void ClawsColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(clawsColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(clawsColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(clawsColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(clawsColor[0].GetComponent<Slider>().value, clawsColor[1].GetComponent<Slider>().value, clawsColor[2].GetComponent<Slider>().value, 1);
 		substanceBody.SetProceduralColor("WingClawOverlayColor", userColor);
 		colorDisplayClaws.GetComponent<Image>().color = userColor;
 		substanceBody.SetProceduralFloat("WingClawOverlayBlend", clawsColor[3].GetComponent<Slider>().value);
@@ -843,11 +813,9 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void MouthColor()
 	{
-		Color userColor;
-		userColor = new Color(UnityBuiltins.parseFloat(mouthColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(mouthColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(mouthColor[2].GetComponent<Slider>().value), 1);
+		Color userColor = new Color(mouthColor[0].GetComponent<Slider>().value, mouthColor[1].GetComponent<Slider>().value, mouthColor[2].GetComponent<Slider>().value, 1);
 		colorDisplayMouth.GetComponent<Image>().color = userColor;
-		int i;
-		i = 0;
+		int i = 0;
 		// Mouth settings go to every head material so a head swapped in later already matches.
 		while (i < substanceHead.Length)
 		{
@@ -860,8 +828,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void MouthHue(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceHead.Length)
 		{
 			substanceHead[i].SetProceduralFloat("MouthHue", newValue);
@@ -872,8 +839,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void MouthSaturation(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceHead.Length)
 		{
 			substanceHead[i].SetProceduralFloat("MouthSaturation", newValue);
@@ -884,8 +850,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void MouthLightness(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceHead.Length)
 		{
 			substanceHead[i].SetProceduralFloat("MouthLightness", newValue);
@@ -896,8 +861,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void MouthContrast(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceHead.Length)
 		{
 			substanceHead[i].SetProceduralFloat("MouthContrast", newValue);
@@ -908,8 +872,7 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void MouthRoughnessShift(float newValue)
 	{
-		int i;
-		i = 0;
+		int i = 0;
 		while (i < substanceHead.Length)
 		{
 			substanceHead[i].SetProceduralFloat("MouthRoughnessShift", newValue);
@@ -944,10 +907,9 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void GroundDirtColor()
 	{
-		Color userColor;
 		// Here the fourth slider becomes the alpha of the dirt color rather than a separate blend
 		// value, and the swatch shows that alpha too.
-		userColor = new Color(UnityBuiltins.parseFloat(groundDirtColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(groundDirtColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(groundDirtColor[2].GetComponent<Slider>().value), UnityBuiltins.parseFloat(groundDirtColor[3].GetComponent<Slider>().value));
+		Color userColor = new Color(groundDirtColor[0].GetComponent<Slider>().value, groundDirtColor[1].GetComponent<Slider>().value, groundDirtColor[2].GetComponent<Slider>().value, groundDirtColor[3].GetComponent<Slider>().value);
 		substanceBody.SetProceduralColor("GroundDirtColor", userColor);
 		colorDisplayGroundDirt.GetComponent<Image>().color = userColor;
 		
@@ -981,9 +943,8 @@ public class dragon_substanceControl : MonoBehaviour
 	
 	public virtual void DirtColor()
 	{
-		Color userColor;
 		// As with ground dirt, index 3 of surfaceDirtColor is the alpha channel.
-		userColor = new Color(UnityBuiltins.parseFloat(surfaceDirtColor[0].GetComponent<Slider>().value), UnityBuiltins.parseFloat(surfaceDirtColor[1].GetComponent<Slider>().value), UnityBuiltins.parseFloat(surfaceDirtColor[2].GetComponent<Slider>().value), UnityBuiltins.parseFloat(surfaceDirtColor[3].GetComponent<Slider>().value));
+		Color userColor = new Color(surfaceDirtColor[0].GetComponent<Slider>().value, surfaceDirtColor[1].GetComponent<Slider>().value, surfaceDirtColor[2].GetComponent<Slider>().value, surfaceDirtColor[3].GetComponent<Slider>().value);
 		substanceBody.SetProceduralColor("DirtColor", userColor);
 		colorDisplaySurfaceDirt.GetComponent<Image>().color = userColor;
 		
