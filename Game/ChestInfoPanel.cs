@@ -119,24 +119,24 @@ public class ChestInfoPanel : FullScreenPanel {
 	/// Store purchase overload. Clearing chestPackage makes Refresh and ClickedBuyNow take the
 	/// purchase path.
 	/// </summary>
-	public void ShowRewardInfo(ChestBuyPackage chestPackage)
+	public void ShowRewardInfo(ChestBuyPackage chestBuyPackage)
 	{
 		Show();
 
 		this.chestPackage = null;
-		this.chestBuyPackage = chestPackage;
+		this.chestBuyPackage = chestBuyPackage;
 
 		JSONNode arenaInfo = AppManager.getInstance().GetArenaInfo()[PlayerProfile.getInstance().GetArenaLevel() - 1];
-		JSONNode chestInfo = arenaInfo[chestPackage.chestType.ToString()];
+		JSONNode chestInfo = arenaInfo[chestBuyPackage.chestType.ToString()];
 		int coins = int.Parse(chestInfo["coins"]);
 		int gems = int.Parse(chestInfo["gems"]);
 		cards = int.Parse(chestInfo["cards"]);
 		int waitTime = int.Parse(chestInfo["waitTime"]);
 
-		rewardChest.Show(chestPackage.chestType, false);
+		rewardChest.Show(chestBuyPackage.chestType, false);
 
 		rewardInfo.gameObject.SetActive(true);
-		rewardInfo.Init(chestPackage.chestType, coins, gems, cards);
+		rewardInfo.Init(chestBuyPackage.chestType, coins, gems, cards);
 
 		Refresh();
 	}
