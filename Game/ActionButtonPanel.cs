@@ -151,8 +151,7 @@ public class ActionButtonPanel : MonoBehaviour
         buttonCharge.SetInteractable(false);
         // Without includeInactive, buttons in the deactivated set are not touched here. Show
         // re-enables the visible set per role.
-        ButtonAction[] buttons = GetComponentsInChildren<ButtonAction>();
-        foreach (ButtonAction button in buttons)
+        foreach (ButtonAction button in GetComponentsInChildren<ButtonAction>())
         {
             button.Enable(false);
             button.SetInteractable(false);

@@ -102,8 +102,7 @@ public class ChestInfoPanel : FullScreenPanel {
 
 		// Integer division rounds down to whole hours: 10800 s shows "3 Hours" and 5400 s shows "1
 		// Hours".
-		int waitHour = waitTime / 3600;
-		textWaitTime.text = waitHour + " Hours";
+		textWaitTime.text = waitTime / 3600 + " Hours";
 
 		Refresh();
 

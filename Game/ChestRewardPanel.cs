@@ -60,14 +60,12 @@ public class ChestRewardPanel : FullScreenPanel
 			}
 
 			// The format is "SkillType,count;SkillType,count".
-			string[] skillRewardsArray = skillRewards.Split(';');
-			foreach (string skillReward in skillRewardsArray)
+			foreach (string skillReward in skillRewards.Split(';'))
 			{
 				string[] skillRewardsParts = skillReward.Split(',');
 				SkillType skillType = Util.ParseEnum<SkillType>(skillRewardsParts[0]);
 				int addedCards = int.Parse(skillRewardsParts[1]);
-				RewardCard rewardCard = cards[counter++];
-				rewardCard.Init(skillType, addedCards);
+				cards[counter++].Init(skillType, addedCards);
 			}
 
 			cards[0].ShowAndFocus();
@@ -104,8 +102,7 @@ public class ChestRewardPanel : FullScreenPanel
 		PlayerProfile.getInstance().SetChestKeys(chestKeys);
 		PlayerProfile.getInstance().IncrementCoins(coins);
 		PlayerProfile.getInstance().IncrementGems(gems);
-		string[] skillRewardsArray = skillRewards.Split(';');
-		foreach (string skillReward in skillRewardsArray)
+		foreach (string skillReward in skillRewards.Split(';'))
 		{
 			string[] skillRewardsParts = skillReward.Split(',');
 			SkillType skillType = Util.ParseEnum<SkillType>(skillRewardsParts[0]);

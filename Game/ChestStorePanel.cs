@@ -135,8 +135,7 @@ public class ChestStorePanel : MonoBehaviour
 
 	public void Show()
 	{
-		ChestContainer[] chestContainers = GetComponentsInChildren<ChestContainer>();
-		foreach (ChestContainer chestContainer in chestContainers)
+		foreach (ChestContainer chestContainer in GetComponentsInChildren<ChestContainer>())
 		{
 			chestContainer.Show();
 		}
@@ -144,8 +143,7 @@ public class ChestStorePanel : MonoBehaviour
 
 	public void Hide()
 	{
-		ChestContainer[] chestContainers = GetComponentsInChildren<ChestContainer>();
-		foreach (ChestContainer chestContainer in chestContainers)
+		foreach (ChestContainer chestContainer in GetComponentsInChildren<ChestContainer>())
 		{
 			chestContainer.Hide();
 		}
