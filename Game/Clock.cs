@@ -6,7 +6,7 @@ public class Clock : MonoBehaviour {
 	public GameObject pivot;
 
 	private static float TIME_PER_TICK = 0.8f;
-	private const float RADIO_PER_TICK = 45f;
+	private const float DEGREES_PER_TICK = 45f;
 
 	private float timeCounter;
 
@@ -19,7 +19,7 @@ public class Clock : MonoBehaviour {
 			// Subtracting rather than zeroing keeps the leftover time, so ticks average 0.8 s. At
 			// 45° per tick, a full turn takes 8 ticks, or 6.4 s.
 			timeCounter -= TIME_PER_TICK;
-			imageClockHand.transform.RotateAround(pivot.transform.position, Vector3.forward, - RADIO_PER_TICK);
+			imageClockHand.transform.RotateAround(pivot.transform.position, Vector3.forward, - DEGREES_PER_TICK);
 		}
 	}
 
