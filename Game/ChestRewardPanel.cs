@@ -21,7 +21,7 @@ public class ChestRewardPanel : FullScreenPanel
 	private bool rewardInfoOn;
 	private int focusCounter = 1;
 
-	private int distanceCounter;
+	private int dismissPosX;
 	private int distanceBetweenCards;
 
 	private bool appearing;
@@ -77,7 +77,7 @@ public class ChestRewardPanel : FullScreenPanel
 			}
 			// x of the first summary slot, centring the row. With 4 cards: -4*112+90 = -358. With
 			// 6 cards: -6*87+90 = -432.
-			distanceCounter = (-counter * (distanceBetweenCards/2)) + 90;
+			dismissPosX = (-counter * (distanceBetweenCards/2)) + 90;
 			focusCounter = 1;
 
 			revealedCount = counter;
@@ -151,15 +151,15 @@ public class ChestRewardPanel : FullScreenPanel
 			if (focusCounter < revealedCount)
 			{
 				cards[focusCounter].ShowAndFocus();
-				cards[focusCounter - 1].Dismiss(distanceCounter);
+				cards[focusCounter - 1].Dismiss(dismissPosX);
 				focusCounter++;
-				distanceCounter += distanceBetweenCards;
+				dismissPosX += distanceBetweenCards;
 			}
 			else
 			{
 				appearing = true;
 
-				cards[focusCounter - 1].Dismiss(distanceCounter);
+				cards[focusCounter - 1].Dismiss(dismissPosX);
 
 				float delay = 0;
 				foreach (RewardCard rewardCard in cards)
