@@ -13,7 +13,7 @@ public class ButtonAction : MonoBehaviour
     public delegate void OnClickEvent(ButtonAction button);
     public event OnClickEvent OnClick;
 
-    private bool enabled;
+    private bool isEnabled;
 
     /// <summary>
     /// Underscores become spaces before title casing. CHARGE gets no cost label; every other type
@@ -39,7 +39,7 @@ public class ButtonAction : MonoBehaviour
     {
         if (enable)
         {
-            enabled = true;
+            isEnabled = true;
             image.color = Color.white;
             text.color = Color.white;
             imageCost.color = Color.white;
@@ -47,7 +47,7 @@ public class ButtonAction : MonoBehaviour
         }
         else
         {
-            enabled = false;
+            isEnabled = false;
             image.color = Color.grey;
             text.color = Color.grey;
             imageCost.color = Color.grey;
@@ -79,7 +79,7 @@ public class ButtonAction : MonoBehaviour
 
     public bool IsEnabled()
     {
-        return enabled;
+        return isEnabled;
     }
 
     public void Clicked()
