@@ -498,17 +498,17 @@ public class SFX : MonoBehaviour {
 				case "onDailyReward":
 					int dailyIndex = obj.GetInt("day");
 					PlayerProfile.getInstance().SetLastDialyClaim(obj.GetUtfString("lastDailyClaim"));
-					SkillType skillType3 = SkillType.NONE;
+					SkillType dailySkillType = SkillType.NONE;
 					// skillType is present only when the reward is cards. Without it, NONE is
 					// passed.
-					if (obj.ContainsKey("skillType")) skillType3 = Util.ParseEnum<SkillType>(obj.GetUtfString("skillType"));
-					HandleReward(RewardComponent.DAILY_REWARD, dailyIndex, Util.ParseEnum<RewardType>(obj.GetUtfString("rewardType")), obj.GetInt("rewardAmount"), skillType3);
+					if (obj.ContainsKey("skillType")) dailySkillType = Util.ParseEnum<SkillType>(obj.GetUtfString("skillType"));
+					HandleReward(RewardComponent.DAILY_REWARD, dailyIndex, Util.ParseEnum<RewardType>(obj.GetUtfString("rewardType")), obj.GetInt("rewardAmount"), dailySkillType);
 					break;
 				case "onQuestReward":
 					int questIndex = obj.GetInt("questIndex");
-					SkillType skillType4 = SkillType.NONE;
-					if (obj.ContainsKey("skillType")) skillType4 = Util.ParseEnum<SkillType>(obj.GetUtfString("skillType"));
-					HandleReward(RewardComponent.QUEST_REWARD, questIndex, Util.ParseEnum<RewardType>(obj.GetUtfString("rewardType")), obj.GetInt("rewardAmount"), skillType4);
+					SkillType questSkillType = SkillType.NONE;
+					if (obj.ContainsKey("skillType")) questSkillType = Util.ParseEnum<SkillType>(obj.GetUtfString("skillType"));
+					HandleReward(RewardComponent.QUEST_REWARD, questIndex, Util.ParseEnum<RewardType>(obj.GetUtfString("rewardType")), obj.GetInt("rewardAmount"), questSkillType);
 					// The quest list is replaced after the reward is shown.
 					AppManager.getInstance().SetQuestArray(obj.GetUtfString("quest"));
 					break;
