@@ -257,8 +257,7 @@ public class SFX : MonoBehaviour {
 	}	
 
 	public void SendWatchedAdRequest() {
-		ISFSObject reqObj = new SFSObject();
-		SendRequest(new ExtensionRequest("watchedAd", reqObj));		
+		SendRequest(new ExtensionRequest("watchedAd", new SFSObject()));		
 	}
 	
 	public void SendBuyCardRequest(SkillType skillType, int count) {
@@ -526,8 +525,7 @@ public class SFX : MonoBehaviour {
 					int lessonCoins = obj.GetInt("coins");
 					int lessonStars = obj.GetInt("stars");
 					PlayerProfile.getInstance().IncrementCoins(lessonCoins);
-					LessonCompletePanel lessonCompletePanel = LessonCompletePanel.getInstance();
-					lessonCompletePanel.Show(lessonStars, lessonXp, lessonCoins);
+					LessonCompletePanel.getInstance().Show(lessonStars, lessonXp, lessonCoins);
 					break;
 				case "onXpGain":
 					// May include if the user leveled up as well
