@@ -155,17 +155,17 @@ public class ProgressBarXP : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void EnableProgressStar(Image image)
+    private void EnableProgressStar(Image imageStar)
     {
         SoundManager.getInstance().PlayStarGain();
-        image.transform.DOScale(Vector3.one * 1.25f, 0.5f).SetEase(Ease.OutBack);
-        image.color = Color.white;
+        imageStar.transform.DOScale(Vector3.one * 1.25f, 0.5f).SetEase(Ease.OutBack);
+        imageStar.color = Color.white;
     }
 
-    private void DisableProgressStar(Image image)
+    private void DisableProgressStar(Image imageStar)
     {
-        image.transform.localScale = Vector3.one;
-        image.color = Color.grey;
+        imageStar.transform.localScale = Vector3.one;
+        imageStar.color = Color.grey;
     }
 
     public int GetStars()
