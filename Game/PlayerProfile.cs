@@ -226,7 +226,7 @@ public class PlayerProfile : MonoBehaviour {
 		this.skinEffectUnlock = skinEffectUnlock;
 	}
 
-	public void SetLastDialyClaim(string lastDailyClaim) {
+	public void SetLastDailyClaim(string lastDailyClaim) {
 		this.lastDailyClaim = lastDailyClaim;
 	}
 

@@ -496,7 +496,7 @@ public class SFX : MonoBehaviour {
 					break;
 				case "onDailyReward":
 					int dailyIndex = obj.GetInt("day");
-					PlayerProfile.getInstance().SetLastDialyClaim(obj.GetUtfString("lastDailyClaim"));
+					PlayerProfile.getInstance().SetLastDailyClaim(obj.GetUtfString("lastDailyClaim"));
 					SkillType dailySkillType = SkillType.NONE;
 					// skillType is present only when the reward is cards. Without it, NONE is
 					// passed.
